@@ -1,0 +1,14 @@
+using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
+
+namespace JALRANIX.DALTATRO.ModelChecker.API.Services
+{
+    /// <summary>
+    /// Converts run state to and from its stored text.
+    /// </summary>
+    internal interface IRunStateTranslator
+    {
+        RunState GetRunStateFromStorage(string storageValue);
+
+        string GetStorageValue(RunState runState);
+    }
+}
