@@ -77,7 +77,7 @@ namespace Autodesk.ValidationTool.DataModel.V1.Extensions
                 jobFile.CompositeParentFile);
         }
 
-        public static Report ToReport(this AvtV1ReportDto reportDto, Project project)
+        public static Report ToReport(this AvtV1ReportDto reportDto, Project project = null)
         {
             if (reportDto is null)
             {

@@ -169,6 +169,28 @@ namespace JetBrains.Annotations {
     [System.AttributeUsage(System.AttributeTargets.Parameter)]
     internal sealed class RazorWriteMethodParameterAttribute : System.Attribute {}
 
+    // Indicates that the value of the marked element can never be null
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    [System.AttributeUsage(System.AttributeTargets.Method | System.AttributeTargets.Parameter | System.AttributeTargets.Property |
+      System.AttributeTargets.Delegate | System.AttributeTargets.Field | System.AttributeTargets.Event | System.AttributeTargets.Class |
+      System.AttributeTargets.Interface | System.AttributeTargets.GenericParameter)]
+    internal sealed class NotNullAttribute : System.Attribute {}
+
+    // Indicates that the marked symbol is used implicitly (e.g. via reflection or serialization)
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    [System.AttributeUsage(System.AttributeTargets.All)]
+    internal sealed class UsedImplicitlyAttribute : System.Attribute
+    {
+      public UsedImplicitlyAttribute(ImplicitUseTargetFlags targetFlags) { TargetFlags = targetFlags; }
+
+      public ImplicitUseTargetFlags TargetFlags { get; }
+    }
+
+    // Marks a publicly available API that should not be removed and so is treated as used
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    [System.AttributeUsage(System.AttributeTargets.All, Inherited = false)]
+    internal sealed class PublicAPIAttribute : System.Attribute {}
+
     /// <summary>
     /// Numbers are set explicitly, so reordering members does not change them.
     /// </summary>

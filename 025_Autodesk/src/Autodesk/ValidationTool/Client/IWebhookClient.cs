@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using Autodesk.BIT.Common.DataModel.V1.Forge;
 using Autodesk.BIT.Common.DataModel.V1.Model;
+using Autodesk.BIT.Common.DataModel.V1.Requests;
 using Autodesk.ValidationTool.DataModel.V1;
 using Autodesk.ValidationTool.DataModel.V1.Requests;
 using RD.Data.Common;

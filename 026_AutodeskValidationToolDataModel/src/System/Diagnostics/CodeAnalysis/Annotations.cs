@@ -123,6 +123,53 @@ namespace JetBrains.Annotations
   /// Indicates that the marked symbol is used implicitly (e.g. via reflection, in external library),
   /// so this symbol will not be marked as unused (as well by other usage inspections).
   /// </summary>
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  [AttributeUsage(AttributeTargets.All)]
+  internal sealed class UsedImplicitlyAttribute : Attribute
+  {
+    public UsedImplicitlyAttribute(ImplicitUseTargetFlags targetFlags)
+    {
+      TargetFlags = targetFlags;
+    }
+
+    public ImplicitUseTargetFlags TargetFlags { get; private set; }
+  }
+
+  /// <summary>
+  /// Should be used on attributes and causes ReSharper to not mark symbols marked with such attributes
+  /// as unused (as well as by other usage inspections).
+  /// </summary>
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  [AttributeUsage(AttributeTargets.Class | AttributeTargets.GenericParameter)]
+  internal sealed class MeansImplicitUseAttribute : Attribute
+  {
+    public MeansImplicitUseAttribute(ImplicitUseTargetFlags targetFlags)
+    {
+      TargetFlags = targetFlags;
+    }
+
+    public ImplicitUseTargetFlags TargetFlags { get; private set; }
+  }
+
+  /// <summary>
+  /// Specify what is considered used implicitly when marked with <see cref="MeansImplicitUseAttribute"/>
+  /// or <see cref="UsedImplicitlyAttribute"/>.
+  /// </summary>
+  [Flags]
+  internal enum ImplicitUseTargetFlags
+  {
+    Default = Itself,
+    Itself = 1,
+    /// <summary>Members of entity marked with attribute are considered used.</summary>
+    Members = 2,
+    /// <summary>Entity marked with attribute and all its members considered used.</summary>
+    WithMembers = Itself | Members
+  }
+
+  /// <summary>
+  /// Indicates that the marked symbol is used implicitly (e.g. via reflection, in external library),
+  /// so this symbol will not be marked as unused (as well by other usage inspections).
+  /// </summary>
   [MeansImplicitUse(ImplicitUseTargetFlags.WithMembers)]
   [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   internal sealed class PublicAPIAttribute : Attribute

@@ -8,7 +8,7 @@ namespace Autodesk.ValidationTool.DataModel.V1.Dto.Reports;
 /// Model file entry in a report, adding the legacy StorageLocation field on top of the shared job
 /// file record.
 /// </summary>
-public record AvtV1JobFileDto : JobFileDto
+public class AvtV1JobFileDto : JobFileDto
 {
     public AvtV1JobFileDto()
     {
