@@ -13,7 +13,7 @@ namespace JALRANIX.DALTATRO.COBie.API
         /// Display value for an enum.
         /// </summary>
         /// <returns>Friendly display value for the enum.</returns>
-        public static string GetDisplayValue(object convEnum)
+        public static string GetDisplayValue(this Enum convEnum)
         {
             // Each option enum is its own type, so at most one of these tests can match and their
             // order does not change the result.
@@ -836,7 +836,12 @@ namespace JALRANIX.DALTATRO.COBie.API
             /// <summary>
             /// COBie zone.
             /// </summary>
-            Zone = 12
+            Zone = 12,
+
+            /// <summary>
+            /// Fields shared by all sheets.
+            /// </summary>
+            Common = 13
         }
 
         /// <summary>
@@ -1486,7 +1491,12 @@ namespace JALRANIX.DALTATRO.COBie.API
             /// <summary>
             /// Additive replaces rows..
             /// </summary>
-            AddOverwrite = 2
+            AddOverwrite = 2,
+
+            /// <summary>
+            /// Imports nothing.
+            /// </summary>
+            Skip = 3
         }
 
         /// <summary>
@@ -1691,7 +1701,30 @@ namespace JALRANIX.DALTATRO.COBie.API
             /// <summary>
             /// Mark.
             /// </summary>
-            Mark = 401
+            Mark = 401,
+
+            // Used by the naming and family setup code
+            ParameterCategory = 501,
+            UniqueID = 502,
+            FamilySymbolFamily = 503,
+            ElementUniqueID = 504,
+            Text = 505,
+            SpaceDescription = 506,
+            SpaceName = 507,
+            SpaceNumber = 508,
+            CategoryName = 509,
+            TypeName = 510,
+            TypeClassification = 511,
+            ByParameter = 512,
+            FilenameNoExt = 513,
+            FixedText = 514,
+            FamilyCategory = 515,
+            FamilyName = 516,
+            FamilyType = 517,
+            FamilyTypeMark = 518,
+            FamilyTag = 519,
+            FamilyParameter = 520,
+            Null = 521
         }
 
         /// <summary>

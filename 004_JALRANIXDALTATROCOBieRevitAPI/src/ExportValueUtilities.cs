@@ -1,5 +1,5 @@
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Localization;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using Autodesk.Revit.DB;
@@ -57,17 +57,17 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
 
             switch (stgs.SystemCategoryOption)
             {
-                case SystemCategoryOptions.None:
+                case SystemCategoryOptions.LeaveBlank:
                     return string.Empty;
-                case SystemCategoryOptions.UniFormatCategory:
+                case SystemCategoryOptions.CMUniFormat:
                     paramNum = e.LookupParameter("Classification.UniFormat.II.Number");
                     paramDesc = e.LookupParameter("Classification.UniFormat.II.Description");
                     break;
-                case SystemCategoryOptions.UniClassProductCategory:
+                case SystemCategoryOptions.CMUniclassSs:
                     paramNum = e.LookupParameter("Classification.Uniclass.Ss.Number");
                     paramDesc = e.LookupParameter("Classification.Uniclass.Ss.Description");
                     break;
-                case SystemCategoryOptions.OmniClass21Category:
+                case SystemCategoryOptions.CMOmniClass21:
                     paramNum = e.LookupParameter("Classification.OmniClass.21.Number");
                     paramDesc = e.LookupParameter("Classification.OmniClass.21.Description");
                     break;
@@ -258,11 +258,11 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
         {
             switch (settings.IDType)
             {
-                case IDStyle.ClassicA:
+                case IDStyle.GlobalId:
                     return e.UniqueId;
-                case IDStyle.ClassicB:
+                case IDStyle.RevitId:
                     return e.Id.GetIdStringValue();
-                case IDStyle.DALTATROStandard:
+                case IDStyle.Mapped:
                     return GetExportParameterValue(e, e is ElementType ? "COBie.Type.ExternalIdentifier" : "COBie.ExternalIdentifier", docParameterMap, settings, ref errorParams, string.Empty);
                 default:
                     return string.Empty;
@@ -407,25 +407,25 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
             Parameter param = null;
             switch (opt)
             {
-                case PriorityOptions.OmniClassTableNumberPlusDescription:
+                case PriorityOptions.AssemblyCode_Uniformat:
                     param = e.get_Parameter(BuiltInParameter.UNIFORMAT_CODE);
                     break;
-                case PriorityOptions.UniformatIICodePlusDescription:
+                case PriorityOptions.StandardizedDataMasterformat:
                     return GetCmValue(e, "Classification.MasterFormat.Number", "Classification.MasterFormat.Description");
-                case PriorityOptions.ClassificationSystemPlusCode:
+                case PriorityOptions.StandardizedDataOC21:
                     return GetCmValue(e, "Classification.OmniClass.21.Number", "Classification.OmniClass.21.Description");
-                case PriorityOptions.OmniClass22:
+                case PriorityOptions.StandardizedDataOC22:
                     return GetCmValue(e, "Classification.OmniClass.22.Number", "Classification.OmniClass.22.Description");
-                case PriorityOptions.OmniClass23:
+                case PriorityOptions.StandardizedDataOC23:
                     return GetCmValue(e, "Classification.OmniClass.23.Number", "Classification.OmniClass.23.Description");
-                case PriorityOptions.OmniClass31:
+                case PriorityOptions.StandardizedDataUniformat:
                     return GetCmValue(e, "Classification.UniFormat.II.Number", "Classification.UniFormat.II.Description");
-                case PriorityOptions.UniformatCode:
+                case PriorityOptions.Keynote:
                     param = e.get_Parameter(BuiltInParameter.KEYNOTE_PARAM);
                     break;
-                case PriorityOptions.LeaveBlank:
+                case PriorityOptions.NA:
                     return CobieResources.DefaultText_NA;
-                case PriorityOptions.OmniClassNumberPlusDescription:
+                case PriorityOptions.OmniClass:
                     {
                         Parameter number = e.get_Parameter(BuiltInParameter.OMNICLASS_CODE);
                         Parameter title = e.get_Parameter(BuiltInParameter.OMNICLASS_DESCRIPTION);
@@ -460,9 +460,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
                         }
                         break;
                     }
-                case PriorityOptions.ClassificationNameByColumn:
+                case PriorityOptions.UniclassPr:
                     return GetCmValue(e, "Classification.Uniclass.Pr.Number", "Classification.Uniclass.Pr.Description");
-                case PriorityOptions.ClassificationNameByTable:
+                case PriorityOptions.UniclassEf:
                     return GetCmValue(e, "Classification.Uniclass.EF.Number", "Classification.Uniclass.EF.Description");
                 default:
                     throw new ArgumentOutOfRangeException(nameof(opt), opt, null);
@@ -798,25 +798,25 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
             FamilyParameter param = null;
             switch (opt)
             {
-                case PriorityOptions.OmniClassTableNumberPlusDescription:
+                case PriorityOptions.AssemblyCode_Uniformat:
                     param = famDoc.FamilyManager.get_Parameter(BuiltInParameter.UNIFORMAT_CODE);
                     break;
-                case PriorityOptions.UniformatIICodePlusDescription:
+                case PriorityOptions.StandardizedDataMasterformat:
                     return GetCmValue(e, "Classification.MasterFormat.Number", "Classification.MasterFormat.Description", famDoc);
-                case PriorityOptions.ClassificationSystemPlusCode:
+                case PriorityOptions.StandardizedDataOC21:
                     return GetCmValue(e, "Classification.OmniClass.21.Number", "Classification.OmniClass.21.Description", famDoc);
-                case PriorityOptions.OmniClass22:
+                case PriorityOptions.StandardizedDataOC22:
                     return GetCmValue(e, "Classification.OmniClass.22.Number", "Classification.OmniClass.22.Description", famDoc);
-                case PriorityOptions.OmniClass23:
+                case PriorityOptions.StandardizedDataOC23:
                     return GetCmValue(e, "Classification.OmniClass.23.Number", "Classification.OmniClass.23.Description", famDoc);
-                case PriorityOptions.OmniClass31:
+                case PriorityOptions.StandardizedDataUniformat:
                     return GetCmValue(e, "Classification.UniFormat.II.Number", "Classification.UniFormat.II.Description", famDoc);
-                case PriorityOptions.UniformatCode:
+                case PriorityOptions.Keynote:
                     param = famDoc.FamilyManager.get_Parameter(BuiltInParameter.KEYNOTE_PARAM);
                     break;
-                case PriorityOptions.LeaveBlank:
+                case PriorityOptions.NA:
                     return CobieResources.DefaultText_NA;
-                case PriorityOptions.OmniClassNumberPlusDescription:
+                case PriorityOptions.OmniClass:
                     {
                         FamilyParameter number = famDoc.FamilyManager.get_Parameter(BuiltInParameter.OMNICLASS_CODE);
                         FamilyParameter title = famDoc.FamilyManager.get_Parameter(BuiltInParameter.OMNICLASS_DESCRIPTION);
@@ -848,9 +848,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
                         }
                         break;
                     }
-                case PriorityOptions.ClassificationNameByColumn:
+                case PriorityOptions.UniclassPr:
                     return GetCmValue(e, "Classification.Uniclass.Pr.Number", "Classification.Uniclass.Pr.Description", famDoc);
-                case PriorityOptions.ClassificationNameByTable:
+                case PriorityOptions.UniclassEf:
                     return GetCmValue(e, "Classification.Uniclass.EF.Number", "Classification.Uniclass.EF.Description", famDoc);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(opt), opt, null);

@@ -6,13 +6,12 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Localization;
 using JALRANIX.DALTATRO.COBie.API.Services;
 using JALRANIX.DALTATRO.COBie.API.Services.Implementation;
 using JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation;
 using DALTATRO.Common.RevitAPI;
-using DALTATRO.Common.RevitAPI.Services.Implementation;
 
 namespace JALRANIX.DALTATRO.COBie.Revit.API;
 
@@ -99,7 +98,7 @@ public static bool ShouldElementExport(Element e, SettingManager settings, Param
 				}
 				else if (dataType.TypeId == SpecTypeId.Currency.TypeId)
 				{
-					val = GetConvertedUnit(UnitTypes.Money, p.AsDouble(), p.Element.Document, settings);
+					val = GetConvertedUnit(UnitTypes.Currency, p.AsDouble(), p.Element.Document, settings);
 				}
 				else
 				{
@@ -172,43 +171,43 @@ public static bool ShouldElementExport(Element e, SettingManager settings, Param
 			case UnitTypes.Area:
 				switch (settings.Area)
 				{
-					case AreaUnit.Sys:
+					case AreaUnit.Default:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, revDoc.GetUnits().GetFormatOptions(SpecTypeId.Area).GetUnitTypeId());
 						break;
-					case AreaUnit.Sqft:
+					case AreaUnit.SqFt:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.SquareFeet);
 						break;
-					case AreaUnit.Meters:
+					case AreaUnit.SqKm:
 						rtn = (UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.SquareMeters) / 1000000);
 						break;
-					case AreaUnit.SqMm:
+					case AreaUnit.SqMeter:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.SquareMeters);
 						break;
-					case AreaUnit.Acres:
+					case AreaUnit.SqMi:
 						rtn = (UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.SquareFeet) / 27878400);
 						break;
 				}
 				break;
-			case UnitTypes.Money:
+			case UnitTypes.Currency:
 				// Currency has no unit, so it passes through unchanged.
 				rtn = val;
 				break;
 			case UnitTypes.Linear:
 				switch (settings.Linear)
 				{
-					case LinearUnit.Sys:
+					case LinearUnit.Default:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, revDoc.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId());
 						break;
-					case LinearUnit.Feet:
+					case LinearUnit.Foot:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.Feet);
 						break;
-					case LinearUnit.Inches:
+					case LinearUnit.Inch:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.Inches);
 						break;
-					case LinearUnit.Meters:
+					case LinearUnit.meter:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.Meters);
 						break;
-					case LinearUnit.Millimeters:
+					case LinearUnit.mm:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.Millimeters);
 						break;
 				}
@@ -216,13 +215,13 @@ public static bool ShouldElementExport(Element e, SettingManager settings, Param
 			case UnitTypes.Volume:
 				switch (settings.Volume)
 				{
-					case VolumeUnit.Sys:
+					case VolumeUnit.Default:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, revDoc.GetUnits().GetFormatOptions(SpecTypeId.Volume).GetUnitTypeId());
 						break;
-					case VolumeUnit.Cuft:
+					case VolumeUnit.CubicFeet:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.CubicFeet);
 						break;
-					case VolumeUnit.Cum:
+					case VolumeUnit.CubicMeter:
 						rtn = UnitUtils.ConvertFromInternalUnits(val, UnitTypeId.CubicMeters);
 						break;
 				}

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 
 namespace JALRANIX.DALTATRO.Common.API
 {
@@ -15,7 +16,7 @@ namespace JALRANIX.DALTATRO.Common.API
             OnPropertyChanged(propName);
         }
 
-        protected void OnPropertyChanged(string propName)
+        protected void OnPropertyChanged([CallerMemberName] string propName = null)
         {
             // With no subscribers the event is null, so nothing is raised.
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propName));

@@ -16,7 +16,7 @@ public static class ParameterUtilities
     /// integers use the current culture, and strings may be null.
     /// </summary>
     [SuppressMessage("Globalization", "CA1305:Specify IFormatProvider", Justification = "Parameter value")]
-    public static string GetParameterValue(Parameter parameter)
+    public static string GetParameterValue(this Parameter parameter)
     {
         if (parameter == null)
             throw new ArgumentNullException(nameof(parameter));
@@ -40,7 +40,7 @@ public static class ParameterUtilities
     [SuppressMessage("Globalization", "CA1304:Specify CultureInfo", Justification = "Parameter value")]
     [SuppressMessage("Globalization", "CA1311:Specify a culture or use an invariant version", Justification = "Parameter value")]
     [SuppressMessage("Globalization", "CA1309:Use ordinal string comparison", Justification = "Parameter value")]
-    public static void SetParameter(Parameter parameter, string value)
+    public static void SetParameter(this Parameter parameter, string value)
     {
         if (parameter == null)
             throw new ArgumentNullException(nameof(parameter));

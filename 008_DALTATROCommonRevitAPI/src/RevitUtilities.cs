@@ -9,7 +9,7 @@ namespace DALTATRO.Common.RevitAPI;
 
 public static class RevitUtilities
 {
-    public static string GetRealSpatialElementName(SpatialElement element)
+    public static string GetRealSpatialElementName(this SpatialElement element)
     {
         if (element == null)
             throw new ArgumentNullException(nameof(element));
@@ -45,7 +45,7 @@ public static class RevitUtilities
         return new ElementId(id);
     }
 
-    public static List<Document> GetLinkedDocs(Document parentDoc)
+    public static List<Document> GetLinkedDocs(this Document parentDoc)
     {
         if (parentDoc == null)
             throw new ArgumentNullException(nameof(parentDoc));

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Data;
-using static JALRANIX.DALTATRO.COBie.API.DataModel.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 
 namespace JALRANIX.DALTATRO.COBie.API.DataModel
 {

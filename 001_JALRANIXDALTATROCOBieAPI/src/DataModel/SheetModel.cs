@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static JALRANIX.DALTATRO.COBie.API.DataModel.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 
 namespace JALRANIX.DALTATRO.COBie.API.DataModel
 {

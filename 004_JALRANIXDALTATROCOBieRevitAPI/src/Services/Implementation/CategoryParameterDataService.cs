@@ -1,6 +1,6 @@
 using JALRANIX.DALTATRO.COBie.API;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Services;
 using DALTATRO.Common.RevitAPI;
 using DALTATRO.Common.RevitAPI.Services.Implementation;
@@ -25,7 +25,7 @@ public class CategoryParameterDataService(Document doc, BuiltInCategoryService b
         // Here we make select the distinct sum of bip's from the mapping, and the supported version specific categories.
         // Subtracting the names that don't exist in COBie 2.4, as we don't care about them at the moment
         IEnumerable<BuiltInCategory> categories = parameterMappings.SelectMany(x => x.BICategories)
-            .Concat(_builtInCategoryService.GetVersionSpecificCategoriesForCOBie("COBie")).Distinct()
+            .Concat(_builtInCategoryService.GetVersionSpecificCategories("COBie")).Distinct()
             .Select(x => x.GetBuiltInCategoryObject())
             // Exclude categories not supported in COBie 2.4
             .Except([BuiltInCategory.OST_HVAC_Zones]);

@@ -1,6 +1,6 @@
 using JALRANIX.DALTATRO.COBie.API;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Services;
 using JALRANIX.DALTATRO.COBie.API.Services.Implementation;
 using DALTATRO.Common.RevitAPI.Services.Implementation;
@@ -33,7 +33,7 @@ public class DefaultSettingsService(Document doc, ICategoryDataService categoryD
         // The project's own parameters decide which embedded map is used, and the map's System is
         // set to match.
         bool usesToolkit = ProjectUsesToolkit(_doc);
-        ParameterSystems parameterSystem = usesToolkit ? ParameterSystems.Toolkit : ParameterSystems.COBie;
+        ParameterSystems parameterSystem = usesToolkit ? ParameterSystems.Toolkit : ParameterSystems.Extension;
         string xmlString = SharedData.GetXmlFromEmbeddedFile(usesToolkit ? typeof(SharedData).Namespace + ".Resources.ToolkitParameterMap.xml" : typeof(SharedData).Namespace + ".Resources.COBieParameterMap.xml");
         XmlDocument xDoc = new XmlDocument();
         xDoc.LoadXml(xmlString);

@@ -77,7 +77,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             // Only Types, System, Floor and Space mappings whose category list contains this
             // family's category are processed; a family in any other category gets no parameters.
             var ixPnMap = defaultParameterMap.Mappings.Where(x =>
-                (x.SheetType == Enums.CobieSheets.Types || x.SheetType == Enums.CobieSheets.System || x.SheetType == Enums.CobieSheets.Floor || x.SheetType == Enums.CobieSheets.Space)
+                (x.SheetType == Enums.CobieSheets.Type || x.SheetType == Enums.CobieSheets.System || x.SheetType == Enums.CobieSheets.Floor || x.SheetType == Enums.CobieSheets.Space)
                 && x.BICategories.Contains(doc.OwnerFamily.FamilyCategoryId.GetIdNumericValue()));
 
 
@@ -139,9 +139,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     IEnumerable<Autodesk.Revit.DB.FamilyType> types;
                     switch (fd.FieldSetting) //determine which types we need to fill.
                     {
-                        case Enums.FieldSettings.Ignore:
+                        case Enums.FieldSettings.None:
                             continue;
-                        case Enums.FieldSettings.Fill:
+                        case Enums.FieldSettings.Blank:
                             types = doc.FamilyManager.Types.Cast<Autodesk.Revit.DB.FamilyType>().Where(x =>
                             {
                                 switch (param.StorageType)
@@ -161,7 +161,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                 }
                             });
                             break;
-                        case Enums.FieldSettings.Overwrite:
+                        case Enums.FieldSettings.All:
                             types = doc.FamilyManager.Types.Cast<Autodesk.Revit.DB.FamilyType>();
                             break;
                         default:
@@ -285,7 +285,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     return typ.AsString(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_MANUFACTURER));
                 case Enums.ColumnTypes.ModelNumber:
                     return typ.AsString(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_MODEL));
-                case Enums.ColumnTypes.Cost:
+                case Enums.ColumnTypes.ReplacementCost:
                     // Cost is returned as a double, so it can only be written into a double
                     // parameter; a string parameter raises the mismatch error.
                     return typ.AsDouble(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_COST));

@@ -1,5 +1,5 @@
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Localization;
 using JALRANIX.DALTATRO.COBie.API.Services;
 using DALTATRO.Common.RevitAPI;
@@ -354,7 +354,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     {
                         // Custom uses the free-text override; any other standard writes its
                         // display value.
-                        var measureStd = settings.MeasurementStandard == MeasurementStandards.Custom
+                        var measureStd = settings.MeasurementStandard == MeasurementStandards.Other
                             ? settings.MeasurementOverride
                             : settings.MeasurementStandard.GetDisplayValue();
                         areaMeasurementParam.Set(measureStd);
@@ -390,27 +390,27 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             var uId = new ForgeTypeId();
             switch (settings.Linear)
             {
-                case LinearUnit.Model:
+                case LinearUnit.Default:
                 {
                     uId = doc.GetUnits().GetFormatOptions(SpecTypeId.Length).GetUnitTypeId();
                     break;
                 }
-                case LinearUnit.Feet:
+                case LinearUnit.Foot:
                 {
                     uId = UnitTypeId.Feet;
                     break;
                 }
-                case LinearUnit.Inches:
+                case LinearUnit.Inch:
                 {
                     uId = UnitTypeId.Inches;
                     break;
                 }
-                case LinearUnit.Millimeters:
+                case LinearUnit.mm:
                 {
                     uId = UnitTypeId.Millimeters;
                     break;
                 }
-                case LinearUnit.Meters:
+                case LinearUnit.meter:
                 {
                     uId = UnitTypeId.Meters;
                     break;
@@ -433,28 +433,28 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             var uId = new ForgeTypeId();
             switch (settings.Area)
             {
-                case AreaUnit.Model:
+                case AreaUnit.Default:
                 {
                     uId = doc.GetUnits().GetFormatOptions(SpecTypeId.Area).GetUnitTypeId();
                     break;
                 }
-                case AreaUnit.SquareFeet:
+                case AreaUnit.SqFt:
                 {
                     uId = UnitTypeId.SquareFeet;
                     break;
                 }
-                case AreaUnit.SquareKilometers:
+                case AreaUnit.SqKm:
                 {
                     // Written as a resource string, with no unit id looked up.
                     p.Set(CobieResources.Label_Unit_Area_SqKm);
                     return;
                 }
-                case AreaUnit.SquareMeters:
+                case AreaUnit.SqMeter:
                 {
                     uId = UnitTypeId.SquareMeters;
                     break;
                 }
-                case AreaUnit.SquareMiles:
+                case AreaUnit.SqMi:
                 {
                     p.Set(CobieResources.Label_Unit_Area_SqMile);
                     return;
@@ -482,12 +482,12 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     uId = UnitTypeId.CubicFeet;
                     break;
                 }
-                case VolumeUnit.CubicMeters:
+                case VolumeUnit.CubicMeter:
                 {
                     uId = UnitTypeId.CubicMeters;
                     break;
                 }
-                case VolumeUnit.Model:
+                case VolumeUnit.Default:
                 {
                     uId = doc.GetUnits().GetFormatOptions(SpecTypeId.Volume).GetUnitTypeId();
                     break;
@@ -609,7 +609,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
 
             switch (typ)
             {
-                case ScheduleTypes.ElectricalCircuitSchedule:
+                case ScheduleTypes.Circuits:
                 {
                     shouldImport = stgs.ElectricalCircuits;
                     scheduleName = @"COBie.System (Electrical Circuits)";
@@ -624,7 +624,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.FamilyComponentSchedule:
+                case ScheduleTypes.Component:
                 {
                     shouldImport = stgs.Families;
                     scheduleName = @"COBie.Component";
@@ -646,7 +646,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.FamilyComponentDoorSchedule:
+                case ScheduleTypes.Doors:
                 {
                     shouldImport = stgs.Doors;
                     scheduleName = @"COBie.Component (Doors)";
@@ -667,7 +667,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFamilyComponentDucts:
+                case ScheduleTypes.Ducts:
                 {
                     shouldImport = stgs.DuctSystems;
                     scheduleName = @"COBie.System (Duct Systems)";
@@ -682,7 +682,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFloorFromLevels:
+                case ScheduleTypes.Floor:
                 {
                     shouldImport = stgs.Levels;
                     scheduleName = @"COBie.Floor";
@@ -699,7 +699,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFamilyComponentPipes:
+                case ScheduleTypes.Pipes:
                 {
                     shouldImport = stgs.PipeSystems;
                     scheduleName = @"COBie.System (Piping Systems)";
@@ -714,7 +714,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFromRooms:
+                case ScheduleTypes.Rooms:
                 {
                     shouldImport = stgs.Rooms;
                     scheduleName = @"COBie.Space (Rooms)";
@@ -733,7 +733,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFromSpaces:
+                case ScheduleTypes.Spaces:
                 {
                     shouldImport = stgs.Spaces;
                     scheduleName = @"COBie.Space (Spaces)";
@@ -752,7 +752,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.SwitchSystemSchedule:
+                case ScheduleTypes.SwitchSystems:
                 {
                     shouldImport = stgs.SwitchSystems;
                     scheduleName = @"COBie.System (Switch Systems)";
@@ -767,7 +767,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.ImportFamilyTypes:
+                case ScheduleTypes.Types:
                 {
                     // Its column names use the Type prefix for the first four columns, unlike the
                     // other schedules.
@@ -811,7 +811,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     };
                     break;
                 }
-                case ScheduleTypes.FamilyComponentWindowSchedule:
+                case ScheduleTypes.Windows:
                 {
                     shouldImport = stgs.Windows;
                     scheduleName = @"COBie.Component (Windows)";
@@ -841,7 +841,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             // Outside the Revit parameter system, a schedule is skipped when any of its columns
             // has a custom mapping, since its template columns would point to the wrong
             // parameters.
-            if (map.System != ParameterSystems.Revit)
+            if (map.System != ParameterSystems.Custom)
                 return shouldImport && expectedColumns.FirstOrDefault(map.ParameterHasCustomMapping) == null;
 
             // With the Revit parameter system, only the settings flag decides.

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using DALTATRO.Common.RevitAPI;
-using DALTATRO.Common.API.Localization;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Localization;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
 using System.ComponentModel;
@@ -46,7 +45,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     case CobieSheets.Common:
                         switch (fd.FieldType)
                         {
-                            case ColumnTypes.Created_By:
+                            case ColumnTypes.CreatedBy:
                                 foreach (var item in GetElements(fd, Hierarchy.Instance, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.CreatedBy"))
                                 {
                                     SetElemParam(item, fd, "COBie.CreatedBy", fields.SelectedContact.EmailText, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
@@ -58,7 +57,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                     SetElemParam(item, fd, "COBie.Type.CreatedBy", fields.SelectedContact.EmailText, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 }
                                 break;
-                            case ColumnTypes.Created_On:
+                            case ColumnTypes.CreatedOn:
                                 foreach (var item in GetElements(fd, Hierarchy.Instance, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.CreatedOn"))
                                 {
                                     // The timestamp is taken per element, so elements updated
@@ -70,7 +69,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                     SetElemParam(item, fd, "COBie.Type.CreatedOn", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"), ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 }
                                 break;
-                            case ColumnTypes.ExternalIdentifier:
+                            case ColumnTypes.ExternalId:
                                 foreach (var item in GetElements(fd, Hierarchy.Instance, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.ExternalIdentifier"))
                                 {
                                     // The element id is used when that option is chosen, otherwise
@@ -92,7 +91,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                 // written back onto the project information element itself.
                                 SetElemParam(_doc.ProjectInformation, fd, "COBie.Facility.Name", _doc.ProjectInformation.BuildingName, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 break;
-                            case ColumnTypes.Project_Name:
+                            case ColumnTypes.ProjectName:
                                 SetElemParam(_doc.ProjectInformation, fd, "COBie.Facility.ProjectName", _doc.ProjectInformation.Name, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 break;
                         }
@@ -133,7 +132,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                     SetElemParam(item, fd, "COBie.Space.GrossArea", item.Area, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 }
                                 break;
-                            case ColumnTypes.Net_Area:
+                            case ColumnTypes.NetArea:
                                 foreach (var item in GetElements(fd, Hierarchy.Instance, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.Space.NetArea").OfType<SpatialElement>())
                                 {
                                     SetElemParam(item, fd, "COBie.Space.NetArea", item.Area, ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
@@ -168,13 +167,13 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                     SetElemParam(item, fd, "COBie.Type.Manufacturer", item.get_Parameter(BuiltInParameter.ALL_MODEL_MANUFACTURER)?.AsString(), ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 }
                                 break;
-                            case ColumnTypes.Model_Number:
+                            case ColumnTypes.ModelNumber:
                                 foreach (var item in GetElements(fd, Hierarchy.Type, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.Type.ModelNumber"))
                                 {
                                     SetElemParam(item, fd, "COBie.Type.ModelNumber", item.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL)?.AsString(), ref categoryErrors, ref parameterErrors, fields.SetBlankToNa, parameterMap);
                                 }
                                 break;
-                            case ColumnTypes.Replacement_Cost:
+                            case ColumnTypes.ReplacementCost:
                                 foreach (var item in GetElements(fd, Hierarchy.Type, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.Type.ReplacementCost"))
                                 {
                                     Parameter param = item.get_Parameter(BuiltInParameter.ALL_MODEL_COST);
@@ -240,9 +239,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                                 }
                                 break;
                             case ColumnTypes.Category:
-                                // When system categories come from the export lookup, nothing is
-                                // written to the model for this field.
-                                if (settings.SystemCategoryOption != SystemCategoryOptions.GetFromExportLookup)
+                                // When system categories are left blank, nothing is written to
+                                // the model for this field.
+                                if (settings.SystemCategoryOption != SystemCategoryOptions.LeaveBlank)
                                 {
                                     foreach (var item in GetElements(fd, Hierarchy.Instance, fields.COBieElementsOnly, fields.Ungroup, parameterMap, settings, "COBie.System.Category"))
                                     {
@@ -357,7 +356,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             // Blank-only filtering happens here only when a parameter name is passed; callers that
             // omit it still get the blank check later in SetElemParam, which reads the mapped
             // parameter itself.
-            if (string.IsNullOrEmpty(blankParamName) || fd.FieldSetting != FieldSettings.SetBlankOnly)
+            if (string.IsNullOrEmpty(blankParamName) || fd.FieldSetting != FieldSettings.Blank)
             {
                 // no target parameter was supplied, or the setting for the field is "overwrite all" so we do not care about parameter blanks
                 return elements.Where(x => x is not null);
@@ -429,7 +428,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
 
 
             // update logic is here - mainly handles the erase conditions
-            if (fd.FieldSetting == FieldSettings.SetBlankOnly)
+            if (fd.FieldSetting == FieldSettings.Blank)
             {
                 // if the field is set to only update fields where the parameter is blank, handle that here
                 if (param.StorageType == StorageType.Double && Math.Abs(param.AsDouble()) > 0.0001)

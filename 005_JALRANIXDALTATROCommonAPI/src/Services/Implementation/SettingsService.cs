@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using static JALRANIX.DALTATRO.Common.API.Enums;
+using JALRANIX.DALTATRO.Common.API.Enums;
 
 namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
 {
@@ -84,7 +84,7 @@ namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
                 },
             };
 
-            foreach( var dbType in Enum.GetValues(typeof(BuiltInDatabases)).Cast<BuiltInDatabases>() )
+            foreach( var dbType in Enum.GetValues(typeof(BuiltInDatabases)).Cast<BuiltInDatabases>().Distinct() )
             {
                 var dbSetting = allSettingsFromIni.FirstOrDefault(x => x.Section == _sectionNameStandardizedData && x.Parameter == dbType.ToString());
                 // Unlike the other flags this value is not lowercased before the FalseOptions
@@ -117,9 +117,10 @@ namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
             entriesToSave.AddRange(GetStandardEntries(settings.ModelChecker, _sectionNameModelChecker));
             entriesToSave.AddRange(GetStandardEntries(settings.EquipmentData, _sectionNameEquipmentData));
             entriesToSave.AddRange(GetStandardEntries(settings.RoomAndAreaSync, _sectionNameRoomAndAreaSync));
+            entriesToSave.AddRange(GetStandardEntries(settings.SharedParameters, _sectionNameSharedParameters));
 
             // Undefined is skipped because it is not a real database.
-            foreach( var dbType in Enum.GetValues(typeof(BuiltInDatabases)).Cast<BuiltInDatabases>().Where(x => x != BuiltInDatabases.Undefined) )
+            foreach( var dbType in Enum.GetValues(typeof(BuiltInDatabases)).Cast<BuiltInDatabases>().Distinct().Where(x => x != BuiltInDatabases.Undefined) )
                 entriesToSave.Add(new IniEntry(_sectionNameStandardizedData, dbType.ToString(), settings.StandardizedData.VisibleDatabases.Contains(dbType) ? "1" : "0"));
 
 

@@ -181,9 +181,9 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
         {
             if (doc.ParameterBindings.get_Item(parameter) is ElementBinding binding)
             {
-                // This returns true only when none of the given categories are in the existing
-                // binding. An empty set also returns true.
-                return categories.Cast<Category>().All(x => !binding.Categories.Contains(x));
+                // True when every given category is in the existing binding. An empty set also
+                // returns true.
+                return categories.Cast<Category>().All(x => binding.Categories.Contains(x));
             }
 
             return false;
