@@ -30,7 +30,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
         /// <param name="viewOpt">View Independent filter?</param>
         /// <returns>The list of elements</returns>
         public static List<Element> GetAllByCategory(BuiltInCategory cat, ObjectHeirarchy hierarchy, Document doc,
-                                                     bool invert, bool includeGrouped, ViewOption viewOpt)
+                                                     bool invert = false, bool includeGrouped = true, ViewOption viewOpt = ViewOption.Any)
         {
             if(doc == null) { throw new ArgumentNullException("doc"); }
             var fec = new FilteredElementCollector(doc).WherePasses(new ElementCategoryFilter(cat, invert));

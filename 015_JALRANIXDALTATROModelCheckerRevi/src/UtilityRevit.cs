@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using DALTATRO.Common.RevitAPI;
 using Autodesk.Revit.ApplicationServices;
@@ -20,7 +20,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
         public const string XsNameLastReport = "LastReport";
         public const string XsNameCheckData = "CheckData";
 
-        public static bool CheckConditionMatch(Element e, Filter flt, Document doc, bool hostParameter = false)
+        public static bool CheckConditionMatch(this Element e, Filter flt, Document doc, bool hostParameter = false)
         {
             if(e == null) { throw new ArgumentNullException("e"); }
             if(flt == null) { throw new ArgumentNullException("flt"); }
@@ -87,36 +87,36 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                     return p != null && Math.Round(double.Parse(csParml, CultureInfo.InvariantCulture), 5) >= Math.Round(double.Parse(flt.Value, CultureInfo.InvariantCulture), 5);
                 case Conditions.LessThanOrEqual:
                     return p != null && Math.Round(double.Parse(csParml, CultureInfo.InvariantCulture), 5) <= Math.Round(double.Parse(flt.Value, CultureInfo.InvariantCulture), 5);
-                case Conditions.Includes:
+                case Conditions.Contains:
                     if(p != null && flt.CaseInsensitive)
                     {
                         return CultureInfo.CurrentUICulture.CompareInfo.IndexOf(csParml, flt.Value, CompareOptions.IgnoreCase) >= 0;
                     }
                     return csParml.Contains(flt.Value);
-                case Conditions.DoesNotInclude:
+                case Conditions.NotContains:
                     if(p != null && flt.CaseInsensitive)
                     {
                         return CultureInfo.CurrentUICulture.CompareInfo.IndexOf(csParml, flt.Value, CompareOptions.IgnoreCase) < 0;
                     }
                     return !csParml.Contains(flt.Value);
-                case Conditions.ParameterExists:
+                case Conditions.IsDefined:
                     return (p != null && string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase))
                         || (p == null && string.Equals(flt.Value, "False", StringComparison.CurrentCultureIgnoreCase));
-                case Conditions.ParameterDoesNotExist:
+                case Conditions.IsNotDefined:
                     return (p == null && string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase))
                         || (p != null && string.Equals(flt.Value, "False", StringComparison.CurrentCultureIgnoreCase));
-                case Conditions.HasValue:
+                case Conditions.IsNotNullOrEmpty:
                     if(string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase))
                     { return p != null && p.HasValue && !string.IsNullOrEmpty(GetParamValue(p, false, false, doc)); }
                     return p == null || p.HasValue == false || string.IsNullOrEmpty(GetParamValue(p, false, false, doc));
-                case Conditions.HasNoValue:
+                case Conditions.IsNullOrEmpty:
                     if(string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase))
                     { return p == null || p.HasValue == false || string.IsNullOrEmpty(GetParamValue(p, false, false, doc)); }
                     return p != null && p.HasValue && !string.IsNullOrEmpty(GetParamValue(p, false, false, doc));
-                case Conditions.IsExact:
-                case Conditions.DoesNotIsExact:
+                case Conditions.Matches:
+                case Conditions.NotMatches:
                     var regex = new Regex(flt.Value);
-                    if(p != null && flt.Condition == Conditions.IsExact)
+                    if(p != null && flt.Condition == Conditions.Matches)
                     {
                         return regex.IsMatch(csParml);
                     }
@@ -136,7 +136,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
             }
         }
 
-        public static string GetApiParameterValue(Element e, string apiProperty)
+        public static string GetApiParameterValue(this Element e, string apiProperty)
         {
             if(e == null) { throw new ArgumentNullException("e"); }
             if(apiProperty == null) { throw new ArgumentNullException("apiProperty"); }
@@ -176,7 +176,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
             }
         }
 
-        public static string GetParamValue(Element e, string paramName, bool getElemNameForIdParams, bool returnValueStringIfAvailable, Document doc = null)
+        public static string GetParamValue(this Element e, string paramName, bool getElemNameForIdParams, bool returnValueStringIfAvailable, Document doc = null)
         {
             if(e == null) { throw new ArgumentNullException("e"); }
             if(paramName == null) { throw new ArgumentNullException("paramName"); }
@@ -223,7 +223,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
             return c.Id.GetIdNumericValue().GetBuiltInCategoryObject() == bic;
         }
 
-        public static string GetElementDisplayName(Element e)
+        public static string GetElementDisplayName(this Element e)
         {
             if(e == null) { throw new ArgumentNullException("e"); }
             if(e.Category == null) { return e.Name; } // special case for subelements

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
-using JALRANIX.DALTATRO.ModelChecker.API.SharedData;
+using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 

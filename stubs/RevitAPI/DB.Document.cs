@@ -185,13 +185,15 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        /// <summary>Stand-in: adds a user category (positive id), or a subcategory when a parent is given.</summary>
+        /// <summary>Stand-in: adds a top-level user category such as an import's (positive id), or a subcategory when a parent is given.</summary>
         public Category NewCategory(string name, Category parent = null, CategoryType type = CategoryType.Model)
         {
             var cat = new Category(_document, new ElementId(++_nextUserId), name) { Parent = parent, CategoryType = type };
             if (parent == null) _top.Add(cat); else parent.SubCategoryList.Add(cat);
             return cat;
         }
+
+        public Category NewSubcategory(Category parentCategory, string name) => NewCategory(name, parentCategory, parentCategory.CategoryType);
 
         internal IEnumerable<Category> AllCategories() => _top.Concat(_top.SelectMany(x => x.SubCategoryList));
 
@@ -226,12 +228,12 @@ namespace Autodesk.Revit.DB
         public bool IsVisibleInUI { get; set; } = true;
         public bool IsTagCategory { get; set; }
         public bool CanAddSubcategory { get; set; } = true;
-        public BuiltInCategory BuiltInCategory => Id.Value < 0 ? (BuiltInCategory)(int)Id.Value : BuiltInCategory.INVALID;
+        public BuiltInCategory BuiltInCategory => Id.Value < 0 ? (BuiltInCategory)Id.Value : BuiltInCategory.INVALID;
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
         public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item(categoryId);
         public static bool IsBuiltInCategoryValid(BuiltInCategory builtInCategory) => builtInCategory != BuiltInCategory.INVALID && Enum.IsDefined(typeof(BuiltInCategory), builtInCategory);
-        public static bool IsBuiltInCategory(ElementId categoryId) => categoryId.Value < 0 && Enum.IsDefined(typeof(BuiltInCategory), (int)categoryId.Value);
+        public static bool IsBuiltInCategory(ElementId categoryId) => categoryId.Value < 0 && Enum.IsDefined(typeof(BuiltInCategory), categoryId.Value);
 
         public override string ToString() => Name;
     }

@@ -2,7 +2,8 @@
 namespace Autodesk.Revit.DB
 {
     // Members named by the code, plus one member for each raw number the code casts to the enum (their names follow the host's list as well as known).
-    public enum BuiltInCategory
+    // 64-bit, like element ids: the code passes long ids to Enum.IsDefined on this enum and on BuiltInParameter.
+    public enum BuiltInCategory : long
     {
         INVALID = -1,
         OST_Walls = -2000011,
@@ -126,7 +127,7 @@ namespace Autodesk.Revit.DB
         OST_StructConnections = -2009030,
     }
 
-    public enum BuiltInParameter
+    public enum BuiltInParameter : long
     {
         INVALID = -1,
         ALL_MODEL_TYPE_COMMENTS = -1010103,

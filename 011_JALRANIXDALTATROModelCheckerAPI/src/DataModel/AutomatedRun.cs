@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 
 namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
 {

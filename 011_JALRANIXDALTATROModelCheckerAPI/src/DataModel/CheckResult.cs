@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Data;
 using JALRANIX.DALTATRO.Common.API;
 using JALRANIX.DALTATRO.Common.API.Localization;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using CheckTypes = JALRANIX.DALTATRO.ModelChecker.API.Enums.CheckTypes;
 using CheckResults = JALRANIX.DALTATRO.ModelChecker.API.Enums.CheckResults;
@@ -21,7 +21,8 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
     {
         #region Constants and Fields
 
-        private readonly CollectionViewSource _itemsSource;
+        private CollectionViewSource _itemsSource;
+        private bool _viewMade;
         private readonly Check _hostCheck;
         private bool _showCountColumn;
         private bool _showValues;
@@ -70,7 +71,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
 
                 // Toggling the count column rebuilds the sort order, since the count becomes the
                 // primary sort key.
-                UpdateSortDescriptions();
+                if (_viewMade) UpdateSortDescriptions();
             }
         }
 
@@ -87,7 +88,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
                 _valueSort = value;
                 OnPropertyChanged(nameof(ValueSorting));
 
-                UpdateSortDescriptions();
+                if (_viewMade) UpdateSortDescriptions();
             }
         }
 
@@ -114,7 +115,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
                 _listMode = value;
                 OnPropertyChanged(nameof(NonCountedItemsListMode));
 
-                UpdateSortDescriptions();
+                if (_viewMade) UpdateSortDescriptions();
             }
         }
 
@@ -220,7 +221,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
             }
         }
 
-        public ICollectionView ListItemsView => _itemsSource.View;
+        public ICollectionView ListItemsView => GetItemsView();
 
         public string FailureMessage => _hostCheck.FailureMessage;
 
@@ -254,10 +255,8 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
         public CheckResult(Check check)
         {
             ListItems = new ObservableCollection<ElementData>();
-            _itemsSource = new CollectionViewSource { Source = ListItems };
-            // Sort order is set before the host check is assigned; UpdateSortDescriptions does not
-            // touch the host, so this order is allowed.
-            UpdateSortDescriptions();
+            // The sorted view is made on first use (ListItemsView), so a result can be built and
+            // read where WPF is not loaded.
 
             _hostCheck = check ?? throw new ArgumentNullException(nameof(check));
 
@@ -294,6 +293,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
                 default:
                     throw new ArgumentOutOfRangeException();
             }
+        }
+
+        private ICollectionView GetItemsView()
+        {
+            if (_itemsSource == null)
+            {
+                _itemsSource = new CollectionViewSource { Source = ListItems };
+                _viewMade = true;
+                UpdateSortDescriptions();
+            }
+            return _itemsSource.View;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services
     /// <summary>
     /// Converts run state to and from its stored text.
     /// </summary>
-    internal interface IRunStateTranslator
+    public interface IRunStateTranslator
     {
         RunState GetRunStateFromStorage(string storageValue);
 

@@ -1,7 +1,7 @@
 using System.IO;
 using System.Xml;
 using System.Linq;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 
 namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation

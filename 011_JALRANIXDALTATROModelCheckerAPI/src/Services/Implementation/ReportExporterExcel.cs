@@ -170,7 +170,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                                 // OfType drops items of the other kind. In a mixed run the CAD
                                 // items are never written, because the sheet follows the run-wide
                                 // mode.
-                                foreach (ElementDataRevit item in check.CheckResult.ListItemsView.OfType<ElementDataRevit>())
+                                foreach (ElementDataRevit item in check.CheckResult.GetSortedItems().OfType<ElementDataRevit>())
                                 {
                                     wsElements.Cells[rowElements, 1].Value = check.Id.ToString();
                                     wsElements.Cells[rowElements, 2].Value = item.ID.ToString();
@@ -190,7 +190,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                             }
                             else
                             {
-                                foreach (ElementDataCad item in check.CheckResult.ListItemsView.OfType<ElementDataCad>())
+                                foreach (ElementDataCad item in check.CheckResult.GetSortedItems().OfType<ElementDataCad>())
                                 {
                                     wsElements.Cells[rowElements, 1].Value = check.Id.ToString();
                                     wsElements.Cells[rowElements, 2].Value = item.FileName;

@@ -10,7 +10,7 @@ using System.Security;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.Common.API;
 using JALRANIX.DALTATRO.Common.API.Localization;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 
 namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
 {

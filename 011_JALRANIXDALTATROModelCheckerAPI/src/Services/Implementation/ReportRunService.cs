@@ -1,5 +1,4 @@
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-using JALRANIX.DALTATRO.ModelChecker.API.Services.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -9,7 +9,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
     /// names written here are the ones read back, so renaming one side breaks round-tripping of
     /// stored values.
     /// </summary>
-    internal class RunStateTranslatorXml : IRunStateTranslator
+    public class RunStateTranslatorXml : IRunStateTranslator
     {
         public DataModel.RunState GetRunStateFromStorage(string storageValue)
         {

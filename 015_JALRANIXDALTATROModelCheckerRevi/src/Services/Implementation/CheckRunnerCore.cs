@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using Autodesk.Revit.DB;
@@ -42,7 +42,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             // Any check type other than CustomRevit goes to the prebuilt dispatcher. An unknown
             // type therefore surfaces there as ArgumentOutOfRangeException.
-            if (ck.CheckType == CheckTypes.CustomRevit) RunCustomCheck(ck);
+            if (ck.CheckType == CheckTypes.Custom) RunCustomCheck(ck);
             else RunPreBuiltCheck(ck);
         }
 
@@ -59,19 +59,19 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             // element. An unknown condition throws.
             switch (ck.ResultCondition)
             {
-                case ResultConditions.OnNone:
+                case ResultConditions.FailNoElements:
                     if (elems.Count == 0)
                     {
                         ck.CheckResult.ListItems.Add(new ElementDataRevit());
                     }
                     break;
-                case ResultConditions.OnAll:
+                case ResultConditions.FailMatchingElements:
                     foreach (var e in elems)
                     {
                         ck.CheckResult.ListItems.Add(GetRevitElementData(e));
                     }
                     break;
-                case ResultConditions.OnAny:
+                case ResultConditions.CountOnly:
                     // The summary item uses the invalid element id and cannot be shown in the
                     // tree, since it stands for no single element.
                     ck.CheckResult.ListItems.Add(new ElementDataRevit
@@ -82,7 +82,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                         ItemsCount = elems.Count
                     });
                     break;
-                case ResultConditions.OnEach:
+                case ResultConditions.CountAndList:
                     foreach (var e in elems)
                     {
                         ck.CheckResult.ListItems.Add(GetRevitElementData(e));
@@ -103,7 +103,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
 
             switch (ck.CheckType)
             {
-                case CheckTypes.AreaSchemes:
+                case CheckTypes.AreaSpaceSchemes:
                     _settingsChecks.AreaSchemes(ck);
                     break;
                 case CheckTypes.DesignOptions:
@@ -124,19 +124,19 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 case CheckTypes.RasterImages:
                     _linkChecks.RasterImages(ck);
                     break;
-                case CheckTypes.Purge:
+                case CheckTypes.UnusedElements:
                     _generalChecks.Purge(ck);
                     break;
                 case CheckTypes.ViewsNotOnSheets:
                     _viewsChecks.ViewsNotOnSheets(ck);
                     break;
-                case CheckTypes.ViewsHiddenElements:
+                case CheckTypes.ViewsWithHiddenElements:
                     _viewsChecks.ViewsHiddenElements(ck);
                     break;
-                case CheckTypes.ComputedValues:
+                case CheckTypes.VolumeComputations:
                     _settingsChecks.AreaComputation(ck);
                     break;
-                case CheckTypes.Warnings:
+                case CheckTypes.WarningCount:
                     _generalChecks.Warnings(ck);
                     break;
                 case CheckTypes.Worksets:
@@ -148,7 +148,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 case CheckTypes.FileName:
                     _generalChecks.FileName(ck);
                     break;
-                case CheckTypes.LinkedCAD:
+                case CheckTypes.LinkedCad:
                     _linkChecks.LinkedCad(ck);
                     break;
                 case CheckTypes.PinnedLinks:
@@ -157,10 +157,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 case CheckTypes.LinkMethod:
                     _linkChecks.LinkMethod(ck);
                     break;
-                case CheckTypes.BrowserOrg:
+                case CheckTypes.BrowserOrganization:
                     _settingsChecks.BrowserOrganization(ck);
                     break;
-                case CheckTypes.Phasing:
+                case CheckTypes.PhaseElements:
                     _generalChecks.PhaseElements(ck);
                     break;
                 case CheckTypes.Keynotes:
@@ -172,10 +172,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 case CheckTypes.RevitVersion:
                     _generalChecks.RevitVersion(ck);
                     break;
-                case CheckTypes.SharedParameterFile:
+                case CheckTypes.SharedParametersFile:
                     _generalChecks.SharedParametersFile(ck);
                     break;
-                case CheckTypes.ProjectLocation:
+                case CheckTypes.ProjectCoordinates:
                     _settingsChecks.ProjectCoordinates(ck);
                     break;
                 case CheckTypes.ImportedSkp:
@@ -206,14 +206,14 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                     return _revitFilterService.GetDesignOptionFilter(flt);
                 case Categories.Family:
                     return _revitFilterService.GetFamilyFilter(flt);
-                case Categories.FamilyType:
+                case Categories.TypeOrInstance:
                     return _revitFilterService.GetTypeOrInstanceFilter(flt);
                 case Categories.Level:
                     return _revitFilterService.GetLevelFilter(flt);
                 case Categories.Room:
                 case Categories.Space:
                 case Categories.Parameter:
-                case Categories.Api:
+                case Categories.APIType:
                 case Categories.Redundancy:
                 case Categories.Name:
                     return null;
@@ -223,7 +223,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                     return _revitFilterService.GetPhaseFilter(flt);
                 case Categories.PhaseStatus:
                     return _revitFilterService.GetPhaseStatusFilter(flt);
-                case Categories.StructualType:
+                case Categories.StructuralType:
                     return _revitFilterService.GetStructuralTypeFilter(flt);
                 case Categories.Type:
                     return _revitFilterService.GetApiTypeFilter(flt);
@@ -345,7 +345,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                         ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_FilterApplyFailed, MCResources.Warning_FilterTypeParameter) + "\\r\\n\\r\\n" + exParamFilter;
 
                     // API Filters
-                    if (!ProcessAPIFilter(ref revitTempResult, sg.Filters.Where(x => x.Category == Categories.Api && x.Condition != Conditions.Duplicated)))
+                    if (!ProcessAPIFilter(ref revitTempResult, sg.Filters.Where(x => x.Category == Categories.APIType && x.Condition != Conditions.Duplicated)))
                         ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_FilterApplyFailed, MCResources.Label_ApiParameter);
 
                     // Spatial Element Filter
@@ -581,20 +581,20 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                     switch (f.Condition)
                     {
                         case Conditions.Equals:
-                        case Conditions.DoesNotEqual:
-                            invertFilter = f.Condition == Conditions.DoesNotEqual;
+                        case Conditions.NotEquals:
+                            invertFilter = f.Condition == Conditions.NotEquals;
                             // The case-insensitive comparison uses the current culture, so results
                             // can differ between user locales.
                             matchingElems = tempElems.Where(x => f.CaseInsensitive ? x.Name.Equals(f.Value, StringComparison.CurrentCultureIgnoreCase) : x.Name == f.Value);
                             break;
                         case Conditions.Contains:
-                        case Conditions.DoesNotContain:
-                            invertFilter = f.Condition == Conditions.DoesNotContain;
+                        case Conditions.NotContains:
+                            invertFilter = f.Condition == Conditions.NotContains;
                             matchingElems = tempElems.Where(x => f.CaseInsensitive ? CultureInfo.CurrentUICulture.CompareInfo.IndexOf(x.Name, f.Value, CompareOptions.IgnoreCase) >= 0 : x.Name.Contains(f.Value));
                             break;
                         case Conditions.Matches:
-                        case Conditions.DoesNotMatch:
-                            invertFilter = f.Condition == Conditions.DoesNotMatch;
+                        case Conditions.NotMatches:
+                            invertFilter = f.Condition == Conditions.NotMatches;
                             // Matches ignores CaseInsensitive and builds a new Regex for every
                             // element. An invalid pattern throws and is reported as a failed
                             // filter.
@@ -831,7 +831,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                             : elemVal == flt.Value))
                                         spatialTempResult.Add(e);
                                     break;
-                                case Conditions.DoesNotEqual:
+                                case Conditions.NotEquals:
                                     if (spatialElement == null || (flt.CaseInsensitive
                                             ? !elemVal.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase)
                                             : elemVal != flt.Value))
@@ -844,7 +844,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                             : elemVal.Contains(flt.Value)))
                                         spatialTempResult.Add(e);
                                     break;
-                                case Conditions.DoesNotContain:
+                                case Conditions.NotContains:
                                     if (spatialElement == null || (flt.CaseInsensitive
                                             ? CultureInfo.CurrentUICulture.CompareInfo.IndexOf(elemVal, flt.Value,
                                                   CompareOptions.IgnoreCase) < 0
@@ -865,11 +865,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                         spatialTempResult.Add(e);
                                     break;
                                 case Conditions.Matches:
-                                case Conditions.DoesNotMatch:
+                                case Conditions.NotMatches:
                                     var regexObj = new Regex(flt.Value);
                                     // An element with no room or space counts as DoesNotMatch and
                                     // never as Matches.
-                                    if (spatialElement == null ? flt.Condition == Conditions.DoesNotMatch : (flt.Condition == Conditions.Matches ? regexObj.IsMatch(elemVal) : !regexObj.IsMatch(elemVal)))
+                                    if (spatialElement == null ? flt.Condition == Conditions.NotMatches : (flt.Condition == Conditions.Matches ? regexObj.IsMatch(elemVal) : !regexObj.IsMatch(elemVal)))
                                     {
                                         spatialTempResult.Add(e);
                                     }
@@ -888,7 +888,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                 case Conditions.Equals when (flt.Value == "True" && spatialElement != null) || (flt.Value == "False" && spatialElement == null):
                                     spatialTempResult.Add(e);
                                     break;
-                                case Conditions.DoesNotEqual:
+                                case Conditions.NotEquals:
                                     if ((flt.Value == "True" && spatialElement == null) || (flt.Value == "False" && spatialElement != null))
                                         spatialTempResult.Add(e);
                                     break;
@@ -946,16 +946,16 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                     APITempResult.Add(e);
                                 }
                                 break;
-                            case Conditions.DoesNotEqual:
+                            case Conditions.NotEquals:
                                 if (prop == null || (flt.CaseInsensitive ? !val.ToString().Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) : val.ToString() != flt.Value))
                                 {
                                     APITempResult.Add(e);
                                 }
                                 break;
                             case Conditions.GreaterThan:
-                            case Conditions.GreaterThanOrEqualTo:
+                            case Conditions.GreaterThanOrEqual:
                             case Conditions.LessThan:
-                            case Conditions.LessThanOrEqualTo:
+                            case Conditions.LessThanOrEqual:
                                 // Numeric conditions apply only when the property value is a
                                 // double. Strings and ints never pass, and the filter value is
                                 // parsed with the invariant culture, so "2.5" parses but "2,5"
@@ -978,13 +978,13 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                                     APITempResult.Add(e);
                                                 }
                                                 break;
-                                            case Conditions.GreaterThanOrEqualTo:
+                                            case Conditions.GreaterThanOrEqual:
                                                 if (elemVal >= filterVal)
                                                 {
                                                     APITempResult.Add(e);
                                                 }
                                                 break;
-                                            case Conditions.LessThanOrEqualTo:
+                                            case Conditions.LessThanOrEqual:
                                                 if (elemVal <= filterVal)
                                                 {
                                                     APITempResult.Add(e);
@@ -1000,7 +1000,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                                     APITempResult.Add(e);
                                 }
                                 break;
-                            case Conditions.DoesNotContain:
+                            case Conditions.NotContains:
                                 if (prop != null && (val == null || (flt.CaseInsensitive ? CultureInfo.CurrentUICulture.CompareInfo.IndexOf(val.ToString(), flt.Value, CompareOptions.IgnoreCase) < 0 : !val.ToString().Contains(flt.Value))))
                                 {
                                     APITempResult.Add(e);
@@ -1015,14 +1015,14 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                             case Conditions.IsNotDefined when (prop == null && string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase)) || (prop != null && string.Equals(flt.Value, "False", StringComparison.CurrentCultureIgnoreCase)):
                                 APITempResult.Add(e);
                                 break;
-                            case Conditions.HasValue when prop != null && string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrEmpty(val?.ToString()):
+                            case Conditions.IsNotNullOrEmpty when prop != null && string.Equals(flt.Value, "True", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrEmpty(val?.ToString()):
                             // HasValue "False" does not require the property to exist, so elements
                             // without it also pass.
-                            case Conditions.HasValue when string.Equals(flt.Value, "False", StringComparison.CurrentCultureIgnoreCase) && string.IsNullOrEmpty(val?.ToString()):
+                            case Conditions.IsNotNullOrEmpty when string.Equals(flt.Value, "False", StringComparison.CurrentCultureIgnoreCase) && string.IsNullOrEmpty(val?.ToString()):
                                 APITempResult.Add(e);
                                 break;
                             case Conditions.Matches:
-                            case Conditions.DoesNotMatch:
+                            case Conditions.NotMatches:
                                 // The prop check only limits Matches. DoesNotMatch is evaluated
                                 // whenever val is not null, including values that came from the
                                 // getter fallback.
@@ -1068,7 +1068,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                             }
                             break;
 
-                        case Categories.Api:
+                        case Categories.APIType:
                             foreach (var gr in elems.GroupBy(x => x.GetApiParameterValue(flt.Property)).Where(x => !string.IsNullOrEmpty(x.Key) && x.Count() > 1))
                             {
                                 result.AddRange(gr);

@@ -8,12 +8,12 @@ using JALRANIX.DALTATRO.Common.API.Services;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel.PrebuiltChecks;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Events;
-using JALRANIX.DALTATRO.ModelChecker.API.SharedData;
+using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
 using DALTATRO.Common.RevitAPI;
 
 namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
@@ -33,7 +33,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Display;
+                ck.ResultCondition = ResultConditions.CountOnly;
 
                 var analysisPath = _doc.PathName;
                 Log.AddLine("Document path is " + analysisPath);
@@ -95,7 +95,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Display;
+                ck.ResultCondition = ResultConditions.CountOnly;
                 // An empty exclusion set means every unused element is counted, and only the total
                 // is reported.
                 var unusedItems = _doc.GetUnusedElements(new HashSet<ElementId>()).ToList();
@@ -127,7 +127,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 }
 
                 // ShowList lists one row per warning; otherwise a single row carries the count.
-                ck.ResultCondition = options.ShowList ? ResultConditions.Report : ResultConditions.Display;
+                ck.ResultCondition = options.ShowList ? ResultConditions.CountAndList : ResultConditions.CountOnly;
                 var foundWarnings = _doc.GetWarnings();
                 if (options.ShowList)
                 {
@@ -202,7 +202,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Report;
+                ck.ResultCondition = ResultConditions.CountAndList;
                 foreach (var phase in new FilteredElementCollector(_doc).OfClass(typeof(Phase)).Cast<Phase>())
                 {
                     // Counts only elements created in each phase, not those existing or demolished
@@ -232,7 +232,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Report;
+                ck.ResultCondition = ResultConditions.CountAndList;
                 var types = new FilteredElementCollector(_doc).WhereElementIsElementType().ToElements();
                 // Types are grouped by keynote text; types with no keynote are left out, and each
                 // row counts the types sharing that keynote.
@@ -260,7 +260,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Display;
+                ck.ResultCondition = ResultConditions.CountOnly;
                 ck.CheckResult.ResultCustomValue = _doc.Application.VersionName + ' ' + _doc.Application.VersionBuild;
             }
             catch (Exception e)
@@ -274,7 +274,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = ResultConditions.Display;
+                ck.ResultCondition = ResultConditions.CountOnly;
                 ck.CheckResult.ResultCustomValue = _doc.Application.SharedParametersFilename;
             }
             catch (Exception e)
@@ -289,7 +289,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             try
             {
                 double totalKB = 0;
-                ck.ResultCondition = ResultConditions.Report;
+                ck.ResultCondition = ResultConditions.CountAndList;
                 var families = new Dictionary<Family, double>();
                 // Only editable families can be opened with EditFamily; the others are never
                 // measured.

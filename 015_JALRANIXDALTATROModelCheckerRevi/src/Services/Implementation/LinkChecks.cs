@@ -1,7 +1,7 @@
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
-using JALRANIX.DALTATRO.ModelChecker.API.SharedData;
+using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
 using DALTATRO.Common.RevitAPI;
 using Autodesk.Revit.DB;
 
@@ -35,7 +35,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 // Failed is set before any element is read, so an empty model and a thrown
                 // exception both leave the check marked Failed; whatever consumes the result has
                 // to tell them apart from the item list or ErrorMessage.
-                ck.ResultCondition = API.Enums.ResultConditions.Failed;
+                ck.ResultCondition = ModelChecker.API.Enums.ResultConditions.FailMatchingElements;
 
                 // Only instances are listed, so an image type left in the model with no placed
                 // instance produces no item.
@@ -71,7 +71,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = API.Enums.ResultConditions.Failed;
+                ck.ResultCondition = ModelChecker.API.Enums.ResultConditions.FailMatchingElements;
                 // This collects link types rather than placed instances, so each CAD file is
                 // listed once however many times it is placed, and a type with no instances is
                 // still listed.
@@ -105,7 +105,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = API.Enums.ResultConditions.Failed;
+                ck.ResultCondition = ModelChecker.API.Enums.ResultConditions.FailMatchingElements;
                 ElementMulticlassFilter filter = new ElementMulticlassFilter(new List<Type>() { typeof(RevitLinkInstance), typeof(ImportInstance) });
                 // A Revit link is listed whenever it is unpinned, but an import instance is listed
                 // only when its type is a CADLinkType; an instance whose type lookup returns null
@@ -142,7 +142,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = API.Enums.ResultConditions.Failed;
+                ck.ResultCondition = ModelChecker.API.Enums.ResultConditions.FailMatchingElements;
                 // Attachment method is a property of the link type, so there is one item per
                 // linked model type and not one per placed instance.
                 IEnumerable<RevitLinkType> links = new FilteredElementCollector(_doc).OfClass(typeof(RevitLinkType)).Cast<RevitLinkType>();
@@ -184,7 +184,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
         {
             try
             {
-                ck.ResultCondition = API.Enums.ResultConditions.Failed;
+                ck.ResultCondition = ModelChecker.API.Enums.ResultConditions.FailMatchingElements;
 
                 List<ImportInstance> imports = new FilteredElementCollector(_doc).OfClass(typeof(ImportInstance)).Cast<ImportInstance>().Where(x =>
                 {

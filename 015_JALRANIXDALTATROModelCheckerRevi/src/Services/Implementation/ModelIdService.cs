@@ -6,7 +6,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
     /// <summary>
     /// id service based on revit document guid
     /// </summary>
-    internal class ModelIdService : IModelIdService
+    public class ModelIdService : IModelIdService
     {
         private readonly Document _doc;
 

@@ -7,7 +7,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
     using global::DALTATRO.Common.RevitAPI;
     using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
     using JALRANIX.DALTATRO.ModelChecker.API.DataModel.PrebuiltChecks;
-    using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+    using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
     using JALRANIX.DALTATRO.ModelChecker.API.Localization;
     using JALRANIX.DALTATRO.ModelChecker.API.Services;
     using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
@@ -93,7 +93,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in design options: {e}", category: nameof(DesignOptions));
+                Log.AddLine($"Exception in design options: {e}", callerMember: nameof(DesignOptions));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_DesignOptionsFailed, e);
             }
          
@@ -200,7 +200,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in browser organization: {e}", category: nameof(BrowserOrganization));
+                Log.AddLine($"Exception in browser organization: {e}", callerMember: nameof(BrowserOrganization));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_BrowserOrganizationFailed, e);
             }
           
@@ -259,7 +259,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in project coordinates: {e}", category: nameof(ProjectCoordinates));
+                Log.AddLine($"Exception in project coordinates: {e}", callerMember: nameof(ProjectCoordinates));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_ProjectCoordinatesFailed, e);
             }
         }
@@ -281,7 +281,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 }
                 catch (Exception e)
                 {
-                    Log.AddLine($"Exception getting top category: {e}", category: nameof(GetTopCategory));
+                    Log.AddLine($"Exception getting top category: {e}", callerMember: nameof(GetTopCategory));
                     return BuiltInCategory.INVALID;
                 }
             }

@@ -5,7 +5,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
     using Autodesk.Revit.DB;
     using global::DALTATRO.Common.RevitAPI;
     using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-    using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+    using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
     using JALRANIX.DALTATRO.ModelChecker.API.Localization;
     using JALRANIX.DALTATRO.ModelChecker.API.Services;
     using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
@@ -44,7 +44,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in views on sheets: {e}", category: nameof(ViewsNotOnSheets));
+                Log.AddLine($"Exception in views on sheets: {e}", callerMember: nameof(ViewsNotOnSheets));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_ViewsOnSheetsFailed, e);
             }
         }
@@ -85,7 +85,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in views hidden elements: {e}", category: nameof(ViewsHiddenElements));
+                Log.AddLine($"Exception in views hidden elements: {e}", callerMember: nameof(ViewsHiddenElements));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_ViewsHiddenElementsFailed, e);
             }
         }
@@ -112,7 +112,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception e)
             {
-                Log.AddLine($"Exception in legends: {e}", category: nameof(Legends));
+                Log.AddLine($"Exception in legends: {e}", callerMember: nameof(Legends));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_LegendsFailed, e);
             }
         }

@@ -4,7 +4,7 @@ using DALTATRO.Common.RevitAPI;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel.PrebuiltChecks;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using Autodesk.Revit.DB;
@@ -60,7 +60,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception exc)
             {
-                SharedData.Log.AddLine($"Exception in worksets: {exc}", callerName: nameof(Worksets));
+                SharedData.Log.AddLine($"Exception in worksets: {exc}", callerMember: nameof(Worksets));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_CheckWorksetsFailed, exc);
             }
         }
@@ -112,7 +112,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             }
             catch (Exception exc)
             {
-                SharedData.Log.AddLine($"Exception in workset placement: {exc}", callerName: nameof(WorksetPlacement));
+                SharedData.Log.AddLine($"Exception in workset placement: {exc}", callerMember: nameof(WorksetPlacement));
                 ck.CheckResult.ErrorMessage = string.Format(MCResources.Warning_WorksetPlacementFailed, exc);
             }
         }
