@@ -1,7 +1,7 @@
 using JALRANIX.DALTATRO.StandardizedData.API.DataModel;
-using Enums;
+using JALRANIX.DALTATRO.StandardizedData.API.Enums;
 
-namespace JALRANIX.DALTATRO.StandardizedData.API
+namespace JALRANIX.DALTATRO.StandardizedData.API.Services
 {
     /// <summary>
     /// Code to provide parameter data from the Excel sheet

@@ -9,7 +9,6 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Visual;
 using JALRANIX.DALTATRO.StandardizedData.API.Enums;
-using DALTATRO.Common.API.Enums;
 using DALTATRO.Common.RevitAPI;
 using RevitElement = Autodesk.Revit.DB.Element;
 

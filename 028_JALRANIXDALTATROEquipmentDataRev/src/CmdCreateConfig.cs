@@ -18,7 +18,7 @@ using JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure;
 using JALRANIX.DALTATRO.EquipmentData.Revit.API.Services.Implementation;
 using JALRANIX.DALTATRO.StandardizedData.API.Services;
 using JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation;
-using JALRANIX.DALTATRO.StandardizedData.API.Utility;
+using static JALRANIX.DALTATRO.StandardizedData.API.Utility;
 using JALRANIX.DALTATRO.StandardizedData.Core;
 using JALRANIX.DALTATRO.StandardizedData.Core.Services.Implementation;
 using JALRANIX.DALTATRO.StandardizedData.Core.ViewModel;

@@ -12,10 +12,9 @@ using JALRANIX.DALTATRO.EquipmentData.Core.UI.Execute;
 using JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Execute;
 using JALRANIX.DALTATRO.EquipmentData.Revit.API.Services.Implementation;
 using JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation;
-using JALRANIX.DALTATRO.StandardizedData.API.Utility;
+using static JALRANIX.DALTATRO.StandardizedData.API.Utility;
 using JALRANIX.DALTATRO.StandardizedData.Core;
 using JALRANIX.DALTATRO.StandardizedData.Core.Services.Implementation;
-using JALRANIX.DALTATRO.StandardizedData.Core.UI.Setup;
 using JALRANIX.DALTATRO.StandardizedData.Core.ViewModel;
 using DALTATRO.Common.RevitAPI;
 using DALTATRO.Common.RevitAPI.Services.Implementation;
@@ -104,10 +103,9 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
                 if (doc.IsFamilyDocument && !string.IsNullOrEmpty(doc.PathName))
                 {
                     // A family document is preselected only when it has been saved, because an
-                    // unsaved family has an empty PathName and no file to process. The fallback
-                    // text is used only if GetDirectoryName returns null, for example for a root
-                    // path.
-                    vm.FamilySelection.Families.Add(new FamilyData(doc.PathName, System.IO.Path.GetDirectoryName(doc.PathName) ?? EquipmentDataResources.Default_UnsavedFamily));
+                    // unsaved family has an empty PathName and no file to process. The family is
+                    // named after its file; the fallback text is used only if that name is null.
+                    vm.FamilySelection.Families.Add(new FamilyData(doc.PathName, System.IO.Path.GetFileNameWithoutExtension(doc.PathName) ?? EquipmentDataResources.Default_UnsavedFamily));
                 }
             }
 
@@ -141,7 +139,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
                 // Nachdem man klickt muss man den ursprünglichen Dialog schliessen. Der CmdConfigure öffnet diesen erneut als ModalDialog
                 wnd.Close();
                 CmdCreateConfig.DoConfigure(commandData.Application, configServicePublic, configServiceLocal, recentService, settings, sharedParameterService,
-                    classificationVM, localCacheService, excelFileService, groupExtractor, configRepository, pathRepository, parameterGroupService, infoService, displayUnitService, downloadService);
+                    classificationVM, localCacheService, excelFileService, groupExtractor, configRepository, pathRepository, parameterGroupService, infoService, displayUnitService, downloadService, activeDB);
             };
 
             // Any result other than true, including closing the window and the StartConfigure path

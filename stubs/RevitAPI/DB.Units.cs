@@ -46,7 +46,7 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Length { get; } = new("autodesk.spec.aec:length-2.0.0");
         public static ForgeTypeId LinearForce { get; } = new("autodesk.spec.aec.structural:linearForce-2.0.0");
         public static ForgeTypeId Moment { get; } = new("autodesk.spec.aec.structural:moment-2.0.0");
-        public static ForgeTypeId Number { get; } = new("autodesk.spec.aec:number-2.0.0");
+        public static ForgeTypeId Number { get; } = new("autodesk.spec:spec.double-2.0.0");
         public static ForgeTypeId Slope { get; } = new("autodesk.spec.aec:slope-2.0.0");
         public static ForgeTypeId Volume { get; } = new("autodesk.spec.aec:volume-2.0.0");
 
@@ -64,9 +64,9 @@ namespace Autodesk.Revit.DB
         }
         public static class Reference
         {
-            public static ForgeTypeId Material { get; } = new("autodesk.spec.reference:material-2.0.0");
-            public static ForgeTypeId LoadClassification { get; } = new("autodesk.spec.reference:loadClassification-2.0.0");
-            public static ForgeTypeId Image { get; } = new("autodesk.spec.reference:image-2.0.0");
+            public static ForgeTypeId Material { get; } = new("autodesk.spec.reference:material-1.0.0");
+            public static ForgeTypeId LoadClassification { get; } = new("autodesk.spec.reference:loadClassification-1.0.0");
+            public static ForgeTypeId Image { get; } = new("autodesk.spec.reference:image-1.0.0");
         }
 
         // Stand-in helpers: the storage a value of this spec takes, and the legacy name the shared-parameter file writes.
@@ -125,16 +125,28 @@ namespace Autodesk.Revit.DB
 
     public static class GroupTypeId
     {
+        public static ForgeTypeId Constraints { get; } = new("autodesk.parameter.group:constraints-1.0.0");
         public static ForgeTypeId Data { get; } = new("autodesk.parameter.group:data-1.0.0");
         public static ForgeTypeId Geometry { get; } = new("autodesk.parameter.group:geometry-1.0.0");
         public static ForgeTypeId Geometry_Dimensions { get; } = new("autodesk.parameter.group:dimensions-1.0.0");
-        public static ForgeTypeId IdentityData { get; } = new("autodesk.parameter.group:identityData-1.0.0");
-        public static ForgeTypeId Text { get; } = new("autodesk.parameter.group:text-1.0.0");
+        public static ForgeTypeId Electrical { get; } = new("autodesk.parameter.group:electrical-1.0.0");
         public static ForgeTypeId General { get; } = new("autodesk.parameter.group:general-1.0.0");
+        public static ForgeTypeId Graphics { get; } = new("autodesk.parameter.group:graphics-1.0.0");
+        public static ForgeTypeId GreenBuilding { get; } = new("autodesk.parameter.group:greenBuilding-1.0.0");
+        public static ForgeTypeId Ifc { get; } = new("autodesk.parameter.group:ifcParameters-1.0.0");
+        public static ForgeTypeId IdentityData { get; } = new("autodesk.parameter.group:identityData-1.0.0");
+        public static ForgeTypeId Materials { get; } = new("autodesk.parameter.group:materials-1.0.0");
+        public static ForgeTypeId Mechanical { get; } = new("autodesk.parameter.group:mechanical-1.0.0");
+        public static ForgeTypeId Phasing { get; } = new("autodesk.parameter.group:phasing-1.0.0");
+        public static ForgeTypeId Plumbing { get; } = new("autodesk.parameter.group:plumbing-1.0.0");
+        public static ForgeTypeId Text { get; } = new("autodesk.parameter.group:text-1.0.0");
 
         internal static readonly (ForgeTypeId Group, string Label)[] All =
         {
-            (Data, "Data"), (Geometry, "Construction"), (Geometry_Dimensions, "Dimensions"), (IdentityData, "Identity Data"), (Text, "Text"), (General, "General"),
+            (Constraints, "Constraints"), (Geometry, "Construction"), (Data, "Data"), (Geometry_Dimensions, "Dimensions"), (Electrical, "Electrical"),
+            (General, "General"), (Graphics, "Graphics"), (GreenBuilding, "Green Building Properties"), (Ifc, "IFC Parameters"),
+            (IdentityData, "Identity Data"), (Materials, "Materials and Finishes"), (Mechanical, "Mechanical"), (Phasing, "Phasing"),
+            (Plumbing, "Plumbing"), (Text, "Text"),
         };
     }
 

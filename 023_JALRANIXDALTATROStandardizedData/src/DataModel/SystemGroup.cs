@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using JALRANIX.DALTATRO.StandardizedData.API.Enums;
 using System.Linq;
 using JALRANIX.DALTATRO.StandardizedData.API;
+using JALRANIX.DALTATRO.StandardizedData.API.DataModel;
 using JALRANIX.DALTATRO.StandardizedData.Core.ViewModel;
 using JALRANIX.DALTATRO.StandardizedData.API.Localization;
 using JALRANIX.DALTATRO.Common.API.Localization;
@@ -15,7 +16,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.DataModel
     /// </summary>
     public class SystemGroup : NotifyBase
     {
-        public string TabName => GetDisplayFunction(Function);
+        public string TabName => Function.GetDisplayFunction();
 
         public SystemFunctions Function { get; }
 
@@ -115,9 +116,9 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.DataModel
             var invalid = e.NewItems.OfType<ClassificationSystem>().Where(x => x.Function != Function).ToList();
             if (!invalid.Any())
                 return;
-            var str = string.Join(", ", invalid.Select(x => GetDisplayFunction(x.Function)));
+            var str = string.Join(", ", invalid.Select(x => x.Function.GetDisplayFunction()));
             // The exception is raised after the collection already contains the items.
-            throw new Exception(string.Format(CMResources.Warning_GroupTypeError, str, GetDisplayFunction(Function)));
+            throw new Exception(string.Format(CMResources.Warning_GroupTypeError, str, Function.GetDisplayFunction()));
         }
 
         public Uri IconActive => Utility.GetImagePath(IconTypes.Active, Function);

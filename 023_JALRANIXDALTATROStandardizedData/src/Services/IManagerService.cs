@@ -12,6 +12,6 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.Services
         /// <summary>
         /// A null flag keeps the current tab where one exists.
         /// </summary>
-        void UpdateTabSelection(ManagerVM mgr, bool? isPickList);
+        void UpdateTabSelection(ManagerVM mgr, bool? isPickList = null);
     }
 }

@@ -3,7 +3,6 @@ using JALRANIX.DALTATRO.Common.API.Localization;
 using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.StandardizedData.API;
 using JALRANIX.DALTATRO.StandardizedData.API.Localization;
-using JALRANIX.DALTATRO.StandardizedData.API.Models;
 using JALRANIX.DALTATRO.StandardizedData.API.Services;
 using JALRANIX.DALTATRO.StandardizedData.Core.Services;
 using Microsoft.Win32;

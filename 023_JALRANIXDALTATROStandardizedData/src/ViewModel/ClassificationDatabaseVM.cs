@@ -18,6 +18,7 @@ using JALRANIX.DALTATRO.StandardizedData.API.Services;
 using JALRANIX.DALTATRO.StandardizedData.Core.DataModel;
 using JALRANIX.DALTATRO.StandardizedData.Core.Services;
 using CMResources = JALRANIX.DALTATRO.StandardizedData.API.Localization.CMResources;
+using Utility = JALRANIX.DALTATRO.StandardizedData.API.Utility;
 
 namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
 {
@@ -395,9 +396,9 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
             {
                 foreach( SystemGroup g in SystemGroups )
                 {
-                    g.IsEnabled = g.Function == SystemFunctions.Product;
+                    g.IsEnabled = g.Function == SystemFunctions.Element;
                 }
-                SelectedGroup = SystemGroups.FirstOrDefault( x => x.Function == SystemFunctions.Product );
+                SelectedGroup = SystemGroups.FirstOrDefault( x => x.Function == SystemFunctions.Element );
                 return;
             }
 
@@ -418,13 +419,13 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
                     case SystemFunctions.Contact:
                         group.IsEnabled = false;
                         break;
-                    case SystemFunctions.Default:
+                    case SystemFunctions.Facility:
                         group.IsEnabled = true;
                         break;
                     case SystemFunctions.Space:
                         group.IsEnabled = hasSpaces;
                         break;
-                    case SystemFunctions.Product:
+                    case SystemFunctions.Element:
                         group.IsEnabled = hasProducts;
                         break;
                     case SystemFunctions.DropdownOnly:
@@ -439,7 +440,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
 
             // On a selection change, a selected Default group is left in favour of the Space or
             // Product group even though Default groups stay enabled.
-            bool forceDefaultTab = SelectedGroup != null && SelectedGroup.Function == SystemFunctions.Default && isSelectionChange;
+            bool forceDefaultTab = SelectedGroup != null && SelectedGroup.Function == SystemFunctions.Facility && isSelectionChange;
             // An enabled selection is kept, so refreshing the tab states does not move the user to
             // another tab.
             if( SelectedGroup != null && SelectedGroup.IsEnabled && !forceDefaultTab )
@@ -456,7 +457,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
             }
             else if( hasProducts)
             {
-                SelectedGroup = SystemGroups.FirstOrDefault( x => x.Function == SystemFunctions.Product );
+                SelectedGroup = SystemGroups.FirstOrDefault( x => x.Function == SystemFunctions.Element );
             }
 
             if( SelectedGroup == null || !SelectedGroup.IsEnabled )

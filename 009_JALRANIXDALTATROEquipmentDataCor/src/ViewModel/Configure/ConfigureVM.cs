@@ -10,8 +10,6 @@ using JALRANIX.DALTATRO.Common.API.DataModel;
 using JALRANIX.DALTATRO.Common.API.Enums;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using JALRANIX.DALTATRO.Common.API.Services;
-using JALRANIX.DALTATRO.Common.API.Services.DisplayUnits;
-using JALRANIX.DALTATRO.Common.API.Services.SharedParameters;
 using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.Common.Core.ViewModel;
 using JALRANIX.DALTATRO.EquipmentData.API.DataModel;
@@ -19,8 +17,6 @@ using JALRANIX.DALTATRO.EquipmentData.API.Localization;
 using JALRANIX.DALTATRO.StandardizedData.API.DataModel;
 using JALRANIX.DALTATRO.StandardizedData.API.Enums;
 using JALRANIX.DALTATRO.StandardizedData.API.Services;
-using JALRANIX.DALTATRO.StandardizedData.API.Services.Files.Excel;
-using JALRANIX.DALTATRO.StandardizedData.API.Services.SystemGroups;
 using JALRANIX.DALTATRO.StandardizedData.Core;
 using JALRANIX.DALTATRO.StandardizedData.Core.DataModel;
 using JALRANIX.DALTATRO.StandardizedData.Core.Services;
@@ -317,7 +313,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             // Only systems whose function is Equipment can be offered as worksheets.
             foreach (var fl in vm.SystemGroups
                          .SelectMany(x => x.ClassificationSystems)
-                         .Where(x => x.System.Function == SystemFunctions.Equipment))
+                         .Where(x => x.System.Function == SystemFunctions.Element))
             {
                 _worksheetVM.AllSystems.Add(fl.System);
             }
@@ -536,7 +532,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
                     _otherParametersVM.Parameters.Clear();
 
                     // Update Parameters list
-                    var levelValues = Utility.GetLowestLevelValues(_worksheetVM.SelectedSystem.TopLevelEntries);
+                    var levelValues = StandardizedData.API.Utility.GetLowestLevelValues(_worksheetVM.SelectedSystem.TopLevelEntries);
                     var placeholderParameterData = SharedParameterData.GetPlaceholderParameterData();
 
                     levelValues.ForEach(x =>

@@ -90,9 +90,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 }
                 // Move the file and save the new location in the model
                 File.Copy(oldPath, saveFileDialog.FileName);
-                // Copy then delete acts as a move; if oldPath is a bundled resource or the user's
-                // own file, that source is deleted too.
-                File.Delete(oldPath);
+                // Copy then delete acts as a move for the downloaded temp copy; a bundled resource
+                // or the user's own file is left in place.
+                if (oldPath != db.FilePath && oldPath.StartsWith(Path.GetTempPath(), StringComparison.OrdinalIgnoreCase))
+                    File.Delete(oldPath);
                 
                 // FilePath is only updated after the copy and delete succeed, so a failure leaves
                 // the model pointing at its old location.

@@ -1,4 +1,6 @@
 using System.Net;
+using System.Threading.Tasks;
+using JALRANIX.DALTATRO.Common.API.Services;
 
 namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
 {
@@ -7,7 +9,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
     /// </summary>
     public class FileDownloader : IFileDownloader
     {
-        public void DownloadFile(string url, string targetPath)
+        public async Task DownloadFile(string url, string targetPath)
         {
 
             // WebClient is disposed after each call, so every download uses a new client with

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using JALRANIX.DALTATRO.Common.API.Services;
 using JALRANIX.DALTATRO.StandardizedData.API.DataModel;
-using Enums;
+using JALRANIX.DALTATRO.StandardizedData.API.Enums;
 using JALRANIX.DALTATRO.StandardizedData.API.Localization;
 
 namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation

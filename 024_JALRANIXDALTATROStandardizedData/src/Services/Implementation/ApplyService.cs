@@ -56,12 +56,12 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     return;
 
                 //Undefined
-                case SystemFunctions.Undefined:
+                case SystemFunctions.Invalid:
                     setErrors.Add(new Exception(CMResources.Warning_InternalError));
                     return;
 
                 //Project
-                case SystemFunctions.Project:
+                case SystemFunctions.Facility:
                     elementList.Add(doc.ProjectInformation);
                     break;
 
@@ -157,7 +157,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
 
             setErrors = new List<Exception>();
 
-            if (system.Function != SystemFunctions.Family)
+            if (system.Function != SystemFunctions.Element)
             {
                 setErrors.Add(new Exception(string.Format(CMResources.Warning_IncorrectSystemTypeFamily, system.Function.GetDisplayFunction())));
                 return;
@@ -210,12 +210,12 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     return;
 
                 //Undefined
-                case SystemFunctions.Undefined:
+                case SystemFunctions.Invalid:
                     setErrors.Add(new Exception(CMResources.Warning_InternalError));
                     return;
 
                 //Project
-                case SystemFunctions.Project:
+                case SystemFunctions.Facility:
                     elementList.Add(doc.ProjectInformation);
                     break;
 
@@ -305,7 +305,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             if (!doc.IsFamilyDocument)
                 throw new InvalidOperationException(CMResources.Error_InvalidDocumentType);
 
-            if (system.Function != SystemFunctions.Family)
+            if (system.Function != SystemFunctions.Element)
             {
                 setErrors.Add(new Exception(string.Format(CMResources.Warning_IncorrectSystemTypeFamily, system.Function.GetDisplayFunction())));
                 return;

@@ -186,10 +186,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                         Binding kitWorkBinding;
                         switch (binding)
                         {
-                            case SystemFunctions.Classification_Systems:
+                            case SystemFunctions.Facility:
                                 kitWorkBinding = doc.Application.Create.NewInstanceBinding(systemsCategories);
                                 break;
-                            case SystemFunctions.Classification_Spaces:
+                            case SystemFunctions.Space:
                                 kitWorkBinding = doc.Application.Create.NewInstanceBinding(spaceCategories);
                                 break;
                             default:

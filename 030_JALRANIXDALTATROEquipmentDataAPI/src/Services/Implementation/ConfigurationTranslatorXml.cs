@@ -265,7 +265,7 @@ public class ConfigurationTranslatorXml : IConfigurationTranslator
         //Sets DB and System
         var databaseNode = settingsDoc.GetElementsByTagName(_ndNameDB)[0] ?? throw new InvalidDataException("Database node was not found");
         var dbPath = XmlUtility.GetAttributeValue(databaseNode, _atNameDBPath);
-        if (!Path.IsPathRooted(dbPath))
+        if (!Path.IsPathRooted(dbPath) && dbPath?.StartsWith("http", StringComparison.OrdinalIgnoreCase) != true)
         {
             if (string.IsNullOrWhiteSpace(rootPath))
                 throw new InvalidOperationException(JALRANIX.DALTATRO.Common.API.Localization.CommonResources.Error_RelativeDBPathWithNoRoot);

@@ -1,0 +1,10 @@
+namespace JALRANIX.DALTATRO.StandardizedData.API.Enums
+{
+    public enum CobieParameterType
+    {
+        CobieType,
+        CobieTypeType,
+        CobieProject,
+        CobieSpaces
+    }
+}

@@ -1,0 +1,7 @@
+namespace JALRANIX.DALTATRO.StandardizedData.API.Enums
+{
+    public enum GenericTabs
+    {
+        Options
+    }
+}

@@ -1,0 +1,9 @@
+namespace JALRANIX.DALTATRO.StandardizedData.API.Enums
+{
+    public enum IconTypes
+    {
+        Active,
+        Inactive,
+        Disabled
+    }
+}
