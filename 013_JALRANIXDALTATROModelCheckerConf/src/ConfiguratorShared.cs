@@ -5,7 +5,6 @@ using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
-using JALRANIX.DALTATRO.ModelChecker.API.Utils;
 
 namespace JALRANIX.DALTATRO.ModelChecker.Configurator
 {

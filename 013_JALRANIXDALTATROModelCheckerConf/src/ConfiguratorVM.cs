@@ -14,12 +14,12 @@ using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel.PrebuiltChecks;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
-using JALRANIX.DALTATRO.ModelChecker.API.SharedData;
+using static JALRANIX.DALTATRO.ModelChecker.API.SharedData;
 using JALRANIX.DALTATRO.ModelChecker.Core.UI;
-using JALRANIX.DALTATRO.ModelChecker.Core.UIUtility;
+using static JALRANIX.DALTATRO.ModelChecker.Core.UIUtility;
 using JALRANIX.DALTATRO.ModelChecker.Core.Wizard;
 using Microsoft.Win32;
 
@@ -177,17 +177,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
         {
             // Files that have never been saved, or that live in the template folder, always go
             // through Save As so a template is not overwritten in place.
-            if (string.IsNullOrEmpty(ActiveCheckSet.FilePath) || Utility.IsPathInTemplateFolder(ActiveCheckSet.FilePath))
+            if (string.IsNullOrEmpty(ActiveCheckSet.FilePath) || API.Utility.IsPathInTemplateFolder(ActiveCheckSet.FilePath))
                 SaveAs();
             else
                 try
                 {
                     _checkSetService.SaveCheckSet(ActiveCheckSet, null);
-                    RecentManager.AddRecent(RecentManager.GetConfigFromDb(ActiveCheckSet));
+                    RecentManager.AddRecent(GetConfigFromDb(ActiveCheckSet));
                 }
                 catch (Exception exception)
                 {
-                    Log.AddLine(string.Format(MCResources.Error_SaveFailed, exception), isError: true, "Save");
+                    Log.AddLine(string.Format(MCResources.Error_SaveFailed, exception), true, "Save");
 
                     AutodeskMessagebox.Show(CommonResources.Application_Title_MC_Short,
                         MCResources.Label_SaveError,
@@ -220,7 +220,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
             try
             {
                 _checkSetService.SaveCheckSet(ActiveCheckSet, dialog.FileName);
-                RecentManager.AddRecent(RecentManager.GetConfigFromDb(ActiveCheckSet));
+                RecentManager.AddRecent(GetConfigFromDb(ActiveCheckSet));
                 // The title shows the file name, which Save As may just have changed.
                 OnPropertyChanged(nameof(DialogTitle));
             }
@@ -338,7 +338,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                 // PrebuiltOptions unset, which AddPrebuilt then skips in validation.
                 switch (option.CheckType)
                 {
-                    case CheckTypes.Warnings:
+                    case CheckTypes.WarningCount:
                         check.PrebuiltOptions = new OptionsWarnings();
                         break;
                     case CheckTypes.DesignOptions:
@@ -363,7 +363,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
             IsEditing = false;
             IsEditingPrebuilt = false;
 
-            RecentManager.AddRecent(RecentManager.GetConfigFromDb(db));
+            RecentManager.AddRecent(GetConfigFromDb(db));
         }
         public void New()
         {
@@ -396,7 +396,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
 
                 switch (option.CheckType)
                 {
-                    case CheckTypes.Warnings:
+                    case CheckTypes.WarningCount:
                         check.PrebuiltOptions = new OptionsWarnings();
                         break;
                     case CheckTypes.DesignOptions:
@@ -507,7 +507,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
 
             switch (option.CheckType)
             {
-                case CheckTypes.Warnings:
+                case CheckTypes.WarningCount:
                     check.PrebuiltOptions = new OptionsWarnings();
                     break;
                 case CheckTypes.DesignOptions:
@@ -611,7 +611,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
             };
             switch (option.CheckType)
             {
-                case CheckTypes.Warnings:
+                case CheckTypes.WarningCount:
                     check.PrebuiltOptions = new OptionsWarnings();
                     break;
                 case CheckTypes.DesignOptions:

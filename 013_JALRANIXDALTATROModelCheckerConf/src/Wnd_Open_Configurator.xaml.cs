@@ -14,7 +14,6 @@ using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using JALRANIX.DALTATRO.ModelChecker.Core.UI;
-using JALRANIX.DALTATRO.ModelChecker.Core.Utils;
 using Microsoft.Win32;
 
 namespace JALRANIX.DALTATRO.ModelChecker.Configurator;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 
 namespace JALRANIX.DALTATRO.ModelChecker.Core;

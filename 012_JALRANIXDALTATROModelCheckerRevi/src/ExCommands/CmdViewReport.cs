@@ -36,7 +36,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.ExCommands
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             Document doc = commandData.Application.ActiveUIDocument.Document;
-            SharedData.UseMetric = (doc.DisplayUnitSystem == DisplayUnit.IMPERIAL);
+            SharedData.UseMetric = (doc.DisplayUnitSystem == DisplayUnit.METRIC);
 
             ReportRun currentRun;
             try
@@ -65,8 +65,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.ExCommands
             if (currentRun != null && currentRun.ActiveResult == null && currentRun.FileResults.Count > 0)
             {
                 currentRun.ActiveResult = currentRun.FileResults[0];
-                runVM.ShowElement += Dlg_ShowElement;
             }
+            if (runVM != null)
+                runVM.ShowElement += Dlg_ShowElement;
 
             ReportListVM vm = new ReportListVM(SharedData.AvtAuthService, SharedData.AvtReportService, currentModelId)
             {

@@ -146,7 +146,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
 
         private void Help(object args)
         {
-            UIUtility.ShowHelp();
+            Common.Core.UIUtility.ShowHelp();
 
         }
     }

@@ -13,7 +13,6 @@ using JALRANIX.DALTATRO.ModelChecker.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
-using JALRANIX.DALTATRO.ModelChecker.API.DataModel.ChainElements;
 using System.Runtime.ConstrainedExecution;
 
 namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
@@ -250,7 +249,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
         {
             if (AutodeskMessagebox.Show(CommonResources.Application_Title_MC_Short, MCResources.Info_LongRunningCheckTitle, 
                     MCResources.Info_LongRunningCheck +
-                    string.Join("\r\n", SharedData.LongRunningChecks.Select(Enums.GetPrebuiltTitle)) + "\r\n"+ MCResources.LongRunningChecks_DuplicateElements,
+                    string.Join("\r\n", SharedData.LongRunningChecks.Select(API.Enums.GetPrebuiltTitle)) + "\r\n"+ MCResources.LongRunningChecks_DuplicateElements,
                     AutodeskMessagebox.AutodeskMessageboxImages.Warning,
                     new System.Collections.Generic.List<AutodeskMessagebox.AutodeskMessageboxResults> { AutodeskMessagebox.AutodeskMessageboxResults.OK, AutodeskMessagebox.AutodeskMessageboxResults.Cancel })
                 == AutodeskMessagebox.AutodeskMessageboxResults.Cancel)

@@ -39,7 +39,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
 			// the window open, while Yes lets it close with the list lost.
 			if (DialogResult == false && _myOptions.FileList.Count > 0)
 			{
-				if (Show(CommonResources.Application_Title_MC_Short,
+				if (AutodeskMessagebox.Show(CommonResources.Application_Title_MC_Short,
 						MCResources.Warning_CancelLoseChangesTitle,
 						MCResources.Warning_CancelLoseChanges,
 						AutodeskMessageboxImages.QuestionMark,

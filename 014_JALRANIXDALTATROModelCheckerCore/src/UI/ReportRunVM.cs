@@ -56,7 +56,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
             CmdExcel = new RelayCommand(p => Excel());
             CmdAvt = new RelayCommand(p => Avt());
             CmdCancel = new RelayCommand(CloseDialog);
-            CmdHelp = new RelayCommand(p => UIUtility.ShowHelp());
+            CmdHelp = new RelayCommand(p => Common.Core.UIUtility.ShowHelp());
 
             // Expand and collapse act only on the active result. They do nothing when no result is
             // active.
@@ -172,7 +172,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
             string fileName = Path.Combine(selDlg.SelectedPath, Path.GetFileNameWithoutExtension(Run.ActiveResult.RevitFile) + ".html");
             // Ends quietly when the export left no page for the active result.
             if (!File.Exists(fileName)) return;
-            Utility.TryStartExternalLink(fileName);
+            Common.Core.Utility.TryStartExternalLink(fileName);
         }
 
         private void Excel()

@@ -179,5 +179,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
         public string NextPageId { get; set; }
 
         public abstract bool CanContinue { get; }
+
+        private System.Windows.Input.ICommand _cmdContinue;
+        /// <summary>
+        /// The Continue button of the page templates that have no code-behind.
+        /// </summary>
+        public System.Windows.Input.ICommand CmdContinue => _cmdContinue ??= new Common.Core.RelayCommand(p => CompletePage(), p => CanContinue);
     }
 }

@@ -1,5 +1,5 @@
 using JALRANIX.DALTATRO.Common.API;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using Enums = JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -53,32 +53,32 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_Equal,
-                    Id = Enums.Conditions.EQUAL
+                    Id = Enums.Conditions.Equals
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_Unequal,
-                    Id = Enums.Conditions.UNEQUAL
+                    Id = Enums.Conditions.NotEquals
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_Greater,
-                    Id = Enums.Conditions.GREATER
+                    Id = Enums.Conditions.GreaterThan
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_Less,
-                    Id = Enums.Conditions.LESS
+                    Id = Enums.Conditions.LessThan
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_GreaterOrEqual,
-                    Id = Enums.Conditions.GREATEROREQUAL
+                    Id = Enums.Conditions.GreaterThanOrEqual
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_Conditions_LessOrEqual,
-                    Id = Enums.Conditions.LESSOREQUAL
+                    Id = Enums.Conditions.LessThanOrEqual
                 }
             };
 

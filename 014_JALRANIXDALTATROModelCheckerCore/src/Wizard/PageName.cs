@@ -94,22 +94,22 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                 new ListItemVM()
                 {
                     Value = MCResources.Label_PageName_Equal,
-                    Id = Enums.Conditions.EQUAL
+                    Id = Enums.Conditions.Equals
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_PageName_Unequal,
-                    Id = Enums.Conditions.UNEQUAL
+                    Id = Enums.Conditions.NotEquals
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_PageName_Contains,
-                    Id = Enums.Conditions.CONTAINS
+                    Id = Enums.Conditions.Contains
                 },
                 new ListItemVM()
                 {
                     Value = MCResources.Label_PageName_NotContain,
-                    Id = Enums.Conditions.NOTCONTAIN
+                    Id = Enums.Conditions.NotContains
                 }
             };
 

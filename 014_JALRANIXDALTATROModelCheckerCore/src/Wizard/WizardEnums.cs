@@ -9,7 +9,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard;
 /// Option lists for the model-check wizard and the localized display text for filters and naming
 /// object types.
 /// </summary>
-public static class WizardEnums
+public static partial class WizardEnums
 {
     public enum CategoryFilters
     {

@@ -1,6 +1,6 @@
 using JALRANIX.DALTATRO.Common.API;
 using JALRANIX.DALTATRO.ModelChecker.API.DataModel;
-using JALRANIX.DALTATRO.ModelChecker.API.Enums;
+using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 using JALRANIX.DALTATRO.ModelChecker.API.Localization;
 using System;
 using System.Collections.Generic;
@@ -451,7 +451,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                                 // Every START option leads to S100. Only the ResultConditions
                                 // value differs.
                                 NextPageId = WizardEnums.PageIds.S100,
-                                AnswerArgs = ResultConditions.Matching,
+                                AnswerArgs = ResultConditions.FailMatchingElements,
                                 ButtonImage = GetButtonImage(WizardEnums.IconNames.Start_Matching),
                                 PrimaryText = MCResources.Wizard_Pages_Start_Matching_PrimaryText,
                                 DescriptionText = string.Empty
@@ -459,7 +459,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                             new Option()
                             {
                                 NextPageId = WizardEnums.PageIds.S100,
-                                AnswerArgs = ResultConditions.NotFound,
+                                AnswerArgs = ResultConditions.FailNoElements,
                                 ButtonImage = GetButtonImage(WizardEnums.IconNames.Start_NotFound),
                                 PrimaryText = MCResources.Wizard_Pages_Start_NoMatching_PrimaryText,
                                 DescriptionText = string.Empty
@@ -467,7 +467,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                             new Option()
                             {
                                 NextPageId =WizardEnums.PageIds.S100,
-                                AnswerArgs = ResultConditions.Count,
+                                AnswerArgs = ResultConditions.CountOnly,
                                 ButtonImage = GetButtonImage(WizardEnums.IconNames.Start_Count),
                                 PrimaryText = MCResources.Wizard_Pages_Start_Count_PrimaryText,
                                 DescriptionText = string.Empty
@@ -475,7 +475,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                             new Option()
                             {
                                 NextPageId = WizardEnums.PageIds.S100,
-                                AnswerArgs = ResultConditions.List,
+                                AnswerArgs = ResultConditions.CountAndList,
                                 ButtonImage = GetButtonImage(WizardEnums.IconNames.Start_List),
                                 PrimaryText = MCResources.Wizard_Pages_Start_List_PrimaryText,
                                 DescriptionText = string.Empty
@@ -1288,7 +1288,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                         Description = _buildingCheck.Description,
                         FailText = _buildingCheck.FailureMessage,
                         Name = _buildingCheck.CheckType == CheckTypes.Custom ? _buildingCheck.Name : _buildingCheck.CheckType.GetPrebuiltTitle(),
-                        ShowFailureText = _buildingCheck.ResultCondition == ResultConditions.Matching || _buildingCheck.ResultCondition == ResultConditions.NotFound
+                        ShowFailureText = _buildingCheck.ResultCondition == ResultConditions.FailMatchingElements || _buildingCheck.ResultCondition == ResultConditions.FailNoElements
                     };
                     break;
             }
