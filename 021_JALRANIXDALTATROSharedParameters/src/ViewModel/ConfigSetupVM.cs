@@ -223,7 +223,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Core.ViewModel
             catch (Exception e)
             {
                 AutodeskMessagebox.Show(
-                    CommonResources.Application_Title_ED_Short,
+                    CommonResources.Application_Title_SPTR_Short,
                     CommonResources.Error_MoveToNextPageFailed_Title,
                     e.Message,
                     icon: AutodeskMessagebox.AutodeskMessageboxImages.Error,

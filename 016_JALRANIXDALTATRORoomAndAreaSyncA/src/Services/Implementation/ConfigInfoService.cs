@@ -39,7 +39,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.API.Services.Implementation
         /// </summary>
         /// <param name="filePath">The path to a configuration file.</param>
         /// <returns>Config info.</returns>
-        public Configuration GetConfigurationFromFile(string filePath)
+        public ConfigurationBase GetConfigurationFromFile(string filePath)
         {
             // Only null is rejected here; an empty or malformed path is passed on to the
             // repository unchecked.
@@ -60,7 +60,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.API.Services.Implementation
             // Title falls back to the file name without extension, so "C:\cfg\Rooms.xml" gives
             // "Rooms". The date comes from the file system rather than the config, and is
             // DateTime.MinValue when the file no longer exists.
-            return new Configuration()
+            return new ConfigurationBase()
             {
                 ApplicationCode = "SD",
                 FilePath = filePath,

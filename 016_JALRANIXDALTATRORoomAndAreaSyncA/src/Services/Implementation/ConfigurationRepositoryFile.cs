@@ -11,7 +11,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.API.Services.Implementation;
 /// <summary>
 /// <see cref="IConfigurationRepository{T}"/> implementation designed to handle reading and writing of shared file-based configurations
 /// </summary>
-public class ConfigurationRepositoryFile : IConfigurationRepository<RoomAndAreaSyncConfig> {
+public class ConfigurationRepositoryFile : IConfigurationRepository<RoomAndAreaSyncConfig>, IConfigurationRepository {
     private readonly IConfigurationTranslator _translator;
 
     /// <summary>

@@ -210,7 +210,8 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Core.ViewModel.Configure
 							{
 								// A missing path and a failed load both surface as the same load
 								// error.
-								CurrentConfig = _configurationRepository.GetConfig(_startVM.SelectedConfig.FilePath ?? throw new InvalidOperationException(RoomAndAreaSyncResources.Error_ConfigLoadFailed))
+								// The empty path marks the config stored in the model, which CurrentConfig already holds.
+								CurrentConfig = (_startVM.SelectedConfig.FilePath == string.Empty ? CurrentConfig : _configurationRepository.GetConfig(_startVM.SelectedConfig.FilePath ?? throw new InvalidOperationException(RoomAndAreaSyncResources.Error_ConfigLoadFailed)))
 									?? throw new InvalidOperationException(RoomAndAreaSyncResources.Error_ConfigLoadFailed);
 								// Only reached after a successful load, so failed files never
 								// enter the recent list.

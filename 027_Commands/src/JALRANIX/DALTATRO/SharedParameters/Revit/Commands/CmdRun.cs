@@ -49,7 +49,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
             
             var sharedParameterService = new global::DALTATRO.Common.RevitAPI.Services.Implementation.SharedParameterService(commandData.Application.Application, revitParameterTypeService, currentYear);
             
-            var revitParameterGroupService = new RevitParameterGroupService(listLocalizationSevice);
+            var revitParameterGroupService = new Common.API.Services.Implementation.RevitParameterGroupService(listLocalizationSevice);
             var sharedParameterBindingService = new global::DALTATRO.Common.RevitAPI.Services.Implementation.SharedParameterBindingService(currentYear, revitParameterGroupService);
 
             var builtInCategoryRepository = new BuiltInCategoryRepository();

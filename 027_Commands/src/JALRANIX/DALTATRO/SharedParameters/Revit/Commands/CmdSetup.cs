@@ -41,7 +41,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
             var revitParameterTypeService = new RevitParameterTypeService();
             var sharedParameterService = new global::DALTATRO.Common.RevitAPI.Services.Implementation.SharedParameterService(commandData.Application.Application, revitParameterTypeService, currentYear);
 
-            var revitParameterGroupService = new RevitParameterGroupService(listLocalizationSevice);
+            var revitParameterGroupService = new Common.API.Services.Implementation.RevitParameterGroupService(listLocalizationSevice);
             var builtInCategoryRepository = new BuiltInCategoryRepository();
             var groupConfigTranslator = new SharedParameterConfigRepository(
                     new ConfigTranslatorXml(
