@@ -11,7 +11,7 @@ using System.Xml.Linq;
 using System.Text.RegularExpressions;
 using JALRANIX.DALTATRO.COBie.API;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.COBie.API.Exceptions;
 using JALRANIX.DALTATRO.COBie.API.Extensions;
 using JALRANIX.DALTATRO.COBie.API.Localization;
@@ -514,14 +514,14 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                 }
 
                 //Get the contact ID based on IDType
-                var exportId = idStyle == IDStyle.ExternalId ? contact.ExternalId.Value : contact.ID.ToString();
+                var exportId = idStyle == IDStyle.Mapped ? contact.ExternalId.Value : contact.ID.ToString();
 
                 //Add hard-coded parameter assignments
                 var exportObject = new ExportObjectModel(
                     new Dictionary<ColumnTypes, string>
                     {
-                        {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                        {ColumnTypes.IfcExportAs, "IfcPersonAndOrganization"},
+                        {ColumnTypes.ExtSystem, _revitInfo},
+                        {ColumnTypes.ExtObject, "IfcPersonAndOrganization"},
                         {ColumnTypes.ExternalId, exportId}
                     });
 
@@ -593,19 +593,19 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         {ColumnTypes.LinearUnits, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.LinearUnits", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.AreaUnits, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.AreaUnits", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.VolumeUnits, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.VolumeUnits", docParameterMap, revitDataStore.Settings, ref errorParams)},
-                        {ColumnTypes.CurrencyUnits, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.CurrencyUnit", docParameterMap, revitDataStore.Settings, ref errorParams)},
+                        {ColumnTypes.CurrencyUnit, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.CurrencyUnit", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.AreaMeasurement, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.AreaMeasurement", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.Description, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.Description", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.ProjectDescription, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.ProjectDescription", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.SiteDescription, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.SiteDescription", docParameterMap, revitDataStore.Settings, ref errorParams)},
                         {ColumnTypes.Phase, ExportValueUtilities.GetExportParameterValue(facilityEle, "COBie.Facility.Phase", docParameterMap, revitDataStore.Settings, ref errorParams)},
-                        {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                        {ColumnTypes.ExportCategory, "IfcProject"},
-                        {ColumnTypes.IfcGuid, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Project)},
-                        {ColumnTypes.IfcBuildingName, "IfcSite"},
-                        {ColumnTypes.IfcBuildingGuid, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Site)},
-                        {ColumnTypes.IfcSiteName, "IfcBuilding"},
-                        {ColumnTypes.IfcSiteGuid, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Building)}    
+                        {ColumnTypes.ExtSystem, _revitInfo},
+                        {ColumnTypes.ExternalProjectObject, "IfcProject"},
+                        {ColumnTypes.ExternalProjectIdentifier, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Project)},
+                        {ColumnTypes.ExternalSiteObject, "IfcSite"},
+                        {ColumnTypes.ExternalSiteIdentifier, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Site)},
+                        {ColumnTypes.ExternalFacilityObject, "IfcBuilding"},
+                        {ColumnTypes.ExternalFacilityIdentifier, ExporterIFCUtils.CreateProjectLevelGUID(revDoc,IFCProjectLevelGUIDType.Building)}    
                     });
             //Add object to collection
             sheet.ExportObjects.Add(exportObject);
@@ -676,8 +676,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         {ColumnTypes.CreatedBy, ExportValueUtilities.GetExportParameterValue(ele, "COBie.CreatedBy", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.CreatedOn, ExportValueUtilities.GetExportParameterValue(ele, "COBie.CreatedOn", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.Category, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Floor.Category", docParameterMap, settings, ref errorParams, CobieResources.SheetName_Floor)},
-                        {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                        {ColumnTypes.IfcExportAs, GetIfcClass(ele)},
+                        {ColumnTypes.ExtSystem, _revitInfo},
+                        {ColumnTypes.ExtObject, GetIfcClass(ele)},
                         {ColumnTypes.ExternalId, ExportValueUtilities.GetExportID(ele, ref errorParams, docParameterMap, settings)},
                         {ColumnTypes.Description, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Floor.Description", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.Elevation, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Floor.Elevation", docParameterMap, settings, ref errorParams,"", false)},
@@ -756,8 +756,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         {ColumnTypes.Category, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Space.Category", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.FloorName, ele.LevelId.GetIdNumericValue() == ElementId.InvalidElementId.GetIdNumericValue() ? CobieResources.DefaultText_Unplaced : ExportValueUtilities.GetExportParameterValue(revDoc.GetElement(ele.LevelId), "COBie.Floor.Name", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.Description, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Space.Description", docParameterMap, settings, ref errorParams)},
-                        {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                        {ColumnTypes.IfcExportAs, GetIfcClass(ele)},
+                        {ColumnTypes.ExtSystem, _revitInfo},
+                        {ColumnTypes.ExtObject, GetIfcClass(ele)},
                         {ColumnTypes.ExternalId, ExportValueUtilities.GetExportID(ele, ref errorParams, docParameterMap, settings)},
                         {ColumnTypes.RoomTag, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Space.RoomTag", docParameterMap, settings, ref errorParams)},
                         {ColumnTypes.UsableHeight, ExportValueUtilities.GetExportParameterValue(ele, "COBie.Space.UsableHeight", docParameterMap, settings, ref errorParams)},
@@ -846,7 +846,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                 //System and Component are written in a row depending on setting to list as Distribution or Zone
                 switch (settings.ListOptionComponents)
                 {
-                    case ListOptions.AllInOne:
+                    case ListOptions.AsDelimitedList:
                         var eType = GetValueParamWithNullValidation(ref validation, settings, docParameterMap, sheet.SheetName, ele, "COBie.System.Name", ref errorParams);
                         if (!string.IsNullOrEmpty(eType))
                         {
@@ -871,8 +871,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                                 {ColumnTypes.CreatedBy, createdBy},
                                 {ColumnTypes.CreatedOn, createdOn},
                                 {ColumnTypes.Category, category},
-                                {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                                {ColumnTypes.IfcExportAs, GetIfcClass(ele)},
+                                {ColumnTypes.ExtSystem, _revitInfo},
+                                {ColumnTypes.ExtObject, GetIfcClass(ele)},
                                 {ColumnTypes.ExternalId, ExportValueUtilities.GetExportID(ele, ref errorParams, docParameterMap, settings)},
                                 {ColumnTypes.ComponentNames, compList},
                                 {ColumnTypes.Description, description}
@@ -888,7 +888,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         }
 
                         break;
-                    case ListOptions.Listed:
+                    case ListOptions.AsUniqueLines:
                         // The name is read for every member, but the system id enters duplicate
                         // detection only once. Otherwise one system with many members would count
                         // as its own duplicate.
@@ -920,8 +920,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                                     {ColumnTypes.CreatedBy, createdBy},
                                     {ColumnTypes.CreatedOn, createdOn},
                                     {ColumnTypes.Category, category},
-                                    {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                                    {ColumnTypes.IfcExportAs, GetIfcClass(ele)},
+                                    {ColumnTypes.ExtSystem, _revitInfo},
+                                    {ColumnTypes.ExtObject, GetIfcClass(ele)},
                                     {ColumnTypes.ExternalId, settings.UseRevitID ? ele.Id.GetIdStringValue() : ele.UniqueId},
                                     {ColumnTypes.ComponentNames, ExportValueUtilities.GetExportParameterValue(item, "COBie.Component.Name", docParameterMap, settings, ref errorParams)},
                                     {ColumnTypes.Description, description}
@@ -1032,8 +1032,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                             {ColumnTypes.Description, ExportValueUtilities.GetExportParameterValue(e, "COBie.Type.Description", docParameterMap, settings, ref errorParams)},
                             {ColumnTypes.Manufacturer, ExportValueUtilities.GetExportParameterValue(e, "COBie.Type.Manufacturer", docParameterMap, settings, ref errorParams)},
                             {ColumnTypes.ModelNumber, ExportValueUtilities.GetExportParameterValue(e, "COBie.Type.ModelNumber", docParameterMap, settings, ref errorParams)},
-                            {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                            {ColumnTypes.IfcExportAs, GetIfcClass(e)},
+                            {ColumnTypes.ExtSystem, _revitInfo},
+                            {ColumnTypes.ExtObject, GetIfcClass(e)},
                             {ColumnTypes.ExternalId, ExportValueUtilities.GetExportID(e, ref errorParams, docParameterMap, settings)},
                             {ColumnTypes.ReplacementCost, ExportValueUtilities.GetExportParameterValue(e, "COBie.Type.ReplacementCost", docParameterMap, settings, ref errorParams)},
                             {ColumnTypes.Length, ExportValueUtilities.GetExportParameterValue(e, "COBie.Type.Length", docParameterMap, settings, ref errorParams, CobieResources.DefaultText_NA, true, true)},
@@ -1124,8 +1124,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                             {ColumnTypes.TypeName, ExportValueUtilities.GetExportParameterValue(revDoc.GetElement(e.GetTypeId()), "COBie.Type.Name", docParameterMap, settings, ref errorParams)},
                             {ColumnTypes.Space, ExportValueUtilities.GetExportParameterValue(e, "COBie.Component.Space", docParameterMap, settings, ref errorParams)},
                             {ColumnTypes.Description, ExportValueUtilities.GetExportParameterValue(e, "COBie.Component.Description", docParameterMap, settings, ref errorParams)},
-                            {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                            {ColumnTypes.IfcExportAs, GetIfcClass(e)},
+                            {ColumnTypes.ExtSystem, _revitInfo},
+                            {ColumnTypes.ExtObject, GetIfcClass(e)},
                             {ColumnTypes.ExternalId, ExportValueUtilities.GetExportID(e, ref errorParams, docParameterMap, settings)},
                             {ColumnTypes.Length, ExportValueUtilities.GetExportParameterValue(e, "COBie.Component.Length", docParameterMap, settings, ref errorParams, CobieResources.DefaultText_NA, true, true)},
                             {ColumnTypes.Area, ExportValueUtilities.GetExportParameterValue(e, "COBie.Component.Area", docParameterMap, settings, ref errorParams, CobieResources.DefaultText_NA, true, true)}
@@ -1198,13 +1198,13 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
             foreach (var ele in zones)
             {
                 // The zone id follows the same ID style setting as contacts.
-                var exportId = settings.IDType == IDStyle.ExternalId ? ele.ExternalID : ele.ID.ToString();
+                var exportId = settings.IDType == IDStyle.Mapped ? ele.ExternalID : ele.ID.ToString();
                 var loopErrorParams = new List<string>();
                 // With AllInOne, one row lists all space names comma-separated. With Listed, the
                 // zone repeats once per space and keeps the same ExternalId.
                 switch (settings.ListOptionZones)
                 {
-                    case ListOptions.AllInOne:
+                    case ListOptions.AsDelimitedList:
                         //All in One export
                         var exportObject = new ExportObjectModel(
                             new Dictionary<ColumnTypes, string>
@@ -1214,15 +1214,15 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                                 {ColumnTypes.CreatedOn, ele.CreatedOn},
                                 {ColumnTypes.Category, ele.Category},
                                 {ColumnTypes.SpaceNames, string.Join(",", ele.Spaces.Select(x => GetExportFromSpaceData(revDoc, x, docParameterMap, settings, ref loopErrorParams)))},
-                                {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                                {ColumnTypes.IfcExportAs, "IfcZone"},
+                                {ColumnTypes.ExtSystem, _revitInfo},
+                                {ColumnTypes.ExtObject, "IfcZone"},
                                 {ColumnTypes.ExternalId, exportId},
                                 {ColumnTypes.Description, ele.Description}
                             });
                         //Add object to collection
                         sheet.ExportObjects.Add(exportObject);
                         break;
-                    case ListOptions.Listed:
+                    case ListOptions.AsUniqueLines:
                         //Listed individually
                         foreach (var item in ele.Spaces)
                         {
@@ -1234,8 +1234,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                                     {ColumnTypes.CreatedOn, ele.CreatedOn},
                                     {ColumnTypes.Category, ele.Category},
                                     {ColumnTypes.SpaceNames, GetExportFromSpaceData(revDoc, item, docParameterMap, settings, ref loopErrorParams)},
-                                    {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                                    {ColumnTypes.IfcExportAs, "IfcZone"},
+                                    {ColumnTypes.ExtSystem, _revitInfo},
+                                    {ColumnTypes.ExtObject, "IfcZone"},
                                     {ColumnTypes.ExternalId, exportId},
                                     {ColumnTypes.Description, ele.Description}
                                 });
@@ -1376,10 +1376,10 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         {ColumnTypes.Category, CobieResources.Label_Approved}, //COBie Default
                         {ColumnTypes.SheetName, refSheet},
                         {ColumnTypes.RowName, ExportValueUtilities.GetExportParameterValue(e, odmName, docParameterMap, settings, ref errorParams)},
-                        {ColumnTypes.AttributeValue, exportVal},
-                        {ColumnTypes.AttributeUnit, GetUnitString(p, settings)},
-                        {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                        {ColumnTypes.IfcExportAs, typeof(Parameter).ToString()},
+                        {ColumnTypes.Value, exportVal},
+                        {ColumnTypes.Unit, GetUnitString(p, settings)},
+                        {ColumnTypes.ExtSystem, _revitInfo},
+                        {ColumnTypes.ExtObject, typeof(Parameter).ToString()},
                         {ColumnTypes.ExternalId, p.Id.GetIdStringValue()},
                         {ColumnTypes.Description, string.Empty},
                         {ColumnTypes.AllowedValues, string.Empty}
@@ -1580,8 +1580,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     {ColumnTypes.Category, category},
                     {ColumnTypes.SheetName, refSheet},
                     {ColumnTypes.RowName, elemName},
-                    {ColumnTypes.SheetDerivedFromRevit, _revitInfo},
-                    {ColumnTypes.IfcExportAs, typeof(XYZ).ToString()},
+                    {ColumnTypes.ExtSystem, _revitInfo},
+                    {ColumnTypes.ExtObject, typeof(XYZ).ToString()},
                     {ColumnTypes.ExternalId, typeof(XYZ).ToString()},
                     {ColumnTypes.ElevationalRotation, "0"},
                     {ColumnTypes.YawRotation, "0"},
@@ -1607,19 +1607,19 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
             {
                 // Any chosen area unit other than Assigned is reported by its enum name. Only
                 // Assigned reads the document's format.
-                if (settings.Area != AreaUnit.Assigned) return settings.Area.ToString();
+                if (settings.Area != AreaUnit.Default) return settings.Area.ToString();
                 ut = SpecTypeId.Area;
             }
             else if (dType.TypeId == SpecTypeId.Volume.TypeId)
             {
                 switch (settings.Volume)
                 {
-                    case VolumeUnit.Assigned:
+                    case VolumeUnit.Default:
                         ut = SpecTypeId.Volume;
                         break;
-                    case VolumeUnit.CuFt:
+                    case VolumeUnit.CubicFeet:
                         return CobieResources.Label_Unit_Volume_CuFt;
-                    case VolumeUnit.CuM:
+                    case VolumeUnit.CubicMeter:
                         return CobieResources.Label_Unit_Volume_CuMeter;
                     default:
                         // Volume units without a resource label are shown by splitting the enum
@@ -1631,16 +1631,16 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
             {
                 switch (settings.Linear)
                 {
-                    case LinearUnit.Assigned:
+                    case LinearUnit.Default:
                         ut = SpecTypeId.Length;
                         break;
                     case LinearUnit.Inch:
                         return CobieResources.Label_Unit_Linear_Inch;
                     case LinearUnit.Foot:
                         return CobieResources.Label_Unit_Linear_Foot;
-                    case LinearUnit.Millimeter:
+                    case LinearUnit.mm:
                         return CobieResources.Label_Unit_Linear_MM;
-                    case LinearUnit.Meter:
+                    case LinearUnit.meter:
                         return CobieResources.Label_Unit_Linear_Meter;
                     default:
                         // Linear units without a resource label are shown by splitting the enum

@@ -9,7 +9,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Zone_Manager
 		{
 			// Only failures from the transaction with this exact name are handled; others pass
 			// through untouched.
-			if (failuresAccessor.GetTransactionName() != "Create Temporary Roofs")
+			if (failuresAccessor.GetTransactionName() != "Create Temporary Floors")
 			{
 				return FailureProcessingResult.Continue;
 			}
@@ -24,7 +24,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Zone_Manager
 				switch (failureMessageAccessor.GetSeverity())
 				{
 					case FailureSeverity.Warning:
-						// Warnings are dropped so no dialog interrupts roof creation.
+						// Warnings are dropped so no dialog interrupts floor creation.
 						failuresAccessor.DeleteWarning(failureMessageAccessor);
 						break;
 

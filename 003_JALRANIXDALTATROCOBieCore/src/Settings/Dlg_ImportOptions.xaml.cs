@@ -1,4 +1,4 @@
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,4 +1,4 @@
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.Common.API;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using System;

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using JALRANIX.DALTATRO.COBie.API.DataModel;
-using JALRANIX.DALTATRO.COBie.API.Enums;
+using static JALRANIX.DALTATRO.COBie.API.Enums;
 using JALRANIX.DALTATRO.Common.Core.Extensions;
 
 namespace JALRANIX.DALTATRO.COBie.Core.Settings

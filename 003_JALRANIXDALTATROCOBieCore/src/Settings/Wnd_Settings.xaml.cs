@@ -2,7 +2,7 @@ using JALRANIX.DALTATRO.COBie.API.DataModel;
 using JALRANIX.DALTATRO.Common.API.Localization;
 using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.COBie.API.Localization;
-using JALRANIX.DALTATRO.Common.Core.AutodeskMessagebox;
+using static JALRANIX.DALTATRO.Common.Core.AutodeskMessagebox;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;

@@ -1,25 +1,20 @@
-using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 
 namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
 {
     /// <summary>
-    /// Finds and starts the separately installed Model Checker Configurator program.
+    /// Finds and loads the Model Checker Configurator assembly installed beside this one; CmdConfigurator opens its window.
     /// </summary>
     public class ModelCheckerConfiguratorService : IModelCheckerConfiguratorService
     {
-        private readonly string _configuratorPath;
-
-        public ModelCheckerConfiguratorService(string configuratorPath = null)
-        {
-            _configuratorPath = configuratorPath ?? Path.Combine(Path.GetDirectoryName(typeof(ModelCheckerConfiguratorService).Assembly.Location) ?? string.Empty, "ModelCheckerConfigurator.exe");
-        }
+        private readonly string _configuratorPath = Path.Combine(Path.GetDirectoryName(typeof(ModelCheckerConfiguratorService).Assembly.Location) ?? string.Empty, "DALTATRO.ModelChecker.Configurator.dll");
 
         public bool IsConfiguratorInstalled() => File.Exists(_configuratorPath);
 
         public void StartConfigurator()
         {
-            Process.Start(new ProcessStartInfo(_configuratorPath) { UseShellExecute = true });
+            Assembly.LoadFrom(_configuratorPath);
         }
     }
 }
