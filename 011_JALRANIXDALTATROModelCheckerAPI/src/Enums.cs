@@ -15,7 +15,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.API
             ProjectInformation, WarningCount, DesignOptions, RasterImages, ViewsNotOnSheets, ViewsWithHiddenElements,
             Worksets, WorksetPlacement, FileName, LinkedCad, PinnedLinks, LinkMethod, BrowserOrganization,
             PhaseElements, Keynotes, Legends, RevitVersion, SharedParametersFile, ProjectCoordinates, ImportedSkp,
-            TenLargestFamilies, FileLocation, LinkedFileLocation
+            TenLargestFamilies,
+            // Not prebuilt checks: the configurator offers only values below 2000.
+            FileLocation = 2000, LinkedFileLocation
         }
 
         public enum ResultConditions

@@ -36,8 +36,6 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector WhereElementIsViewIndependent() => Where(e => e.OwnerViewId == ElementId.InvalidElementId);
         public FilteredElementCollector WhereElementIsCurveDriven() => Where(e => e.Location is LocationCurve);
         public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesFilter);
-        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) { var ids = new HashSet<ElementId>(idsToExclude); return Where(e => !ids.Contains(e.Id)); }
-        public FilteredElementCollector IntersectWith(FilteredElementCollector other) { var ids = new HashSet<ElementId>(other.ToElementIds()); return Where(e => ids.Contains(e.Id)); }
         public FilteredElementCollector UnionWith(FilteredElementCollector other)
         {
             var ids = new HashSet<ElementId>(ToElementIds().Concat(other.ToElementIds()));
@@ -49,9 +47,6 @@ namespace Autodesk.Revit.DB
 
         public IList<Element> ToElements() => Matches().ToList();
         public ICollection<ElementId> ToElementIds() => Matches().Select(x => x.Id).ToList();
-        public Element FirstElement() => Matches().FirstOrDefault();
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
-        public int GetElementCount() => Matches().Count();
         public IEnumerator<Element> GetEnumerator() => Matches().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public void Dispose() { }
@@ -73,7 +68,6 @@ namespace Autodesk.Revit.DB
     {
         protected ElementLogicalFilter(IList<ElementFilter> filters) { Filters = filters.ToList(); }
         internal IList<ElementFilter> Filters { get; }
-        public IList<ElementFilter> GetFilters() => Filters.ToList();
     }
 
     public partial class ElementCategoryFilter : ElementQuickFilter
@@ -83,7 +77,6 @@ namespace Autodesk.Revit.DB
         public ElementCategoryFilter(BuiltInCategory category, bool inverted) : this(new ElementId(category), inverted) { }
         public ElementCategoryFilter(ElementId categoryId) : this(categoryId, false) { }
         public ElementCategoryFilter(ElementId categoryId, bool inverted) : base(inverted) { _categoryId = categoryId; }
-        public ElementId CategoryId => _categoryId;
         internal override bool Test(Element e) => e.Category != null && e.Category.Id == _categoryId;
     }
 
@@ -204,7 +197,6 @@ namespace Autodesk.Revit.DB
         public WorksetKind Kind { get; }
         public bool IsOpen { get; set; } = true;
         public bool IsEditable { get; set; } = true;
-        public bool IsVisibleByDefault { get; set; } = true;
         public Guid UniqueId { get; } = Guid.NewGuid();
     }
 
@@ -214,8 +206,6 @@ namespace Autodesk.Revit.DB
         private WorksetKind? _kind;
         public FilteredWorksetCollector(Document document) { _document = document; }
         public FilteredWorksetCollector OfKind(WorksetKind worksetKind) { _kind = worksetKind; return this; }
-        public IList<Workset> ToWorksets() => this.ToList();
-        public ICollection<WorksetId> ToWorksetIds() => this.Select(x => x.Id).ToList();
         public IEnumerator<Workset> GetEnumerator() => _document.WorksetList.Where(x => _kind == null || x.Kind == _kind).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

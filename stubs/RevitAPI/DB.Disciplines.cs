@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB.Architecture
     public partial class Room : SpatialElement
     {
         public bool IsPointInRoom(XYZ point) => Contains(point);
-        public double UnboundedHeight { get; set; }
         public double Volume { get; set; }
     }
 }
@@ -53,7 +52,7 @@ namespace Autodesk.Revit.DB.Visual
 
 namespace Autodesk.Revit.DB.IFC
 {
-    public enum IFCProjectLevelGUIDType { Building = 0, BuildingStorey = 1, Project = 2, Site = 3 }
+    public enum IFCProjectLevelGUIDType { Building = 0, Project = 2, Site = 3 }
 
     public static class ExporterIFCUtils
     {

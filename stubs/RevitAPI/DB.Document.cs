@@ -167,7 +167,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly Document _document;
         private readonly List<Category> _top = new();
-        private long _nextUserId = 1000;
 
         internal Categories(Document document)
         {
@@ -184,16 +183,6 @@ namespace Autodesk.Revit.DB
                 _top.Add(cat);
             }
         }
-
-        /// <summary>Stand-in: adds a top-level user category such as an import's (positive id), or a subcategory when a parent is given.</summary>
-        public Category NewCategory(string name, Category parent = null, CategoryType type = CategoryType.Model)
-        {
-            var cat = new Category(_document, new ElementId(++_nextUserId), name) { Parent = parent, CategoryType = type };
-            if (parent == null) _top.Add(cat); else parent.SubCategoryList.Add(cat);
-            return cat;
-        }
-
-        public Category NewSubcategory(Category parentCategory, string name) => NewCategory(name, parentCategory, parentCategory.CategoryType);
 
         internal IEnumerable<Category> AllCategories() => _top.Concat(_top.SelectMany(x => x.SubCategoryList));
 
@@ -226,14 +215,11 @@ namespace Autodesk.Revit.DB
         public CategoryType CategoryType { get; set; }
         public bool AllowsBoundParameters { get; set; } = true;
         public bool IsVisibleInUI { get; set; } = true;
-        public bool IsTagCategory { get; set; }
-        public bool CanAddSubcategory { get; set; } = true;
         public BuiltInCategory BuiltInCategory => Id.Value < 0 ? (BuiltInCategory)Id.Value : BuiltInCategory.INVALID;
 
         public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
         public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item(categoryId);
         public static bool IsBuiltInCategoryValid(BuiltInCategory builtInCategory) => builtInCategory != BuiltInCategory.INVALID && Enum.IsDefined(typeof(BuiltInCategory), builtInCategory);
-        public static bool IsBuiltInCategory(ElementId categoryId) => categoryId.Value < 0 && Enum.IsDefined(typeof(BuiltInCategory), categoryId.Value);
 
         public override string ToString() => Name;
     }
@@ -266,21 +252,16 @@ namespace Autodesk.Revit.DB
         internal ModelPath(string path) { UserVisiblePath = path; }
         internal string UserVisiblePath { get; }
         public bool Empty => string.IsNullOrEmpty(UserVisiblePath);
-        public bool ServerPath => false;
-        public bool CloudPath => false;
     }
 
     public static class ModelPathUtils
     {
         public static ModelPath ConvertUserVisiblePathToModelPath(string strPath) => new ModelPath(strPath);
-        public static string ConvertModelPathToUserVisiblePath(ModelPath path) => path.UserVisiblePath;
     }
 
     public partial class SaveAsOptions
     {
         public bool OverwriteExistingFile { get; set; }
-        public bool Compact { get; set; }
-        public int MaximumBackups { get; set; } = 3;
     }
 
     /// <summary>Reads what the file name tells; the stand-in reads no host file format.</summary>
@@ -294,7 +275,6 @@ namespace Autodesk.Revit.DB
         public string Format { get; set; }
         public bool IsSavedInCurrentVersion { get; set; }
         public bool IsWorkshared { get; set; }
-        public bool IsCentral { get; set; }
     }
 
     public partial class AreaVolumeSettings : Element

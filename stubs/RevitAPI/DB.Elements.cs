@@ -78,8 +78,6 @@ namespace Autodesk.Revit.DB
             if (entity == null || !entity.IsValid()) throw new Exceptions.ArgumentException("The entity is not valid.");
             Entities[entity.SchemaGUID] = entity.Copy();
         }
-        public bool DeleteEntity(Schema schema) => Entities.Remove(schema.GUID);
-        public IList<Guid> GetEntitySchemaGuids() => Entities.Keys.ToList();
 
         public override string ToString() => $"{GetType().Name} {Id} {Name}";
     }
@@ -87,7 +85,6 @@ namespace Autodesk.Revit.DB
     public partial class ElementType : Element
     {
         public string FamilyName { get; set; } = string.Empty;
-        public bool CanBeDeleted { get; set; } = true;
 
         public virtual ElementType Duplicate(string name)
         {
@@ -117,7 +114,6 @@ namespace Autodesk.Revit.DB
         public Category FamilyCategory { get => Document?.Settings.Categories.get_Item(FamilyCategoryId); set => FamilyCategoryId = value?.Id ?? ElementId.InvalidElementId; }
         public bool IsEditable { get; set; } = true;
         public bool IsInPlace { get; set; }
-        public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(x => x.Family == this).Select(x => x.Id));
     }
 
     public partial class FamilySymbol : ElementType
@@ -161,7 +157,6 @@ namespace Autodesk.Revit.DB
         public override string Name { get => string.IsNullOrEmpty(_number) ? base.Name : base.Name + " " + _number; set => base.Name = value; }
         public string Number { get => _number; set => _number = value ?? string.Empty; }
         public double Area { get; set; }
-        public double Perimeter { get; set; }
         public Level Level => Document?.GetElement(LevelId) as Level;
         /// <summary>Stand-in: the boundary loops GetBoundarySegments returns.</summary>
         public IList<IList<BoundarySegment>> Boundary { get; set; } = new List<IList<BoundarySegment>>();
@@ -182,17 +177,13 @@ namespace Autodesk.Revit.DB
     public partial class Level : Element
     {
         public double Elevation { get; set; }
-        public double ProjectElevation { get; set; }
     }
 
     public partial class ProjectInfo : Element
     {
         public string BuildingName { get; set; } = string.Empty;
         public string Number { get; set; } = string.Empty;
-        public string ClientName { get; set; } = string.Empty;
-        public string Address { get; set; } = string.Empty;
         public string Author { get; set; } = string.Empty;
-        public string OrganizationName { get; set; } = string.Empty;
         public string Status { get; set; } = string.Empty;
     }
 
@@ -209,7 +200,6 @@ namespace Autodesk.Revit.DB
         public void HideElements(ICollection<ElementId> elementIds) { foreach (var id in elementIds) HiddenElementIds.Add(id); }
         public void UnhideElements(ICollection<ElementId> elementIds) { foreach (var id in elementIds) HiddenElementIds.Remove(id); }
         public void SetCategoryHidden(ElementId categoryId, bool hide) { if (hide) HiddenCategoryIds.Add(categoryId); else HiddenCategoryIds.Remove(categoryId); }
-        public bool GetCategoryHidden(ElementId categoryId) => HiddenCategoryIds.Contains(categoryId);
         public void SetCategoryOverrides(ElementId categoryId, OverrideGraphicSettings overrideGraphicSettings) { }
         public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings) { }
         public void SetBackground(ViewDisplayBackground background) { }
@@ -221,7 +211,6 @@ namespace Autodesk.Revit.DB
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId) =>
             document.Add(new View3D { Name = "{3D}", TypeId = viewFamilyTypeId });
         public bool IsLocked { get; set; }
-        public bool IsPerspective { get; set; }
         public void Unlock() => IsLocked = false;
     }
 
@@ -231,7 +220,6 @@ namespace Autodesk.Revit.DB
     public partial class ViewSheet : View
     {
         public ViewSheet() { ViewType = ViewType.DrawingSheet; }
-        public string SheetNumber { get; set; } = string.Empty;
     }
 
     public partial class ViewFamilyType : ElementType { public ViewFamily ViewFamily { get; set; } }
@@ -268,13 +256,9 @@ namespace Autodesk.Revit.DB
     public partial class CompoundStructure
     {
         private List<CompoundStructureLayer> _layers = new();
-        public static CompoundStructure CreateSimpleCompoundStructure(IList<CompoundStructureLayer> layers) { var c = new CompoundStructure(); c.SetLayers(layers); return c; }
-        public int LayerCount => _layers.Count;
-        public IList<CompoundStructureLayer> GetLayers() => _layers.ToList();
         public void SetLayers(IList<CompoundStructureLayer> layers) => _layers = layers.Select(x => new CompoundStructureLayer(x.Width, x.Function, x.MaterialId)).ToList();
         public double GetLayerWidth(int layerIdx) => _layers[layerIdx].Width;
         public void SetLayerWidth(int layerIdx, double width) => _layers[layerIdx].Width = width;
-        public double GetWidth() => _layers.Sum(x => x.Width);
         internal CompoundStructure Copy() { var c = new CompoundStructure(); c.SetLayers(_layers); return c; }
     }
 
@@ -310,7 +294,6 @@ namespace Autodesk.Revit.DB
     public partial class Group : Element
     {
         public IList<ElementId> MemberIds { get; set; } = new List<ElementId>();
-        public IList<ElementId> GetMemberIds() => MemberIds.ToList();
         public ICollection<ElementId> UngroupMembers()
         {
             var ids = MemberIds.ToList();
@@ -352,8 +335,6 @@ namespace Autodesk.Revit.DB
         public string LinkPath { get; set; } = string.Empty;
         public ExternalResourceReference GetExternalResourceReference(ExternalResourceType resourceType) =>
             resourceType == ExternalResourceTypes.BuiltInExternalResourceTypes.RevitLink ? new ExternalResourceReference(LinkPath) : null;
-        public IDictionary<ExternalResourceType, ExternalResourceReference> GetExternalResourceReferences() =>
-            new Dictionary<ExternalResourceType, ExternalResourceReference> { [ExternalResourceTypes.BuiltInExternalResourceTypes.RevitLink] = new ExternalResourceReference(LinkPath) };
     }
 
     public partial class ImportInstance : Element { public bool IsLinked { get; set; } }
@@ -363,10 +344,7 @@ namespace Autodesk.Revit.DB
     public partial class BasePoint : Element { public bool IsShared { get; set; } public XYZ Position { get; set; } }
     public partial class GraphicsStyle : Element { public Category GraphicsStyleCategory { get; set; } }
     public partial class BrowserOrganization : Element { }
-    public partial class CurveElement : Element
-    {
-        public Curve GeometryCurve { get => (Location as LocationCurve)?.Curve; set => Location = new LocationCurve(value); }
-    }
+    public partial class CurveElement : Element { }
     public partial class ModelCurve : CurveElement { }
     public partial class ModelLine : ModelCurve { }
     public partial class ModelArc : ModelCurve { }
@@ -397,7 +375,6 @@ namespace Autodesk.Revit.DB
         public static class BuiltInExternalResourceTypes
         {
             public static ExternalResourceType RevitLink { get; } = new(new Guid("4f5f4a56-0a3c-4bd7-8d2b-0e9e5ea1b4f1"));
-            public static ExternalResourceType KeynoteTable { get; } = new(new Guid("6a1c9b8e-1f3b-4e0c-9a0f-3c2d1e5f7a10"));
         }
     }
 
@@ -406,7 +383,6 @@ namespace Autodesk.Revit.DB
         public ExternalResourceReference(string path) { InSessionPath = path ?? string.Empty; }
         public string InSessionPath { get; }
         public string GetResourceShortDisplayName() => System.IO.Path.GetFileName(InSessionPath);
-        public bool HasValidDisplayPath() => InSessionPath.Length > 0;
     }
 
     public static class ExternalResourceUtils

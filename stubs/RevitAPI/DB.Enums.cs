@@ -156,30 +156,27 @@ namespace Autodesk.Revit.DB
         RBS_SYSTEM_CLASSIFICATION_PARAM = -1140326,
         ROOM_HEIGHT = -1006927,
         VIEWPORT_SHEET_NUMBER = -1005500,
-        VIEW_NAME = -1005100,
     }
 
     public enum StorageType { None = 0, Integer = 1, Double = 2, String = 3, ElementId = 4 }
-    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
+    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5 }
     public enum FailureSeverity { None = 0, Warning = 1, Error = 2, DocumentCorruption = 3 }
-    public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2, WaitForUserInput = 3 }
-    public enum CategoryType { Invalid = 0, Model = 1, Annotation = 2, Internal = 3, AnalyticalModel = 4 }
+    public enum FailureProcessingResult { Continue = 0, ProceedWithRollBack = 1, ProceedWithCommit = 2 }
+    public enum CategoryType { Invalid = 0, Model = 1, Annotation = 2, Internal = 3 }
     public enum ViewType
     {
-        Undefined = 0, FloorPlan = 1, EngineeringPlan = 115, AreaPlan = 116, CeilingPlan = 2, Elevation = 3, Section = 117,
-        Detail = 118, ThreeD = 4, Schedule = 5, DraftingView = 10, DrawingSheet = 6, Legend = 11, Report = 8,
-        ProjectBrowser = 7, SystemBrowser = 12, CostReport = 244, LoadsReport = 246, PresureLossReport = 247,
-        ColumnSchedule = 122, PanelSchedule = 123, Walkthrough = 124, Rendering = 125, SystemsAnalysisReport = 126, Internal = 214,
+        Undefined = 0, FloorPlan = 1, CeilingPlan = 2, Elevation = 3, Section = 117,
+        Detail = 118, ThreeD = 4, Schedule = 5, DrawingSheet = 6, Legend = 11, Report = 8, Rendering = 125, Internal = 214,
     }
     public enum ViewFamily { Invalid = 0, ThreeDimensional = 102, FloorPlan = 109, CeilingPlan = 110, Section = 113, Elevation = 114 }
-    public enum ViewDetailLevel { Undefined = 0, Coarse = 1, Medium = 2, Fine = 3 }
-    public enum DisplayStyle { Undefined = 0, Wireframe = 1, HLR = 2, Shading = 3, ShadingWithEdges = 4, Rendering = 5, Realistic = 6 }
-    public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4, Finish2 = 5, Membrane = 100, StructuralDeck = 200 }
+    public enum ViewDetailLevel { Undefined = 0, Coarse = 1 }
+    public enum DisplayStyle { Undefined = 0, ShadingWithEdges = 4, Rendering = 5 }
+    public enum MaterialFunctionAssignment { None = 0, Structure = 1 }
     public enum DuplicateTypeAction { UseDestinationTypes = 0, Abort = 1 }
-    public enum SetComparisonResult { Disjoint = 2, Overlap = 4, Subset = 8, Superset = 16, Equal = 64 }
-    public enum CurveIntersectResultOption { Simple = 0, Detailed = 1 }
-    public enum ElementOnPhaseStatus { None = 0, Past = 1, Existing = 2, Demolished = 3, New = 4, Future = 5, Temporary = 6 }
-    public enum WorksetKind { OtherWorkset = 0, UserWorkset = 1, FamilyWorkset = 2, StandardWorkset = 3, ViewWorkset = 4 }
+    public enum SetComparisonResult { Disjoint = 2, Overlap = 4, Equal = 64 }
+    public enum CurveIntersectResultOption { Simple = 0 }
+    public enum ElementOnPhaseStatus { None = 0, Existing = 2, Demolished = 3, New = 4, Future = 5, Temporary = 6 }
+    public enum WorksetKind { UserWorkset = 1 }
     public enum AttachmentType { Attachment = 0, Overlay = 1 }
     public enum UnitSystem { Imperial = 0, Metric = 1 }
     public enum DisplayUnit { IMPERIAL = 0, METRIC = 1 }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB.ExtensibleStorage
 {
-    public enum AccessLevel { Public = 1, Vendor = 2, Application = 3 }
+    public enum AccessLevel { Public = 1, Vendor = 2 }
 
     public partial class Schema
     {
@@ -16,27 +16,17 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             GUID = builder.Guid;
             SchemaName = builder.Name;
-            VendorId = builder.Vendor;
             Documentation = builder.Doc;
-            ReadAccessLevel = builder.Read;
-            WriteAccessLevel = builder.Write;
             _fields = builder.Fields.Select(x => new Field(this, x.Name, x.ValueType, x.Doc)).ToList();
         }
 
         public Guid GUID { get; }
         public string SchemaName { get; }
-        public string VendorId { get; }
         public string Documentation { get; }
-        public AccessLevel ReadAccessLevel { get; }
-        public AccessLevel WriteAccessLevel { get; }
         public bool IsValidObject => Registry.ContainsKey(GUID);
 
         public static Schema Lookup(Guid guid) => Registry.TryGetValue(guid, out var s) ? s : null;
-        public static IList<Schema> ListSchemas() => Registry.Values.ToList();
         public Field GetField(string fieldName) => _fields.FirstOrDefault(x => x.FieldName == fieldName);
-        public IList<Field> ListFields() => _fields.ToList();
-        public bool ReadAccessGranted() => true;
-        public bool WriteAccessGranted() => true;
         public override string ToString() => SchemaName;
     }
 
@@ -45,18 +35,15 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         internal readonly List<FieldBuilder> Fields = new();
         internal Guid Guid { get; }
         internal string Name { get; private set; }
-        internal string Vendor { get; private set; }
         internal string Doc { get; private set; }
-        internal AccessLevel Read { get; private set; } = AccessLevel.Public;
-        internal AccessLevel Write { get; private set; } = AccessLevel.Public;
 
         public SchemaBuilder(Guid guid) { Guid = guid; }
 
         public SchemaBuilder SetSchemaName(string name) { Name = name; return this; }
-        public SchemaBuilder SetVendorId(string vendorId) { Vendor = vendorId; return this; }
+        public SchemaBuilder SetVendorId(string vendorId) => this;
         public SchemaBuilder SetDocumentation(string documentation) { Doc = documentation; return this; }
-        public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) { Read = readAccessLevel; return this; }
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel) { Write = writeAccessLevel; return this; }
+        public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) => this;
+        public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel) => this;
 
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType)
         {

@@ -21,7 +21,6 @@ namespace Autodesk.Revit.DB
         public XYZ Subtract(XYZ source) => new XYZ(X - source.X, Y - source.Y, Z - source.Z);
         public XYZ Multiply(double value) => new XYZ(X * value, Y * value, Z * value);
         public double DotProduct(XYZ source) => X * source.X + Y * source.Y + Z * source.Z;
-        public double GetLength() => Math.Sqrt(DotProduct(this));
         public static XYZ operator +(XYZ a, XYZ b) => a.Add(b);
         public static XYZ operator -(XYZ a, XYZ b) => a.Subtract(b);
         public static XYZ operator *(XYZ a, double d) => a.Multiply(d);
@@ -39,10 +38,6 @@ namespace Autodesk.Revit.DB
     public partial class Transform
     {
         public static Transform Identity { get; } = new Transform();
-        public static Transform CreateTranslation(XYZ vector) => new Transform { Origin = vector };
-        public XYZ Origin { get; set; } = XYZ.Zero;
-        public bool IsIdentity => Origin.IsAlmostEqualTo(XYZ.Zero);
-        public XYZ OfPoint(XYZ point) => point + Origin;
     }
 
     public abstract partial class Location { }
@@ -69,7 +64,6 @@ namespace Autodesk.Revit.DB
         internal XYZ Start { get; }
         internal XYZ End { get; }
         public virtual double Length => Start.DistanceTo(End);
-        public bool IsBound => true;
         public XYZ GetEndPoint(int index) => index switch { 0 => Start, 1 => End, _ => throw new Exceptions.ArgumentOutOfRangeException(nameof(index)) };
 
         public SetComparisonResult Intersect(Curve curve) => Intersect(curve, CurveIntersectResultOption.Simple).Result;
@@ -109,7 +103,6 @@ namespace Autodesk.Revit.DB
     public partial class Line : Curve
     {
         private Line(XYZ start, XYZ end) : base(start, end) { }
-        public static Line CreateBound(XYZ endpoint1, XYZ endpoint2) => new Line(endpoint1, endpoint2);
         public XYZ Direction => (End - Start) * (1 / Length);
     }
 
@@ -135,8 +128,6 @@ namespace Autodesk.Revit.DB
         private readonly List<Curve> _items = new();
         public static CurveLoop Create(IList<Curve> curves) { var loop = new CurveLoop(); loop._items.AddRange(curves); return loop; }
         public void Append(Curve curve) => _items.Add(curve);
-        public int NumberOfCurves() => _items.Count;
-        public double GetExactLength() => _items.Sum(x => x.Length);
         public bool IsOpen() => _items.Count == 0 || !_items[0].GetEndPoint(0).IsAlmostEqualTo(_items[^1].GetEndPoint(1));
         public IEnumerator<Curve> GetEnumerator() => _items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -151,10 +142,7 @@ namespace Autodesk.Revit.DB
         public Curve GetCurve() => _curve;
     }
 
-    public partial class SpatialElementBoundaryOptions
-    {
-        public bool StoreFreeBoundaryFaces { get; set; }
-    }
+    public partial class SpatialElementBoundaryOptions { }
 
     public partial class OverrideGraphicSettings
     {

@@ -65,8 +65,6 @@ namespace Autodesk.Revit.DB
         public bool Set(int value) => SetValue(StorageType.Integer, value);
         public bool Set(double value) => SetValue(StorageType.Double, value);
         public bool Set(ElementId value) => SetValue(StorageType.ElementId, value);
-        public bool SetValueString(string valueString) { ValueString = valueString; return true; }
-        public bool ClearValue() { _value = null; return true; }
 
         private bool SetValue(StorageType type, object value)
         {
@@ -125,7 +123,6 @@ namespace Autodesk.Revit.DB
         internal ForgeTypeId DataType { get; }
         internal ElementId Id { get; }
         public ForgeTypeId GetDataType() => DataType;
-        public ForgeTypeId GetGroupTypeId() => GroupTypeId;
         internal ForgeTypeId GroupTypeId { get; set; } = new ForgeTypeId();
         public override string ToString() => Name;
     }
@@ -300,7 +297,6 @@ namespace Autodesk.Revit.DB
         public bool IsEmpty => _items.Count == 0;
         public bool Insert(Category item) { if (item == null) throw new Exceptions.ArgumentNullException("item"); if (Contains(item)) return false; _items.Add(item); return true; }
         public bool Contains(Category item) => item != null && _items.Any(x => x.Id == item.Id);
-        public int Erase(Category item) => _items.RemoveAll(x => x.Id == item.Id);
         public void Clear() => _items.Clear();
         public IEnumerator<Category> GetEnumerator() => _items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -338,7 +334,6 @@ namespace Autodesk.Revit.DB
         internal Guid? SharedGuid { get; }
         public bool IsShared => SharedGuid.HasValue;
         public Guid GUID => SharedGuid ?? throw new Exceptions.InvalidOperationException("The parameter is not a shared parameter.");
-        public string Formula { get; set; }
         public ForgeTypeId GetUnitTypeId() => new ForgeTypeId();
         public override string ToString() => Definition.Name;
     }
@@ -422,12 +417,6 @@ namespace Autodesk.Revit.DB
             _current.Name = typeName;
         }
 
-        public void DeleteCurrentType()
-        {
-            _types.Remove(_current);
-            _current = _types.FirstOrDefault();
-        }
-
         public FamilyParameter get_Parameter(string name) => _parameters.FirstOrDefault(x => x.Definition.Name == name);
         public FamilyParameter get_Parameter(Guid guid) => _parameters.FirstOrDefault(x => x.SharedGuid == guid);
         public FamilyParameter get_Parameter(BuiltInParameter parameterId) =>
@@ -461,14 +450,10 @@ namespace Autodesk.Revit.DB
             foreach (var t in _types) t.Values.Remove(familyParameter);
         }
 
-        public void MakeInstance(FamilyParameter familyParameter) => familyParameter.IsInstance = true;
-        public void MakeType(FamilyParameter familyParameter) => familyParameter.IsInstance = false;
-
         public void Set(FamilyParameter familyParameter, string value) => SetValue(familyParameter, StorageType.String, value);
         public void Set(FamilyParameter familyParameter, int value) => SetValue(familyParameter, StorageType.Integer, value);
         public void Set(FamilyParameter familyParameter, double value) => SetValue(familyParameter, StorageType.Double, value);
         public void Set(FamilyParameter familyParameter, ElementId value) => SetValue(familyParameter, StorageType.ElementId, value);
-        public void SetFormula(FamilyParameter familyParameter, string formula) => familyParameter.Formula = formula;
 
         private void SetValue(FamilyParameter parameter, StorageType type, object value)
         {

@@ -18,7 +18,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsValidObject => true;
         public string GetName() => _name;
-        public void SetName(string name) => _name = name;
         public TransactionStatus GetStatus() => _status;
         public bool HasStarted() => _status != TransactionStatus.Uninitialized;
         public bool HasEnded() => _status is TransactionStatus.Committed or TransactionStatus.RolledBack;
@@ -109,7 +108,6 @@ namespace Autodesk.Revit.DB
         }
         public TransactionStatus Start(string name) { Name = name; return Start(); }
         public TransactionStatus Commit() => _status = TransactionStatus.Committed;
-        public TransactionStatus Assimilate() => _status = TransactionStatus.Committed;
         public TransactionStatus RollBack() => _status = TransactionStatus.RolledBack;
         public void Dispose() { if (_status == TransactionStatus.Started) RollBack(); }
     }
@@ -121,8 +119,6 @@ namespace Autodesk.Revit.DB
         public FailureHandlingOptions SetFailuresPreprocessor(IFailuresPreprocessor preprocessor) { Preprocessor = preprocessor; return this; }
         public FailureHandlingOptions SetClearAfterRollback(bool clearAfterRollback) { _clearAfterRollback = clearAfterRollback; return this; }
         public bool GetClearAfterRollback() => _clearAfterRollback;
-        public FailureHandlingOptions SetForcedModalHandling(bool forcedModal) => this;
-        public FailureHandlingOptions SetDelayedMiniWarnings(bool delayed) => this;
     }
 
     public interface IFailuresPreprocessor
@@ -152,7 +148,6 @@ namespace Autodesk.Revit.DB
         public FailureDefinitionId Id { get; }
         internal string Description { get; set; } = string.Empty;
         internal FailureSeverity Severity { get; set; } = FailureSeverity.Warning;
-        public FailureMessage SetFailingElements(ICollection<ElementId> ids) { _failing.Clear(); _failing.AddRange(ids); return this; }
         public string GetDescriptionText() => Description;
         public FailureSeverity GetSeverity() => Severity;
         public ICollection<ElementId> GetFailingElements() => _failing.ToList();
@@ -165,7 +160,6 @@ namespace Autodesk.Revit.DB
         public FailureSeverity GetSeverity() => Message.GetSeverity();
         public string GetDescriptionText() => Message.GetDescriptionText();
         public ICollection<ElementId> GetFailingElementIds() => Message.GetFailingElements();
-        public FailureDefinitionId GetFailureDefinitionId() => Message.Id;
     }
 
     public partial class FailuresAccessor
@@ -183,7 +177,6 @@ namespace Autodesk.Revit.DB
             Messages = document.PendingFailures.Select(x => new FailureMessageAccessor(x)).ToList();
         }
 
-        public Document GetDocument() => _document;
         public string GetTransactionName() => _transactionName;
         public IList<FailureMessageAccessor> GetFailureMessages() => Messages.ToList();
         public IList<FailureMessageAccessor> GetFailureMessages(FailureSeverity severity) => Messages.Where(x => x.GetSeverity() == severity).ToList();
@@ -193,7 +186,6 @@ namespace Autodesk.Revit.DB
             if (failure.GetSeverity() != FailureSeverity.Warning) throw new Exceptions.ArgumentException("Only warnings can be deleted.");
             Messages.Remove(failure);
         }
-        public void DeleteAllWarnings() => Messages.RemoveAll(x => x.GetSeverity() == FailureSeverity.Warning);
         public void ResolveFailure(FailureMessageAccessor failure) => Messages.Remove(failure);
         public bool IsElementsDeletionPermitted(IList<ElementId> idsToDelete) => idsToDelete.All(x => _document.GetElement(x) != null);
         public void DeleteElements(IList<ElementId> idsToDelete) { foreach (var id in idsToDelete) _document.Delete(id); }
@@ -205,7 +197,6 @@ namespace Autodesk.Revit.DB
     {
         internal IDuplicateTypeNamesHandler Handler { get; private set; }
         public void SetDuplicateTypeNamesHandler(IDuplicateTypeNamesHandler handler) => Handler = handler;
-        public IDuplicateTypeNamesHandler GetDuplicateTypeNamesHandler() => Handler;
     }
 
     public interface IDuplicateTypeNamesHandler
@@ -218,7 +209,6 @@ namespace Autodesk.Revit.DB
         internal DuplicateTypeNamesHandlerArgs(Document document, IList<ElementId> typeIds) { Document = document; TypeIds = typeIds; }
         public Document Document { get; }
         internal IList<ElementId> TypeIds { get; }
-        public ICollection<ElementId> GetTypeIds() => TypeIds.ToList();
     }
 
     public static class ElementTransformUtils
@@ -260,10 +250,7 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Events
 {
-    public partial class RevitAPIEventArgs : EventArgs
-    {
-        public bool Cancellable => false;
-    }
+    public partial class RevitAPIEventArgs : EventArgs { }
 
     public partial class FailuresProcessingEventArgs : RevitAPIEventArgs
     {
@@ -272,24 +259,9 @@ namespace Autodesk.Revit.DB.Events
         internal FailureProcessingResult Result { get; private set; } = FailureProcessingResult.Continue;
         public FailuresAccessor GetFailuresAccessor() => _accessor;
         public void SetProcessingResult(FailureProcessingResult result) => Result = result;
-        public FailureProcessingResult GetProcessingResult() => Result;
     }
 
-    public partial class DocumentOpenedEventArgs : RevitAPIEventArgs
-    {
-        public DocumentOpenedEventArgs(Document document) { Document = document; }
-        public Document Document { get; }
-    }
-
-    public partial class DocumentCreatedEventArgs : RevitAPIEventArgs
-    {
-        public DocumentCreatedEventArgs(Document document) { Document = document; }
-        public Document Document { get; }
-    }
-
-    public partial class DocumentClosedEventArgs : RevitAPIEventArgs
-    {
-        public DocumentClosedEventArgs(int documentId) { DocumentId = documentId; }
-        public int DocumentId { get; }
-    }
+    public partial class DocumentOpenedEventArgs : RevitAPIEventArgs { }
+    public partial class DocumentCreatedEventArgs : RevitAPIEventArgs { }
+    public partial class DocumentClosedEventArgs : RevitAPIEventArgs { }
 }

@@ -177,7 +177,6 @@ namespace Autodesk.Revit.DB
                 specTypeId == SpecTypeId.Angle ? UnitTypeId.Degrees : UnitTypeId.General;
             return _options[specTypeId] = new FormatOptions(unit);
         }
-        public void SetFormatOptions(ForgeTypeId specTypeId, FormatOptions options) => _options[specTypeId] = options;
     }
 
     public partial class FormatOptions

@@ -16,17 +16,9 @@ namespace Autodesk.Revit.UI
 
         public UIControlledApplication(ControlledApplication controlledApplication) { ControlledApplication = controlledApplication; }
         public ControlledApplication ControlledApplication { get; }
-        public string ActiveAddInId { get; set; }
-        /// <summary>Stand-in: the tabs and panels made so far.</summary>
-        public IList<string> RibbonTabs => _tabs.ToList();
-        public IList<RibbonPanel> RibbonPanels => _panels.ToList();
 
         public event EventHandler<IdlingEventArgs> Idling;
         public event EventHandler<ThemeChangedEventArgs> ThemeChanged;
-
-        /// <summary>Stand-in: what the host does when idle, and when the theme changes.</summary>
-        public void RaiseIdling(UIApplication sender) => Idling?.Invoke(sender, new IdlingEventArgs());
-        public void RaiseThemeChanged(ThemeType type = ThemeType.UITheme) => ThemeChanged?.Invoke(this, new ThemeChangedEventArgs(type));
 
         public void CreateRibbonTab(string tabName)
         {
@@ -45,8 +37,6 @@ namespace Autodesk.Revit.UI
             _panels.Add(panel);
             return panel;
         }
-
-        public IList<RibbonPanel> GetRibbonPanels(string tabName) => _panels.Where(x => x.TabName == tabName).ToList();
     }
 
     public partial class RibbonPanel
@@ -58,9 +48,6 @@ namespace Autodesk.Revit.UI
         internal string TabName { get; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
-        /// <summary>Stand-in: separators are recorded as null entries.</summary>
-        public IList<RibbonItem> GetItems() => _items.Where(x => x != null).ToList();
-        public int SeparatorCount => _items.Count(x => x == null);
 
         public RibbonItem AddItem(RibbonItemData itemData)
         {
@@ -75,7 +62,6 @@ namespace Autodesk.Revit.UI
         private IList<RibbonItem> Stack(params RibbonItemData[] data) => data.Select(AddItem).ToList();
 
         public void AddSeparator() => _items.Add(null);
-        public void AddSlideOut() { }
     }
 
     public abstract partial class RibbonItemData
@@ -85,7 +71,6 @@ namespace Autodesk.Revit.UI
         public string Text { get; set; }
         public string ToolTip { get; set; }
         public string LongDescription { get; set; }
-        public ImageSource ToolTipImage { get; set; }
         internal ContextualHelp Help { get; private set; }
         public void SetContextualHelp(ContextualHelp contextualHelp) => Help = contextualHelp;
         internal abstract RibbonItem Make();
@@ -113,15 +98,13 @@ namespace Autodesk.Revit.UI
 
     public abstract partial class RibbonItem
     {
-        protected RibbonItem(RibbonItemData data) { Name = data.Name; ItemText = data.Text; ToolTip = data.ToolTip; LongDescription = data.LongDescription; Help = data.Help; }
+        protected RibbonItem(RibbonItemData data) { Name = data.Name; ToolTip = data.ToolTip; LongDescription = data.LongDescription; Help = data.Help; }
         public string Name { get; }
-        public string ItemText { get; set; }
         public string ToolTip { get; set; }
         public string LongDescription { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         internal ContextualHelp Help { get; private set; }
-        public ContextualHelp GetContextualHelp() => Help;
         public void SetContextualHelp(ContextualHelp contextualHelp) => Help = contextualHelp;
     }
 
@@ -140,22 +123,17 @@ namespace Autodesk.Revit.UI
         public string AvailabilityClassName { get; set; }
     }
 
-    public enum ContextualHelpType { None = 0, Url = 1, ChmFile = 2, ContextId = 3, HelpTopicUrl = 4 }
+    public enum ContextualHelpType { None = 0, Url = 1 }
 
     public partial class ContextualHelp
     {
-        public ContextualHelp(ContextualHelpType helpType, string helpPath) { HelpType = helpType; HelpPath = helpPath; }
-        public ContextualHelpType HelpType { get; }
-        public string HelpPath { get; set; }
+        public ContextualHelp(ContextualHelpType helpType, string helpPath) { }
     }
 
     /// <summary>A blank WPF control in place of the host's live model view.</summary>
     public partial class PreviewControl : System.Windows.Controls.ContentControl, IDisposable
     {
-        public PreviewControl(Document document, ElementId viewId) { UIView = null; ViewId = viewId; DocumentShown = document; }
-        public Document DocumentShown { get; }
-        public ElementId ViewId { get; }
-        public object UIView { get; }
+        public PreviewControl(Document document, ElementId viewId) { }
         public void Dispose() { }
     }
 }

@@ -32,7 +32,7 @@ namespace Autodesk.Revit.UI
         string GetName();
     }
 
-    public enum ExternalEventRequest { Accepted = 0, Pending = 1, Denied = 2, TimedOut = 3 }
+    public enum ExternalEventRequest { Accepted = 0, Pending = 1, Denied = 2 }
 
     /// <summary>Raise calls the handler's Execute at once with the UIApplication given to SetApplication (the host would call it when idle).</summary>
     public partial class ExternalEvent : IDisposable
@@ -61,7 +61,6 @@ namespace Autodesk.Revit.UI
     {
         public ExternalCommandData(UIApplication application) { Application = application; }
         public UIApplication Application { get; set; }
-        public IDictionary<string, string> JournalData { get; set; } = new Dictionary<string, string>();
         public View View => Application?.ActiveUIDocument?.ActiveView;
     }
 
@@ -83,7 +82,6 @@ namespace Autodesk.Revit.UI
         }
         public IntPtr MainWindowHandle { get; set; } = IntPtr.Zero;
         public event EventHandler<IdlingEventArgs> Idling;
-        public void RaiseIdling() => Idling?.Invoke(this, new IdlingEventArgs());
     }
 
     public partial class UIDocument
@@ -97,15 +95,13 @@ namespace Autodesk.Revit.UI
         public void ShowElements(ICollection<ElementId> elementIds) => ShownElementIds = elementIds.ToList();
         public void ShowElements(ElementId elementId) => ShownElementIds = new List<ElementId> { elementId };
         public void ShowElements(Element element) => ShowElements(element.Id);
-        public void RefreshActiveView() { }
     }
 
-    public enum UITheme { Light = 0, Dark = 1 }
+    public enum UITheme { Light = 0 }
 
     public static class UIThemeManager
     {
         public static UITheme CurrentTheme { get; set; } = UITheme.Light;
-        public static UITheme CurrentCanvasTheme { get; set; } = UITheme.Light;
     }
 
     public enum TaskDialogCommandLinkId { CommandLink1 = 1001, CommandLink2 = 1002, CommandLink3 = 1003, CommandLink4 = 1004 }
@@ -128,11 +124,7 @@ namespace Autodesk.Revit.UI
         public string Title { get; set; }
         public string MainInstruction { get; set; }
         public string MainContent { get; set; }
-        public string FooterText { get; set; }
-        public string ExpandedContent { get; set; }
         public TaskDialogCommonButtons CommonButtons { get; set; }
-        public TaskDialogResult DefaultButton { get; set; }
-        public bool AllowCancellation { get; set; } = true;
         public IList<(TaskDialogCommandLinkId Id, string Text)> CommandLinks => _links.ToList();
 
         public void AddCommandLink(TaskDialogCommandLinkId id, string mainContent) => _links.Add((id, mainContent));
@@ -164,16 +156,7 @@ namespace Autodesk.Revit.UI.Selection
 
 namespace Autodesk.Revit.UI.Events
 {
-    public partial class IdlingEventArgs : Autodesk.Revit.DB.Events.RevitAPIEventArgs
-    {
-        public void SetRaiseWithoutDelay() { }
-    }
+    public partial class IdlingEventArgs : Autodesk.Revit.DB.Events.RevitAPIEventArgs { }
 
-    public partial class ThemeChangedEventArgs : Autodesk.Revit.DB.Events.RevitAPIEventArgs
-    {
-        public ThemeChangedEventArgs(ThemeType themeChangedType) { ThemeChangedType = themeChangedType; }
-        public ThemeType ThemeChangedType { get; }
-    }
-
-    public enum ThemeType { UITheme = 0, CanvasTheme = 1 }
+    public partial class ThemeChangedEventArgs : Autodesk.Revit.DB.Events.RevitAPIEventArgs { }
 }

@@ -1,5 +1,4 @@
-// Stand-in for Telerik's grid: the rows of a RadGridView and their groups.
-using System.Collections;
+// Stand-in for Telerik's grid: the groups of a RadGridView's rows.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
@@ -8,18 +7,14 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.GridView
 {
-    public class GridViewItemCollection : IEnumerable
+    public class GridViewItemCollection
     {
         private readonly ItemCollection _items;
 
         public GridViewItemCollection(ItemCollection items) => _items = items;
 
-        public int Count => _items.Count;
-
         /// <summary>The top-level groups, or empty when the rows are not grouped.</summary>
         public IEnumerable<object> Groups =>
             _items.Groups?.OfType<CollectionViewGroup>().Select(g => new GridViewGroup(g)) ?? Enumerable.Empty<object>();
-
-        public IEnumerator GetEnumerator() => ((IEnumerable)_items).GetEnumerator();
     }
 }

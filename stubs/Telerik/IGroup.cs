@@ -8,8 +8,6 @@ namespace Telerik.Windows.Data
 {
     public interface IGroup
     {
-        object Key { get; }
-
         IEnumerable Items { get; }
     }
 
@@ -18,8 +16,6 @@ namespace Telerik.Windows.Data
         public GridViewGroup(CollectionViewGroup group) => Group = group;
 
         public CollectionViewGroup Group { get; }
-
-        public object Key => Group.Name;
 
         public IEnumerable Items => Group.Items;
     }

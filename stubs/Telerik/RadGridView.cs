@@ -1,6 +1,5 @@
 // Stand-in for Telerik's grid (RadGridView): a WPF DataGrid with the members the views use.
 using System;
-using System.Collections;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -34,7 +33,7 @@ namespace Telerik.Windows.Controls
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
             base.OnSelectionChanged(e);
-            RaiseEvent(new SelectionChangeEventArgs(SelectionChangedEvent, this, e.AddedItems, e.RemovedItems));
+            RaiseEvent(new SelectionChangeEventArgs(SelectionChangedEvent, this));
         }
 
         // A group's rows are shown by the Expander in its GroupItem (the GroupStyle of the view).
@@ -58,15 +57,6 @@ namespace Telerik.Windows.Controls
 
     public class SelectionChangeEventArgs : RoutedEventArgs
     {
-        public SelectionChangeEventArgs(RoutedEvent routedEvent, object source, IList addedItems, IList removedItems)
-            : base(routedEvent, source)
-        {
-            AddedItems = addedItems;
-            RemovedItems = removedItems;
-        }
-
-        public IList AddedItems { get; }
-
-        public IList RemovedItems { get; }
+        public SelectionChangeEventArgs(RoutedEvent routedEvent, object source) : base(routedEvent, source) { }
     }
 }

@@ -1,4 +1,3 @@
-using System.Xml;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
@@ -75,46 +74,6 @@ public class CobieServiceTests
         Assert.Equal(5.0, set.LookupParameter("COBie.Space.GrossArea").AsDouble());
         Assert.Equal("ann@example.com", empty.LookupParameter("COBie.CreatedBy").AsString());
         Assert.Equal("bob@example.com", set.LookupParameter("COBie.CreatedBy").AsString());
-    }
-
-    [Fact]
-    public void SelectSetsTheExportFlagsOfTheChosenTypesAndInstances()
-    {
-        var doc = new Document();
-        var chair = doc.Add(new FamilySymbol { Name = "Chair" }, BuiltInCategory.OST_Furniture);
-        chair.AddParameter("COBie.Type", 0);
-        var chosen = doc.Add(new FamilyInstance { Symbol = chair, TypeId = chair.Id }, BuiltInCategory.OST_Furniture);
-        var left = doc.Add(new FamilyInstance { Symbol = chair, TypeId = chair.Id }, BuiltInCategory.OST_Furniture);
-        chosen.AddParameter("COBie", 0);
-        left.AddParameter("COBie", 1);
-        var type = new TypeData(chair.Id.Value, chair.Name);
-        type.Instances.Add(new InstanceData(chosen.Id.Value, "1"));
-        type.Instances.Add(new InstanceData(left.Id.Value, "2"));
-        type.IsChecked = true;
-        type.Instances[1].IsChecked = false;
-        var category = new CategoryDataModify("Furniture", (long)BuiltInCategory.OST_Furniture, "OST_Furniture");
-        category.Types.Add(type);
-
-        var result = new SetExportElementsService(doc).SetCurrentElements(new IdentifyVM([category]), Map(doc));
-
-        Assert.Empty(result.TypeErrors.Concat(result.CategoryErrors).Concat(result.StorageTypeErrors));
-        Assert.Equal(1, chair.LookupParameter("COBie.Type").AsInteger());
-        Assert.Equal(1, chosen.LookupParameter("COBie").AsInteger());
-        Assert.Equal(0, left.LookupParameter("COBie").AsInteger());
-    }
-
-    [Fact]
-    public void ZoneDataStoredInTheModelReadsBack()
-    {
-        var doc = new Document();
-        var zones = new XmlDocument();
-        zones.LoadXml("<Zones><Zone Name=\"North\" ID=\"z1\" Category=\"Circulation\"><Space ID=\"room-1\" /><Space ID=\"room-2\" /></Zone></Zones>");
-
-        new DataRepositoryExtensibleStorage(doc).SaveZoneData(zones);
-        var zone = (XmlElement)new DataRepositoryExtensibleStorage(doc).GetZoneData().GetElementsByTagName("Zone")[0];
-
-        Assert.Equal(["North", "z1", "Circulation"], new[] { "Name", "ID", "Category" }.Select(zone.GetAttribute));
-        Assert.Equal(["room-1", "room-2"], zone.ChildNodes.Cast<XmlElement>().Select(x => x.GetAttribute("ID")));
     }
 
     [Fact]

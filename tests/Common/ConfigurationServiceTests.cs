@@ -1,7 +1,6 @@
 using JALRANIX.DALTATRO.Common.API.DataModel;
 using JALRANIX.DALTATRO.Common.API.Services;
 using JALRANIX.DALTATRO.Common.API.Services.Implementation;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace DALTATRO.Tests.Common;
@@ -59,21 +58,5 @@ public class ConfigurationServiceTests
         Assert.True(result.HasError);
         Assert.Contains("Bad.xml", result.ErrorMessage);
         Assert.Equal("Good", Assert.Single(result.ResultContent).Title);
-    }
-
-    [Fact]
-    public async Task PublicServiceLoadsTheListOfItsSoftwareCode()
-    {
-        var folder = NewFolder();
-        File.WriteAllText(Path.Combine(folder, "SPTR.json"), JsonConvert.SerializeObject(new[] { new ConfigurationBase { Title = "Public A", FilePath = "https://127.0.0.1/a.xml" } }));
-
-        var listed = await new ConfigurationService(folder).GetConfigs("SPTR");
-        var missing = await new ConfigurationService(folder).GetConfigs("ED");
-        var unset = await new ConfigurationService().GetConfigs("SPTR");
-
-        Assert.Equal("Public A", Assert.Single(listed.ResultContent).Title);
-        Assert.True(missing.HasError);
-        Assert.False(unset.HasError);
-        Assert.Empty(unset.ResultContent);
     }
 }

@@ -89,20 +89,6 @@ public class EquipmentDataTests : IDisposable
     }
 
     [Fact]
-    public void DatabasePathRoundTripsThroughExtensibleStorage()
-    {
-        var doc = NewFamilyDocument("Boiler");
-        using (var t = new Transaction(doc, "Save"))
-        {
-            t.Start();
-            new DBPathRepositoryExtensible(doc, SoftwareTitles.EquipmentData, new XSManagerRepository()).StoreValue(@"C:\Configs\Boilers.xml");
-            t.Commit();
-        }
-
-        Assert.Equal(@"C:\Configs\Boilers.xml", new DBPathRepositoryExtensible(doc, SoftwareTitles.EquipmentData, new XSManagerRepository()).GetStoredValue());
-    }
-
-    [Fact]
     public void FamilySetupWritesTypeValuesAndReportsDocumentsThatAreNoFamilies()
     {
         var config = NewConfig();

@@ -58,7 +58,6 @@ public class ClassificationDatabaseTests
         Assert.Equal(Path.GetTempPath(), Path.GetDirectoryName(first) + Path.DirectorySeparatorChar);
         Assert.Equal(content, File.ReadAllBytes(first));
         Assert.Equal(first, second);
-        Assert.True(cache.HasCache(db));
         Assert.Equal(1, server.Requests);
 
         cache.RemoveLocalCache(db);

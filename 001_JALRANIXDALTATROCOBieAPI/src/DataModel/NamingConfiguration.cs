@@ -90,7 +90,7 @@ namespace JALRANIX.DALTATRO.COBie.API.DataModel
 
         public NamingConfiguration Clone()
         {
-            var clone = new NamingConfiguration(NamingType, true) { _useSeparator = _useSeparator, _separator = _separator, _dirty = _dirty };
+            var clone = new NamingConfiguration(NamingType, true) { _useSeparator = _useSeparator, _separator = _separator };
             clone.Fields.Clear();
             foreach (var f in Fields)
                 clone.Fields.Add(new NamingFieldData { FieldValue = f.FieldValue, FieldText = f.FieldText });

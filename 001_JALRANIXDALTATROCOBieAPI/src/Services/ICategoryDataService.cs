@@ -7,8 +7,6 @@ namespace JALRANIX.DALTATRO.COBie.API.Services
     public interface ICategoryDataService
     {
         IEnumerable<CategoryData> GetCategories();
-        CategoryData GetInvalidCategoryData(RoomOptionTypes defaultOption, RoomOptionTypes allMepOption, RoomOptionTypes mepRun);
-        CategoryData GetCategoryDataByName(string bicName, RoomOptionTypes defaultOption, RoomOptionTypes allMepOption, RoomOptionTypes mepRun);
         CategoryData GetCategoryDataById(long bicId, RoomOptionTypes defaultOption, RoomOptionTypes allMepOption, RoomOptionTypes mepRun);
     }
 }

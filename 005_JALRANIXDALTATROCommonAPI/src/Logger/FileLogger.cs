@@ -9,12 +9,7 @@ namespace JALRANIX.DALTATRO.Common.API.Logger
     public class FileLogger : ILogger
     {
         private static readonly object _lock = new object();
-        private readonly string _logPath;
-
-        public FileLogger(string logPath = null)
-        {
-            _logPath = logPath ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "DALTATRO", "DALTATRO.log");
-        }
+        private readonly string _logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "DALTATRO", "DALTATRO.log");
 
         public void AddLine(string txt, bool flush = true, string callerMember = "")
         {

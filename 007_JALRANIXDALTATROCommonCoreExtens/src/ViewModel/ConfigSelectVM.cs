@@ -28,7 +28,6 @@ namespace JALRANIX.DALTATRO.Common.Core.ViewModel
 
         public event Action<ConfigurationBase> SelectionChange;
 
-        public SoftwareTitles Software { get; }
         public ObservableCollection<ConfigurationBase> RecentConfigs { get; } = new ObservableCollection<ConfigurationBase>();
         public ObservableCollection<ConfigurationBase> PublicConfigs { get; } = new ObservableCollection<ConfigurationBase>();
         public ObservableCollection<ConfigurationBase> LocalConfigs { get; } = new ObservableCollection<ConfigurationBase>();
@@ -46,7 +45,6 @@ namespace JALRANIX.DALTATRO.Common.Core.ViewModel
         public ConfigSelectVM(SoftwareTitles software, IConfigInfoService infoService, IConfigurationService configurationServicePublic,
             IConfigurationService configurationServiceLocal, IRecentFileService recentFileService, DALTATROToolSettingsBase settings, string storedPath = null)
         {
-            Software = software;
             _infoService = infoService ?? throw new ArgumentNullException(nameof(infoService));
             _publicService = configurationServicePublic;
             _localService = configurationServiceLocal;

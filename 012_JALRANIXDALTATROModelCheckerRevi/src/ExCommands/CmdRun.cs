@@ -90,8 +90,6 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.ExCommands
                 dlgErrors.ShowDialog();
             }
 
-            if (run.ActiveResult == null && run.FileResults.Count > 0)
-                run.ActiveResult = run.FileResults[0];
             var runVM = new ReportRunVM(run, SharedData.AvtReportService);
             // Resolves the id against the document that is active at click time.
             runVM.ShowElement += id => UIUtilityRevit.ShowElement(id, uiApp.ActiveUIDocument.Document);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using JALRANIX.DALTATRO.Common.API;
@@ -14,11 +13,6 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.DataModel
         public string Key { get; }
 
         public string Description { get; }
-
-        /// <summary>
-        /// Revit categories the value is meant for; empty means any.
-        /// </summary>
-        public List<string> Categories { get; } = new List<string>();
 
         public ObservableCollection<ValueEntry> Children { get; } = new ObservableCollection<ValueEntry>();
 

@@ -11,7 +11,5 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services
         Task<string> GetLocalPathLocationAsync(ClassificationDatabase db);
 
         void RemoveLocalCache(ClassificationDatabase db);
-
-        bool HasCache(ClassificationDatabase db);
     }
 }

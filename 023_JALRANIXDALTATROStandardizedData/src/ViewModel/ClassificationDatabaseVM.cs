@@ -389,7 +389,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
             _isContacts = isContacts;
             _isFamily = isFamily;
 
-            // Family and contact modes are exclusive: only Product or Contact groups are enabled,
+            // Family and contact modes are exclusive: only Element or Contact groups are enabled,
             // and the selection is forced to the first such group, or to null if there is none.
             // Family takes precedence over contacts.
             if( isFamily )
@@ -438,8 +438,8 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
                 }
             }
 
-            // On a selection change, a selected Default group is left in favour of the Space or
-            // Product group even though Default groups stay enabled.
+            // On a selection change, a selected Facility group is left in favour of the Space or
+            // Element group even though Facility groups stay enabled.
             bool forceDefaultTab = SelectedGroup != null && SelectedGroup.Function == SystemFunctions.Facility && isSelectionChange;
             // An enabled selection is kept, so refreshing the tab states does not move the user to
             // another tab.
@@ -448,7 +448,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
                 return;
             }
 
-            // Space groups are preferred over Product groups. If neither yields an enabled group,
+            // Space groups are preferred over Element groups. If neither yields an enabled group,
             // the first enabled group is chosen, and then simply the first group, so SelectedGroup
             // is null only when SystemGroups is empty.
             if( hasSpaces )

@@ -22,12 +22,6 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
         private readonly IClassificationDatabaseService _dbService;
         private readonly IRecentFileService _recentFileService;
 
-        public string CurrentPath { get; }
-
-        public bool CanSearch { get; }
-
-        public bool CanImport { get; }
-
         public ObservableCollection<ConfigurationBase> Databases { get; }
 
         private ClassificationDatabase _selectedBrowse;
@@ -86,9 +80,6 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
             if (settings == null) throw new ArgumentNullException(nameof(settings));
             if (configurationService == null) throw new ArgumentNullException(nameof(configurationService));
 
-            CurrentPath = pickListPath;
-            CanSearch = canSearch;
-            CanImport = canImport;
             Databases = new ObservableCollection<ConfigurationBase>(_recentFileService.GetRecentFiles());
 
             CmdBrowse = new RelayCommand(_ => Browse());

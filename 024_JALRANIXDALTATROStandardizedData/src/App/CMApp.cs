@@ -47,8 +47,13 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.App
 
         public static void Idling(object sender, IdlingEventArgs e)
         {
+            // While the manager is closed, modal pickers may change its tab states, so the next
+            // open refreshes them.
             if (!ServiceManagerStandardizedData.UIManager.IsUIOpen || !(sender is UIApplication uiApp) || uiApp.ActiveUIDocument == null)
+            {
+                _lastState = null;
                 return;
+            }
 
             var doc = uiApp.ActiveUIDocument.Document;
             var ids = uiApp.ActiveUIDocument.Selection.GetElementIds().ToList();

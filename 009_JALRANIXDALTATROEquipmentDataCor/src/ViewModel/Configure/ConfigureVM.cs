@@ -310,7 +310,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             
             // populate
             _worksheetVM.AllSystems.Clear();
-            // Only systems whose function is Equipment can be offered as worksheets.
+            // Only systems whose function is Element can be offered as worksheets.
             foreach (var fl in vm.SystemGroups
                          .SelectMany(x => x.ClassificationSystems)
                          .Where(x => x.System.Function == SystemFunctions.Element))

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using JALRANIX.DALTATRO.Common.Core;
 using JALRANIX.DALTATRO.RoomAndAreaSync.Core.ViewModel.Execute;
 
 namespace JALRANIX.DALTATRO.RoomAndAreaSync.Core.UI.Execute
@@ -29,6 +30,11 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Core.UI.Execute
             vm.SelectedMappings.Clear();
             foreach (MappingConfiguration mapping in grid.SelectedItems.OfType<MappingConfiguration>())
                 vm.SelectedMappings.Add(mapping);
+        }
+
+        private void HelpLink_OnClick(object sender, RoutedEventArgs e)
+        {
+            Utility.TryStartExternalLink(Constants.HelpLink);
         }
     }
 }

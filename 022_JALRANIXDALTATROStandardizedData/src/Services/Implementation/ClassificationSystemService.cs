@@ -60,7 +60,6 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 var entry = new ValueEntry(sheet.GetValue<string>(row, 1).Trim(), sheet.GetValue<string>(row, 2)?.Trim());
                 foreach (var category in (sheet.GetValue<string>(row, 4) ?? string.Empty).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0))
                 {
-                    entry.Categories.Add(category);
                     if (!system.CategoryOptions.Contains(category))
                         system.CategoryOptions.Add(category);
                 }

@@ -55,12 +55,12 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     setErrors.Add(new Exception(CMResources.Warning_InvalidAccess_Contacts));
                     return;
 
-                //Undefined
+                //Invalid
                 case SystemFunctions.Invalid:
                     setErrors.Add(new Exception(CMResources.Warning_InternalError));
                     return;
 
-                //Project
+                //Facility
                 case SystemFunctions.Facility:
                     elementList.Add(doc.ProjectInformation);
                     break;
@@ -209,12 +209,12 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     setErrors.Add(new Exception(CMResources.Warning_InvalidAccess_Contacts));
                     return;
 
-                //Undefined
+                //Invalid
                 case SystemFunctions.Invalid:
                     setErrors.Add(new Exception(CMResources.Warning_InternalError));
                     return;
 
-                //Project
+                //Facility
                 case SystemFunctions.Facility:
                     elementList.Add(doc.ProjectInformation);
                     break;
