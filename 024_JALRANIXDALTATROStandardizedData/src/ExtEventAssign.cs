@@ -3,9 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using DALTATRO.Common.RevitAPI.Services.Implementation;
+using JALRANIX.DALTATRO.Common.API.Services.Implementation;
+using JALRANIX.DALTATRO.StandardizedData.API.DataModel;
 using JALRANIX.DALTATRO.StandardizedData.API.Localization;
+using JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation;
 using JALRANIX.DALTATRO.StandardizedData.Core;
 using JALRANIX.DALTATRO.StandardizedData.Revit.API.Services;
+using JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation;
 using JALRANIX.DALTATRO.StandardizedData.Revit.App;
 
 namespace JALRANIX.DALTATRO.StandardizedData.Revit
@@ -33,6 +38,13 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit
 
             var doc = uiDoc.Document;
             var errors = new List<Exception>();
+            // The parameters the database defines are bound first, in their own transaction.
+            if (CMApp.AssignDb != null)
+            {
+                try { BindParameters(app, doc, CMApp.AssignDb); }
+                catch (Exception ex) { errors.Add(ex); }
+            }
+
             using (var t = new Transaction(doc, CMResources.TransactionName_AssignClassification))
             {
                 t.Start();
@@ -74,6 +86,23 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit
             CMApp.AssignDatabase?.NotifyAssigned(value);
             if (errors.Any())
                 ServiceManagerStandardizedData.NotifyService.ShowErrors(null, errors);
+        }
+
+        private static void BindParameters(UIApplication app, Document doc, ClassificationDatabase db)
+        {
+            var localPath = ServiceManagerStandardizedData.LocalCacheService.GetLocalPathLocationAsync(db).GetAwaiter().GetResult();
+            var file = ServiceManagerStandardizedData.ExcelFileService.ReadFile(localPath).GetAwaiter().GetResult();
+            try
+            {
+                var groupService = new RevitParameterGroupService(new ListValueLocalizer());
+                var categorySetService = new CategorySetService(doc, (BuiltInCategory[])Enum.GetValues(typeof(BuiltInCategory)));
+                var sharedParameterService = new SharedParameterServiceSDTR(categorySetService, groupService, int.Parse(app.Application.VersionNumber), new RevitParameterTypeService());
+                new ModelSetupService(new ParameterDataProvider(groupService), sharedParameterService, ServiceManagerStandardizedData.NotifyService).BindParametersFromDb(doc, file);
+            }
+            finally
+            {
+                file.Close();
+            }
         }
 
         public string GetName()

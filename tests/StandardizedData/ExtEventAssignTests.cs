@@ -44,4 +44,24 @@ public class ExtEventAssignTests
         Assert.Equal("Boilers", wallType.LookupParameter(Description).AsString());
         Assert.Equal("", room.LookupParameter(Number).AsString());
     }
+
+    [Fact]
+    public void AssignInAModelLackingTheParametersBindsThoseTheDatabaseDefinesFirst()
+    {
+        var app = new Application();
+        var doc = new Document("Project1", false, app);
+        var wallType = doc.Add(new WallType(), BuiltInCategory.OST_Walls);
+        var wall = doc.Add(new Wall { TypeId = wallType.Id }, BuiltInCategory.OST_Walls);
+        var uiDoc = new UIDocument(doc);
+        uiDoc.Selection.SetElementIds(new List<ElementId> { wall.Id });
+
+        CMApp.AssignDb = new ClassificationDatabase("Uniclass", "", DateTime.Today, Path.Combine(AppContext.BaseDirectory, "Resources", "Uniclass2015.xlsx"), "");
+        CMApp.AssignSystem = new ClassificationSystem { Title = "Products", Function = SystemFunctions.Element, ParameterNameNumber = Number, ParameterNameDescription = Description };
+        CMApp.AssignValue = new ValueEntry("Pr_60_60_08", "Boilers");
+        new ExtEventAssign(new ApplyService(new CobieDataService())).Execute(new UIApplication(app) { ActiveUIDocument = uiDoc });
+        CMApp.AssignDb = null;
+
+        Assert.Equal("Pr_60_60_08", wallType.LookupParameter(Number).AsString());
+        Assert.Equal("Boilers", wallType.LookupParameter(Description).AsString());
+    }
 }

@@ -26,6 +26,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.App
         /// The pending assignment, run by <see cref="ExtEventAssign"/>.
         /// </summary>
         public static ClassificationDatabaseVM AssignDatabase { get; set; }
+        /// <summary>
+        /// The workbook of <see cref="AssignDatabase"/>; the parameters it defines are bound before writing.
+        /// </summary>
+        public static ClassificationDatabase AssignDb { get; set; }
         public static ClassificationSystem AssignSystem { get; set; }
         public static ValueEntry AssignValue { get; set; }
         public static bool AssignBlankOnly { get; set; }
@@ -38,6 +42,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.App
         {
             var manager = (ManagerVM)sender;
             AssignDatabase = manager.SelectedMainTab as ClassificationDatabaseVM;
+            AssignDb = AssignDatabase?.DB;
             AssignSystem = manager.SelectedSystem?.System;
             AssignValue = value;
             AssignBlankOnly = manager.BlankOnly;

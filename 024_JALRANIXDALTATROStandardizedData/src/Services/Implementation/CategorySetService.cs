@@ -19,6 +19,14 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
 
         public CategorySet BindingCategories { get; }
 
+        public CategorySetService(Document doc, BuiltInCategory[] bicTypeBinding)
+        {
+            _bicTypeBinding = bicTypeBinding ?? throw new ArgumentNullException(nameof(bicTypeBinding));
+            BindingCategories = new CategorySet();
+            foreach (Category c in doc.Settings.Categories)
+                AnalyzeCategory(c);
+        }
+
         /// <summary>
         ///     Analyze a given category and add it to the BindingCategories, if it is bindable.
         /// </summary>
