@@ -43,10 +43,10 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit.API.Services.Implementation
                 throw new InvalidOperationException(EquipmentDataResources.Error_OnlyFamilyDocuments);
             }
 
+            // Types are read afresh, so calling this again on the same FamilyData replaces them.
+            family.Types.Clear();
             foreach (var type in doc.FamilyManager.Types.Cast<FamilyType>())
             {
-                // Types are appended, so calling this twice on the same FamilyData duplicates its
-                // entries.
                 family.Types.Add(new TypeData(type.Name));
             }
 

@@ -104,11 +104,17 @@ public class EquipmentDataTests : IDisposable
         var projectDoc = new Document("Plant", false, _app) { PathName = Path.Combine(_folder, "Plant.rfa") };
         var boiler = new FamilyData(familyDoc.PathName, "Boiler");
         var plant = new FamilyData(projectDoc.PathName, "Plant");
-        var capacity = FamilyParameterSetting.GetFamilyParameterSetting("Boiler", "Large", config.OtherParameters[0]);
-        capacity.ParameterSetting.Value = "80 kW";
+        // Next on the types page twice (Back in between), then the settings the wizard makes, one typed.
+        var typesService = new FamilyTypeService(_app);
+        typesService.PopulateTypes(new[] { boiler }, out _);
+        typesService.PopulateTypes(new[] { boiler }, out _);
+        Assert.Equal(new[] { "Small", "Large" }, boiler.Types.Select(x => x.Name));
+        var settings = boiler.Types.Select(x => FamilyParameterSetting.GetFamilyParameterSetting("Boiler", x.Name, config.OtherParameters[0])).ToList();
+        settings.ForEach(x => x.ParameterSetting.Value = x.ParameterSetting.DefaultValue);
+        settings[1].ParameterSetting.Value = "80 kW";
 
         new FamilySetupService(_app, new SharedParameterBindingService(2026, _groups))
-            .ProcessFamilies(new[] { boiler, plant }, config, new ValueEntry("D3020", "Heat Generating Systems"), new[] { capacity }, out var errors);
+            .ProcessFamilies(new[] { boiler, plant }, config, new ValueEntry("D3020", "Heat Generating Systems"), settings, out var errors);
 
         var manager = familyDoc.FamilyManager;
         var types = manager.Types.Cast<FamilyType>().ToDictionary(x => x.Name);

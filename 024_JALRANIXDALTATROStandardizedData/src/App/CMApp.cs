@@ -72,6 +72,9 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.App
             manager.IsProjectDocument = !doc.IsFamilyDocument;
             manager.SetTabEnable(elements.Any(x => x is SpatialElement || x is Zone), elements.Any(x => !(x is SpatialElement || x is Zone)),
                 manager.ShowCOBieOptions, doc.IsFamilyDocument, false, true);
+            var categoryNames = elements.Where(x => x.Category != null).Select(x => x.Category.Name).Distinct().ToList();
+            foreach (var db in manager.DBs)
+                db.SetCategoryFilter(categoryNames);
         }
 
         public static void DocumentClosed(object sender, DocumentClosedEventArgs e)

@@ -232,6 +232,7 @@ public class FamilySetupVM : DialogCloser
                         throw new InvalidOperationException("Could not get parameter values when configuration is null");
                     }
 
+                    _otherParameterVM.ParameterSettings.Clear();
                     foreach (var family in _familiesVM.Families)
                     {
                         // For every type of every family, one setting is made for each configured
@@ -244,8 +245,6 @@ public class FamilySetupVM : DialogCloser
                             // Each entry starts at its configured default so the review page shows
                             // defaults.
                             parameterSetting.ParameterSetting.Value = parameterSetting.ParameterSetting.DefaultValue;
-                            // Entries are added but never cleared, so going Back and then Next
-                            // again duplicates them.
                             _otherParameterVM.ParameterSettings.Add(parameterSetting);
                         }
                     }
