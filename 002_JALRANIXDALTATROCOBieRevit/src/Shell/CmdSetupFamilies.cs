@@ -37,6 +37,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                 Fields = new FieldsVM(new[] { ColumnTypes.Name, ColumnTypes.Category, ColumnTypes.Description, ColumnTypes.Manufacturer, ColumnTypes.ModelNumber, ColumnTypes.ReplacementCost }
                     .Select(x => new FieldData(CobieSheets.Type, x, "COBie.Type." + x))),
             };
+            // The project's type naming uses project fields; the families get the family-document naming.
+            if (isProject) vm.Settings.NamingType = new NamingConfiguration(NamingTypes.Types, false);
             var win = new Wnd_FamilyProcessing(vm);
             new WindowInteropHelper(win).Owner = commandData.Application.MainWindowHandle;
             if (win.ShowDialog() != true) return Result.Cancelled;
