@@ -37,9 +37,15 @@ namespace Autodesk.Revit.ApplicationServices
 
         public Document OpenDocumentFile(string fileName)
         {
-            // The stand-in reads no host files: only documents already open are found.
-            return DocumentList.FirstOrDefault(x => string.Equals(x.PathName, fileName, StringComparison.OrdinalIgnoreCase))
-                ?? throw new Exceptions.FileNotFoundException("The file could not be opened: " + fileName);
+            // The stand-in reads no host file format: a document already open is found, else the plain listing Document.Save writes is read back.
+            var open = DocumentList.FirstOrDefault(x => string.Equals(x.PathName, fileName, StringComparison.OrdinalIgnoreCase));
+            if (open != null) return open;
+            if (!File.Exists(fileName)) throw new Exceptions.FileNotFoundException("The file could not be opened: " + fileName);
+            var doc = new Document(Path.GetFileNameWithoutExtension(fileName), false, this) { PathName = fileName };
+            // Each line is "id<TAB>element class<TAB>name"; the new document already holds its project information.
+            foreach (var f in File.ReadLines(fileName).Select(x => x.Split('\t')).Where(x => x.Length == 3 && x[1] != nameof(ProjectInfo)))
+                doc.Add((Element)Activator.CreateInstance(typeof(Element).Assembly.GetTypes().First(t => t.Name == f[1] && typeof(Element).IsAssignableFrom(t)))).Name = f[2];
+            return doc;
         }
 
         public Document NewProjectDocument(UnitSystem unitSystem) => new Document("Project1", false, this, unitSystem);
