@@ -15,7 +15,7 @@ public class CobieExportTests
 {
     private static readonly string Template = Path.Combine(AppContext.BaseDirectory, "Resources", "COBie.Extension.Template.USA.xlsx");
 
-    /// <summary>A sheet whose rows hold each element's mapped name and class, gathered as the export command does.</summary>
+    /// <summary>A sheet whose rows hold each element's mapped name and class (and a length and area for types and components), gathered as the export command does.</summary>
     private static SheetModel Sheet(CobieSheets type, ParameterMap map, string root, params Element[] elements)
     {
         var sheet = new SheetModel(type) { Export = true };
@@ -29,6 +29,8 @@ public class CobieExportTests
             };
             if (e is FamilyInstance fi)
                 columns.Add(ColumnTypes.TypeName, ExportValueUtilities.GetExportParameterValue(fi.Symbol, "COBie.Type.Name", map, null, ref errors));
+            if (e is FamilySymbol or FamilyInstance)
+                (columns[ColumnTypes.Length], columns[ColumnTypes.Area]) = ("2", "3");
             sheet.ExportObjects.Add(new ExportObjectModel(columns));
         }
         Assert.Empty(errors);
@@ -83,6 +85,7 @@ public class CobieExportTests
         Assert.Equal(["Chair A"], Column("Type", "Name"));
         Assert.Equal(["C1", "C2"], Column("Component", "Name"));
         Assert.Equal(["Chair A", "Chair A"], Column("Component", "TypeName"));
+        Assert.Equal(["2", "3", "2", "2", "3", "3"], [.. Column("Type", "Length"), .. Column("Type", "Area"), .. Column("Component", "Length"), .. Column("Component", "Area")]);
         Assert.Null(book.Workbook.Worksheets["Contact"].Cells[2, 1].Value);
     }
 
