@@ -114,4 +114,15 @@ public class CobieServiceTests
         Assert.False(good.Company.IsValid);
         Assert.True(good.Department.IsValid);
     }
+
+    [Fact]
+    public void ContactDialogOffersNoFieldsWhenNoContactIsSelected()
+    {
+        var vm = new ContactDialogVM();
+        vm.CreateNewContact();
+
+        vm.RemoveContact(vm.EditingContact);
+
+        Assert.Empty(vm.AllFields);
+    }
 }

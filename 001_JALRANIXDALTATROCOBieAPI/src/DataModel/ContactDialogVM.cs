@@ -41,7 +41,7 @@ namespace JALRANIX.DALTATRO.COBie.API.DataModel
             }
         }
 
-        public IEnumerable<ContactField> AllFields => _editing?.AllFields;
+        public IEnumerable<ContactField> AllFields => _editing?.AllFields ?? Enumerable.Empty<ContactField>();
 
         public bool EditMode => _editMode;
 
