@@ -27,6 +27,15 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
             // reads them back from the model.
             var win = new Wnd_Settings(rep.Settings);
             new WindowInteropHelper(win).Owner = commandData.Application.MainWindowHandle;
+            // A mapping field's "..." offers the model's parameter names; the chosen one goes into
+            // the field.
+            rep.ParameterMap.BrowseParametersRequested += field =>
+            {
+                var items = new CategoryParameterDataService(doc, new BuiltInCategoryService()).GetParameterData(rep.ParameterMap.Mappings)
+                    .SelectMany(x => x.Children).Select(x => x.ParamName).Distinct().OrderBy(x => x).Select(x => new ParamCheck { Name = x }).ToList();
+                if (new Dlg_ParamSelection { DataContext = items, Owner = win }.ShowDialog() == true && items.FirstOrDefault(x => x.IsSelected) is { } p)
+                    field.Text = p.Name;
+            };
             if (win.ShowDialog() != true) return Result.Cancelled;
 
             var prog = new Dlg_Progress(string.Format(CommonResources.Label_DialogTitleFormat, CommonResources.Application_Title_CE_Short));

@@ -9,7 +9,7 @@ namespace JALRANIX.DALTATRO.COBie.Core.Settings
     public partial class UC_Component : UserControl
     {
         /// <summary>
-        /// The layout is an empty grid, so this control has no behaviour.
+        /// Binds the component list option; this control has no behaviour of its own.
         /// </summary>
         public UC_Component()
         {

@@ -9,7 +9,7 @@ namespace JALRANIX.DALTATRO.COBie.Core.Settings
     public partial class UC_General : UserControl
     {
         /// <summary>
-        /// The layout is an empty grid, so this control has no behaviour.
+        /// Binds the General tab's settings; this control has no behaviour of its own.
         /// </summary>
         public UC_General()
         {

@@ -8,7 +8,7 @@ namespace JALRANIX.DALTATRO.COBie.Core.Settings
     public partial class UC_System : UserControl
     {
         /// <summary>
-        /// Holds no behaviour beyond loading its markup, which is an empty grid.
+        /// Holds no behaviour beyond loading its markup, which binds the Systems tab's settings.
         /// </summary>
         public UC_System()
         {
