@@ -12,7 +12,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autodesk.ValidationTool.Client;
 using Autodesk.ValidationTool.DataModel.V1.Dto.Reports;
+using Autodesk.ValidationTool.DataModel.V1.Model.Reports;
 using Autodesk.ValidationTool.DataModel.V1.Requests;
+using JALRANIX.DALTATRO.ModelChecker.API.Converters;
 using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using Newtonsoft.Json;
 
@@ -80,7 +82,10 @@ namespace Avt.LocalService
         {
             try
             {
-                var report = JsonConvert.DeserializeObject<AvtV1ReportDto>(File.ReadAllText(file));
+                // The sections' sub-items are read through the converters AvtReportService uses.
+                var report = JsonConvert.DeserializeObject<AvtV1ReportDto>(File.ReadAllText(file),
+                    new JsonConvStructureItem<ReportHeadingDto, IReportStructureItem>(), new JsonConvStructureItem<AvtV1ReportSectionDto, IReportStructureItem>(),
+                    new JsonConvStructureItem<AvtV1ReportCheckDto, IReportStructureItem>());
                 var id = Path.GetFileNameWithoutExtension(file);
                 return new AvtV1ItemReportSummaryDto
                 {

@@ -79,7 +79,8 @@ public class ReportTests
              "fileResults":[{"model":{"name":"Tower_A.rvt"},"headings":[{"id":"6f1c2f1e-0000-4000-8000-000000000001","headerValue":"Model",
               "sections":[{"id":"6f1c2f1e-0000-4000-8000-000000000002","name":"1","title":"Walls",
                "checks":[{"id":"6f1c2f1e-0000-4000-8000-000000000003","name":"Walls marked W","checkType":"Custom","resultCondition":"FailMatchingElements",
-                "checkResult":{"checkWasRun":true,"listItems":[{"id":5,"name":"Wall W1"}]}}]}]}]}]}
+                "checkResult":{"checkWasRun":true,"listItems":[{"id":5,"name":"Wall W1"}]}}],
+               "subItems":[{"id":"6f1c2f1e-0000-4000-8000-000000000003","name":"Walls marked W"}]}]}]}]}
             """);
         using var client = new LocalReportClient(folder);
         var service = new AvtReportService(client);
