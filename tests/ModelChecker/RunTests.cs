@@ -38,6 +38,15 @@ public class RunTests
         Assert.Equal(CheckResults.Fail, checks["File name"].CheckResult.Result);
     }
 
+    [Fact]
+    public void An_unticked_heading_runs_none_of_its_checks()
+    {
+        var set = McModel.NewCheckSet();
+        set.Headings[0].IsChecked = false;
+        var file = new DocCheckRunner(McModel.NewModel(), new McModel.IniService()).Run(false, set).FileResults[0];
+        Assert.All(file.GetAllChecks(), x => Assert.Equal(CheckResults.NotRun, x.CheckResult.Result));
+    }
+
     [Theory]
     [InlineData(Conditions.Equals, "W2", "W2")]
     [InlineData(Conditions.Contains, "W", "W1,W2")]

@@ -39,10 +39,13 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
 
         public virtual string HeaderValue { get => _headerValue; set => SetDefinition(ref _headerValue, value); }
 
+        /// <summary>
+        /// Carries the state to everything below, as SetBranchCheckState does.
+        /// </summary>
         public virtual bool IsChecked
         {
             get => _isChecked;
-            set { if (_isChecked == value) return; _isChecked = value; OnPropertyChanged(); }
+            set { if (_isChecked != value) { _isChecked = value; OnPropertyChanged(); } foreach (var child in Children) child.IsChecked = value; }
         }
 
         public bool IsCheckedDefault { get => _isCheckedDefault; set => SetDefinition(ref _isCheckedDefault, value); }
