@@ -75,6 +75,7 @@ public class UIConfigureTests
         var set = _service.GetCheckSet(path);
 
         var check = McModel.Custom(new CheckSet(), "Doors", ResultConditions.CountOnly);
+        check.IsCheckedDefault = false; // as the editors and the wizard build a check
         check.SetNewCheckSet(set);
         set.AddCheckToUnused(check);
         // Unused checks are not written to the file; the structure tab drops them into a section.
@@ -84,6 +85,7 @@ public class UIConfigureTests
 
         var read = _service.GetCheckSet(path);
         Assert.Equal(new[] { "Walls marked W", "Tall walls", "Doors" }, read.Headings[0].Sections[0].Checks.Select(x => x.Name));
+        Assert.True(read.Headings[0].Sections[0].Checks[2].IsChecked);
     }
 
     [Fact]

@@ -74,8 +74,12 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
             Dirty = false;
         }
 
+        /// <summary>
+        /// A new check (in no section yet) is ticked by default, so the set is saved with it ticked.
+        /// </summary>
         public void AddCheckToUnused(Check check)
         {
+            if (check.ParentSection == null) check.IsCheckedDefault = true;
             check.SetNewCheckSet(this);
             UnusedSection.AddCheck(check);
         }
