@@ -456,10 +456,12 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
         }
         public void SaveAdvanced()
         {
+            if (AddAdvanced()) Save();
         }
 
         public void SavePrebuilt()
         {
+            if (AddPrebuilt()) Save();
         }
         public void ResetAdvanced()
         {

@@ -69,7 +69,8 @@ public class UIConfigureTests
     public void Configurator_open_add_and_save_go_through_the_check_set_service()
     {
         // ConfiguratorVM builds a WizardVM (WPF icons and margins) in its constructor, so the
-        // steps it takes on open, add (AddAdvanced) and save (Save) are run on the service here.
+        // steps it takes on open, add (AddAdvanced; the editors' Save adds too) and save (Save)
+        // are run on the service here.
         var path = Path.Combine(Path.GetTempPath(), "mc-ui-" + Guid.NewGuid(), "set.xml");
         _service.SaveCheckSet(McModel.NewCheckSet(), path);
         var set = _service.GetCheckSet(path);
