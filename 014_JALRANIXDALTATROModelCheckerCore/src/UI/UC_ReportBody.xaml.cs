@@ -53,6 +53,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
         }
 
         /// <summary>
+        /// UC_Result's ShowElement is a plain event, which XAML can't join inside a template; the
+        /// check's panel joins it here, once however often the panel loads.
+        /// </summary>
+        private void CheckPanel_Loaded(object sender, RoutedEventArgs e)
+        {
+            var result = ((Panel)sender).Children.OfType<UC_Result>().Single();
+            result.ShowElement -= UC_Report_ShowElement;
+            result.ShowElement += UC_Report_ShowElement;
+        }
+
+        /// <summary>
         /// Hands the element id to the view model, which raises ShowElement for the host.
         /// </summary>
         private void UC_Report_ShowElement(long elemId)
