@@ -69,12 +69,14 @@ public class UIConfigureTests
     public void Configurator_open_add_and_save_go_through_the_check_set_service()
     {
         // ConfiguratorVM builds a WizardVM (WPF icons and margins) in its constructor, so the
-        // steps it takes on open, add (AddAdvanced) and save (Save) are run on the service here.
+        // steps it takes on open, add (AddAdvanced; the editors' Save adds too) and save (Save)
+        // are run on the service here.
         var path = Path.Combine(Path.GetTempPath(), "mc-ui-" + Guid.NewGuid(), "set.xml");
         _service.SaveCheckSet(McModel.NewCheckSet(), path);
         var set = _service.GetCheckSet(path);
 
         var check = McModel.Custom(new CheckSet(), "Doors", ResultConditions.CountOnly);
+        check.IsCheckedDefault = false; // as the editors and the wizard build a check
         check.SetNewCheckSet(set);
         set.AddCheckToUnused(check);
         // Unused checks are not written to the file; the structure tab drops them into a section.
@@ -84,6 +86,7 @@ public class UIConfigureTests
 
         var read = _service.GetCheckSet(path);
         Assert.Equal(new[] { "Walls marked W", "Tall walls", "Doors" }, read.Headings[0].Sections[0].Checks.Select(x => x.Name));
+        Assert.True(read.Headings[0].Sections[0].Checks[2].IsChecked);
     }
 
     [Fact]
