@@ -22,9 +22,13 @@ public class DataRepositoryExtensibleStorage : IDataRepository
     public DataRepositoryExtensibleStorage(Document doc)
     {
         _doc = doc ?? throw new ArgumentNullException(nameof(doc));
-        // This must be checked before XSManager is built for the same GUID; the recorded absence
-        // is what triggers the one-time migration at the end of the constructor.
-        bool isNewXsType = Schema.Lookup(new Guid("6f6a9a2a-414a-4973-9307-96b37b79878d")) == null;
+        // This must be checked before XSManager is built for the same GUID; the recorded absence,
+        // or legacy data still held by this document, triggers the one-time migration at the end
+        // of the constructor.
+        bool isNewXsType = Schema.Lookup(new Guid("6f6a9a2a-414a-4973-9307-96b37b79878d")) == null
+            || new[] { "b17817ab-bebb-4b67-a256-2c5534eaa86c", "9de4afdf-2410-4a07-bb5a-31533f8536e8", "aeccc270-1699-451a-a27f-ba7d9ddaa207" }
+                .Select(g => Schema.Lookup(new Guid(g)))
+                .Any(s => s != null && doc.ProjectInformation?.GetEntity(s).IsValid() == true);
         Dictionary<string, string> dataStorageDescriptions = new Dictionary<string, string>()
         {
             {"COBieDataStore", "The stored COBie settings data."},
@@ -145,19 +149,22 @@ public class DataRepositoryExtensibleStorage : IDataRepository
 
                 newData.AppendChild(newDataNode);
 
+                bool saved = false;
                 try
                 {
                     // IDList is copied across verbatim, without being parsed.
                     _xsManager.SetFieldData("IDList", oldIdList, CobieResources.TransactionName_UpgradeReferences);
                     _xsManager.SetFieldData("COBieDataStore", newData.OuterXml, CobieResources.TransactionName_UpgradeSettings);
+                    saved = true;
                 }
                 catch (Exception e)
                 { SharedData.Log.AddLine($"Exception saving field data: {e}", true, "UpgradeOld"); }
 
                 try
                 {
-                    // The old schema is erased even if saving the new data failed, so a failed
-                    // save can lose the legacy data.
+                    // The old schema is erased only if saving the new data succeeded, so a failed
+                    // save keeps the legacy data.
+                    if (saved)
                     using (Transaction t = new Transaction(myDoc, CobieResources.TransactionName_DeleteOldXs))
                     {
                         t.Start();
