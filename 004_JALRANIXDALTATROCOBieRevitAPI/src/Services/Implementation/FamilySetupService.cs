@@ -278,8 +278,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     }
                     else
                     {
-                        // This returns the type's Type Comments value.
-                        return typ.AsString(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_TYPE_COMMENTS));
+                        // This returns the type's Description value.
+                        return typ.AsString(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_DESCRIPTION));
                     }
                 case Enums.ColumnTypes.Manufacturer:
                     return typ.AsString(famDoc.FamilyManager.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_MANUFACTURER));
