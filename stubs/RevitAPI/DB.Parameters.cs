@@ -135,6 +135,7 @@ namespace Autodesk.Revit.DB
             BuiltInParameter = builtInParameter;
         }
         public BuiltInParameter BuiltInParameter { get; }
+        public new ElementId Id => BuiltInParameter != BuiltInParameter.INVALID ? new ElementId((long)BuiltInParameter) : base.Id;
         public bool VariesAcrossGroups { get; private set; }
         public bool Visible { get; set; } = true;
         internal Guid? SharedGuid { get; set; }

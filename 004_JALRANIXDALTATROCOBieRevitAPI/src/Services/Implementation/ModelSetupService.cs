@@ -256,11 +256,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                 t.Commit();
             }
 
-            // Throwing here also skips restoring the original shared parameter file.
-            if (bindingFailures.Any())
-            {
-                throw new Exception(string.Format(CobieResources.Error_ParameterBindingFailed,string.Join(Environment.NewLine, bindingFailures)));
-            }
+            // The original shared parameter file is restored before any binding failure is thrown.
             try
             {
                 doc.Application.SharedParametersFilename = existingFile;
@@ -269,6 +265,10 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             catch (Exception e)
             {
                 throw new Exception(string.Format(CobieResources.Warning_SharedParameterResetFailed,e.Message),e);
+            }
+            if (bindingFailures.Any())
+            {
+                throw new Exception(string.Format(CobieResources.Error_ParameterBindingFailed,string.Join(Environment.NewLine, bindingFailures)));
             }
         }
 
@@ -539,7 +539,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     var elm = fC.Where(x => x.LookupParameter(fld.Text) != null).Select(x => x.LookupParameter(fld.Text)).
                         FirstOrDefault();
 
-                    if (elm != null) eb = doc.ParameterBindings[elm.Definition] as ElementBinding;
+                    var queuedKey = elm == null ? null : bindingsToUpdate.Keys.FirstOrDefault(k =>
+                        k is InternalDefinition a && elm.Definition is InternalDefinition b && a.Id == b.Id);
+                    if (elm != null) eb = queuedKey != null ? bindingsToUpdate[queuedKey] : doc.ParameterBindings[elm.Definition] as ElementBinding;
 
                     // Fields with no bound definition are skipped; AddExtensionParameters is
                     // expected to have created them.
@@ -557,7 +559,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                         updateNeeded = true;
                     }
                     if(updateNeeded&& elm!=null)
-                        bindingsToUpdate.Add(elm.Definition, eb);
+                        bindingsToUpdate[queuedKey ?? elm.Definition] = eb;
                 }
             }
 
