@@ -34,8 +34,8 @@ public class SetExportElementsService : ISetExportElementsService
                 throw new Exception(CobieResources.Warning_TransactionFailed);
             }
 
-            var instances = GetCatsByParameter(vm, "COBie", map);
-            var types = GetCatsByParameter(vm, "COBie.Type", map);
+            var instances = GetCatsByParameter(vm, "COBie", map) ?? new List<CategoryDataModify>();
+            var types = GetCatsByParameter(vm, "COBie.Type", map) ?? new List<CategoryDataModify>();
 
             // Both passes share 50 progress units, one step per category. For example, 3 instance
             // and 2 type categories give steps of 10.
