@@ -84,9 +84,8 @@ namespace JALRANIX.DALTATRO.Common.API.DataModel
         {
             get
             {
-                // Parsing uses the current culture, but the result is written in InvariantCulture,
-                // so the two can disagree on the decimal separator.
-                if (DisplayUnit == null || ServiceContainer.UnitConverter == null || !double.TryParse(DefaultValue, out var dValue))
+                // The stored value is parsed and the result written in InvariantCulture.
+                if (DisplayUnit == null || ServiceContainer.UnitConverter == null || !double.TryParse(DefaultValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var dValue))
                 {
                     return DefaultValue;
                 }
@@ -114,7 +113,7 @@ namespace JALRANIX.DALTATRO.Common.API.DataModel
         {
             get
             {
-                if (DisplayUnit == null || ServiceContainer.UnitConverter == null || !double.TryParse(Value, out var dValue))
+                if (DisplayUnit == null || ServiceContainer.UnitConverter == null || !double.TryParse(Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var dValue))
                 {
                     return Value;
                 }
