@@ -89,7 +89,7 @@ namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
             //check if its an old forge id whos value got changed
             var revitOldForgeIdUsage = _oldForgeValueMap.FirstOrDefault(x => x.OldForgeValue == revitVersionValue);
             if (revitOldForgeIdUsage != null) { return revitOldForgeIdUsage.NewForgeValue; }
-            // Forge ids are checked against the 2024 list only, so ids added after 2024 fall
+            // Forge ids are checked against every list after 2021; other values fall
             // through to the display name lookup.
             if (IsForgeValue(revitVersionValue)) { return revitVersionValue; }
 
@@ -184,9 +184,9 @@ namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
         }
 
         /// <summary>
-        /// An id counts as forge when it is a known old id or appears in the 2024 list.
+        /// An id counts as forge when it is a known old id or appears in any list after 2021.
         /// </summary>
-        private bool IsForgeValue(string value) => _oldForgeValueMap.Any(x => x.OldForgeValue == value) || _groups[2024].FirstOrDefault(x => x.Id == value) != null;
+        private bool IsForgeValue(string value) => _oldForgeValueMap.Any(x => x.OldForgeValue == value) || _groups.Where(g => g.Key > 2021).Any(g => g.Value.Any(x => x.Id == value));
 
         /// <summary>
         /// Replaces a renamed old id with its new one; any other value passes through unchanged.
