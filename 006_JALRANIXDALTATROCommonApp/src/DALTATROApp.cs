@@ -689,11 +689,11 @@ namespace JALRANIX.DALTATRO.Common.App
                 // slot is then left untouched.
                 if (config.Image != null)
                 {
-                    config.Button.Image = themeIsLight ? config.Image.DarkImage : config.Image.LightImage;
+                    config.Button.Image = themeIsLight ? config.Image.LightImage : config.Image.DarkImage;
                 }
                 if (config.LargeImage != null)
                 {
-                    config.Button.LargeImage = themeIsLight ? config.LargeImage.DarkImage : config.LargeImage.LightImage;
+                    config.Button.LargeImage = themeIsLight ? config.LargeImage.LightImage : config.LargeImage.DarkImage;
                 }
             }
         }
