@@ -61,7 +61,7 @@ namespace DALTATRO.Common.RevitAPI
 
         public int GetHashCode(Element obj)
         {
-            return (int)obj.Id.GetIdNumericValue();
+            return StringComparer.Ordinal.GetHashCode(GetLocationHash(obj));
         }
 
         public static bool CheckRoom(Element rmX, Element rmY)
@@ -86,8 +86,12 @@ namespace DALTATRO.Common.RevitAPI
                 return false;
 
             var bSo = new SpatialElementBoundaryOptions();
-            var boundariesA = roomA.GetBoundarySegments(bSo)[0];
-            var boundariesB = roomB.GetBoundarySegments(bSo)[0];
+            var loopsA = roomA.GetBoundarySegments(bSo);
+            var loopsB = roomB.GetBoundarySegments(bSo);
+            if (loopsA.Count == 0 || loopsB.Count == 0)
+                return false;
+            var boundariesA = loopsA[0];
+            var boundariesB = loopsB[0];
 
             // Only the first loop is used. Each of its segments in A must coincide with some
             // segment of B.
