@@ -38,7 +38,7 @@ public static class ElementIdExtensions
 
     public static bool IsBuiltInCategoryDefined(this long id)
     {
-        return Enum.IsDefined(typeof(BuiltInCategory), id);
+        return Enum.IsDefined(typeof(BuiltInCategory), Enum.ToObject(typeof(BuiltInCategory), id));
     }
 
     public static long GetBipNumericValue(this BuiltInParameter source)
@@ -56,6 +56,6 @@ public static class ElementIdExtensions
 
     public static bool IsBuiltInParameterDefined(this long id)
     {
-        return Enum.IsDefined(typeof(BuiltInParameter), id);
+        return Enum.IsDefined(typeof(BuiltInParameter), Enum.ToObject(typeof(BuiltInParameter), id));
     }
 }
