@@ -62,9 +62,9 @@ public static class ParameterUtilities
                 parameter.Set(valInt);
                 break;
             case StorageType.Double:
-                // Parsed with the current culture. The number is taken in internal units, so a
+                // Parsed with the invariant culture. The number is taken in internal units, so a
                 // length of 2.5 means 2.5 feet.
-                if (!double.TryParse(value, out var valDouble))
+                if (!double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var valDouble))
                     throw new InvalidDataException(value + " could not be converted to a double");
                 parameter.Set(valDouble);
                 break;

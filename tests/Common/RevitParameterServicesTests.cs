@@ -1,3 +1,6 @@
+using System.Globalization;
+using Autodesk.Revit.DB;
+using DALTATRO.Common.RevitAPI;
 using JALRANIX.DALTATRO.Common.API.DataModel;
 using JALRANIX.DALTATRO.Common.API.Services;
 using JALRANIX.DALTATRO.Common.API.Services.Implementation;
@@ -54,5 +57,24 @@ public class RevitParameterServicesTests
         Assert.Equal("autodesk.spec.aec:area-2.0.0", service.GetRevitValue("AREA", 2025));
         Assert.Equal(string.Empty, service.GetStorageValue("NO_SUCH_TYPE"));
         Assert.Null(service.GetRevitValue("NO_SUCH_TYPE", 2024));
+    }
+
+    [Fact]
+    public void ADoubleWrittenBackAsReadKeepsItsValueUnderACommaCulture()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var wall = new Document().Add(new Wall());
+            wall.AddParameter("Width", 2.5);
+            var width = wall.LookupParameter("Width");
+            width.SetParameter(width.GetParameterValue());
+            Assert.Equal(2.5, width.AsDouble());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }
