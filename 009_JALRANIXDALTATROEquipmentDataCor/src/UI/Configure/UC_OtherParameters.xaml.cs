@@ -49,6 +49,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.UI.Configure
                     // Placeholder rows cannot stay selected; removing them raises this handler
                     // again, which rebuilds the list without them.
                     dataControl.SelectedItems.Remove(parameter);
+                    return;
                 }
                 else
                 {
