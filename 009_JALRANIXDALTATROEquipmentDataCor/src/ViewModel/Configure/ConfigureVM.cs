@@ -182,8 +182,13 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             
             // Worksheets have to be loaded before the saved system is selected, because
             // SetCurrentWorksheet searches AllSystems by title.
+            // A database that fails to read was reported there; the rest of the configuration
+            // still loads.
             if (CurrentConfig.ClassificationDatabase != null)
-                await PopulateWorksheets(CurrentConfig.ClassificationDatabase).ConfigureAwait(true);
+            {
+                try { await PopulateWorksheets(CurrentConfig.ClassificationDatabase).ConfigureAwait(true); }
+                catch (InvalidOperationException) { }
+            }
             
             if (CurrentConfig.SelectedSystem != null)
                 SetCurrentWorksheet(CurrentConfig.SelectedSystem.Title);
@@ -281,7 +286,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             if (db == null)
                 throw new ArgumentNullException(nameof(db));
             
-            string localLocation = await _localCacheService.GetLocalPathLocationAsync(db).ConfigureAwait(false);
+            string localLocation = await _localCacheService.GetLocalPathLocationAsync(db).ConfigureAwait(true);
             
             // Wraps the database in a new ClassificationDatabase that points at the locally cached
             // copy, so system groups are read from the local path. The name comes from the
@@ -303,9 +308,9 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
                     CommonResources.Application_Title_ED_Short,
                     CommonResources.Error_ReadDBFailed_Title,
                     string.Format(CommonResources.Error_ReadDBFailed_Description, string.Join("\\n", errors.Select(x => x.Message))));    
-                // When any error occurs, the message lists all of them and the method returns
-                // early, so the worksheet list keeps its previous contents.
-                return;
+                // When any error occurs, the message lists all of them and the method throws,
+                // so the worksheet list keeps its previous contents.
+                throw new InvalidOperationException(CommonResources.Error_ReadDBFailed_Title);
             }
             
             // populate
@@ -378,6 +383,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             catch (Exception ex)
             {
                 AutodeskMessagebox.Show(CommonResources.Application_Title_ED_Short, EquipmentDataResources.Error_SaveFinishFailed, ex.Message);
+                return;
             }
             
             // Close Dialog
