@@ -264,6 +264,7 @@ public class OtherParametersVM : NotifyBase
             Parameters.Add(new ParameterSetting(SharedParameterData.GetPlaceholderParameterData())
             {
                 GroupingKey = groupValue,
+                GroupingDisplay = parameter.GroupingDisplay,
             });
         }
     }
