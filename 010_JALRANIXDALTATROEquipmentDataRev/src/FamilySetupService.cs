@@ -132,6 +132,9 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit.API.Services.Implementation
             bool toClose = doc == null;
             doc ??= _revitApp.OpenDocumentFile(family.FilePath);
 
+            try
+            {
+
             if (!doc.IsFamilyDocument)
             {
                 throw new InvalidOperationException(EquipmentDataResources.Error_DocumentNotFamily);
@@ -227,6 +230,15 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit.API.Services.Implementation
             XSManagerRepository xsManagerRepository = new XSManagerRepository();
             var cfgPathHandler = new DBPathRepositoryExtensible(doc, SoftwareTitles.Revit, xsManagerRepository);
             cfgPathHandler.StoreValue(config.FilePath);
+            }
+            catch
+            {
+                if (toClose)
+                {
+                    doc.Close(false);
+                }
+                throw;
+            }
 
             if (toClose)
             {
