@@ -100,7 +100,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.DataModel
 
             var displayText = new System.Xml.Linq.XElement("Span")
             {
-                Value = SecurityElement.Escape(f.DisplayText)?.Replace("&apos;", "'").Replace("&quot;", "\"")
+                Value = f.DisplayText
                  ?? throw new InvalidOperationException("Security element returned null for Condition")
             };
             displayText.Add(new System.Xml.Linq.XAttribute("Foreground", "Blue"));
