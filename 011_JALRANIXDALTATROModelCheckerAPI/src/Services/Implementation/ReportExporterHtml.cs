@@ -208,16 +208,16 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
 
         public string ClipboardHTML(string standardHTML)
         {
-            // Builds the clipboard HTML header. StartHTML is fixed at 46 and EndHTML is the length
-            // of the HTML in characters, not its offset from the start of the header; offsets
+            // Builds the clipboard HTML header. StartHTML is fixed at 46 and EndHTML is the 46
+            // header characters plus the length of the HTML in characters; offsets
             // count characters, so non-ASCII text shifts them.
             string cbData = "Version:0.9\n";
             cbData += "StartHTML:0000046\n";
             int localStandardHTMLLen = standardHTML.Length;
-            string localEndHTML = localStandardHTMLLen.ToString();
+            string localEndHTML = (localStandardHTMLLen + 46).ToString();
             // Left-pads the length with zeros to seven digits, and because the loop body runs
-            // before the test it always adds at least one zero. A 1234-character page gives
-            // "0001234"; a 12345678-character page gives "012345678", nine digits.
+            // before the test it always adds at least one zero. An offset of 1234 gives
+            // "0001234"; an offset of 12345678 gives "012345678", nine digits.
             do
             {
                 localEndHTML = "0" + localEndHTML;
@@ -480,8 +480,8 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                 var rowList = string.Empty;
                 if (item is ElementDataRevit revitData)
                 {
-                    // The count and value cells are written only for Revit rows, even though their
-                    // headers depend only on ShowCountColumn and ShowValues.
+                    // The count and value cells follow ShowCountColumn and ShowValues, matching
+                    // their headers.
                     if (check.CheckResult.ShowCountColumn)
                     {
                         rowList += "<td>" + SecurityElement.Escape(item.ItemsCount.ToString()) + "</td>";
@@ -519,6 +519,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                 }
                 else if (item is ElementDataCad cadData)
                 {
+                    if (check.CheckResult.ShowCountColumn)
+                    {
+                        rowList += "<td>" + SecurityElement.Escape(item.ItemsCount.ToString()) + "</td>";
+                    }
                     if (hasFileName)
                     {
                         rowList += "<td>" + SecurityElement.Escape(cadData.FileName) + "</td>";
@@ -554,6 +558,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                     if (hasObjectHandle)
                     {
                         rowList += "<td>" + SecurityElement.Escape(cadData.ObjectHandle) + "</td>";
+                    }
+                    if (check.CheckResult.ShowValues)
+                    {
+                        rowList += "<td></td>";
                     }
                 } 
                 else
