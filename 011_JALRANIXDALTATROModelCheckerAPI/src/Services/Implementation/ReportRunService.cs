@@ -38,8 +38,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
             // can parse it back with long.Parse and DateTime.FromFileTime. For example, midnight
             // UTC on the file-time epoch gives "0". A date before that epoch makes ToFileTime
             // throw.
-            RunDate.Value = allResults.RunDate.ToFileTime().ToString(CultureInfo.InvariantCulture);
-            FileReports.Attributes.Append(RunDate);
+            if (allResults.RunDate != DateTime.MinValue)
+            {
+                RunDate.Value = allResults.RunDate.ToFileTime().ToString(CultureInfo.InvariantCulture);
+                FileReports.Attributes.Append(RunDate);
+            }
 
             foreach(FileReport fr in allResults.FileResults)
             {
@@ -788,8 +791,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
             XmlAttribute cUpdateDate = xDoc.CreateAttribute("ConfigDate");
             // The check set date is stored as a file time in invariant digits, in the form
             // CreateFileResult parses with long.TryParse.
-            cUpdateDate.Value = fileReport.CheckSet.LastUpdate.ToFileTime().ToString(CultureInfo.InvariantCulture);
-            nod.Attributes.Append(cUpdateDate);
+            if (fileReport.CheckSet.LastUpdate != DateTime.MinValue)
+            {
+                cUpdateDate.Value = fileReport.CheckSet.LastUpdate.ToFileTime().ToString(CultureInfo.InvariantCulture);
+                nod.Attributes.Append(cUpdateDate);
+            }
 
 
             XmlAttribute cAuthor = xDoc.CreateAttribute("ConfigAuthor");
