@@ -261,8 +261,19 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                 string result;
                 if (File.Exists(((OpenVM)vm.DataContext).SelectedDb.FilePath))
                 {
-                    result = await File.ReadAllTextAsync(((OpenVM)vm.DataContext).SelectedDb.FilePath).ConfigureAwait(true);
-                    lastChange = new FileInfo(((OpenVM)vm.DataContext).SelectedDb.FilePath).LastWriteTime;
+                    try
+                    {
+                        result = await File.ReadAllTextAsync(((OpenVM)vm.DataContext).SelectedDb.FilePath).ConfigureAwait(true);
+                        lastChange = new FileInfo(((OpenVM)vm.DataContext).SelectedDb.FilePath).LastWriteTime;
+                    }
+                    catch (Exception e1)
+                    {
+                        AutodeskMessagebox.Show(CommonResources.Application_Title_MC_Short,
+                            MCResources.Warning_ConfigNotLoaded,
+                            "\r\n\r\n" + string.Format(MCResources.Label_ErrorFormat, e1.Message),
+                            AutodeskMessagebox.AutodeskMessageboxImages.Warning);
+                        return;
+                    }
                 }
                 else
                 {
