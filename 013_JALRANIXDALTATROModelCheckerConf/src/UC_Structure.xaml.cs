@@ -296,9 +296,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                                         break;
                                     }
 
-                                    // A nested target keeps the source's Heading unchanged. Only
-                                    // Parent is reassigned here.
+                                    // A nested target takes the target's Heading and Parent, set
+                                    // by hand for the same reason as above.
                                     targetSection.Parent.SubSections.Insert( targetSection.Parent.SubSections.IndexOf( targetSection ), sourceSection );
+                                    sourceSection.Heading = targetSection.Heading;
                                     sourceSection.Parent = targetSection.Parent;
                                     targetSection.Parent.IsExpanded = true;
 
