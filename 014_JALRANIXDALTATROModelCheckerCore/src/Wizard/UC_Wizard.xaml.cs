@@ -146,9 +146,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
             if (wiz != null)
             {
                 // Before the first layout ActualWidth is 0, so nothing is pushed then and
-                // ContentControl_SizeChanged supplies the width later. CurrentPage must be
-                // non-null whenever the width is pushed.
-                if (Math.Abs(this.ActualWidth) > 0.00001)
+                // ContentControl_SizeChanged supplies the width later. Nothing is pushed
+                // while CurrentPage is null.
+                if (wiz.CurrentPage != null && Math.Abs(this.ActualWidth) > 0.00001)
                 {
                     wiz.CurrentPage.FullWidth = this.ActualWidth;
                 }
