@@ -423,6 +423,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
             {
                 _buildingCheck = null;
                 _buildHistory.Clear();
+                _includeMode = true;
             }
             CurrentPage = sender;
             NextPage = null;
