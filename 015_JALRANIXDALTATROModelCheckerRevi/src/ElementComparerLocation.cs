@@ -88,9 +88,8 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
         /// <returns>The hash code for the element</returns>
         public int GetHashCode(Element obj)
         {
-            // The hash is the id, so location-equal elements with different ids usually land in
-            // different buckets; hash-based collections may miss such pairs.
-            return (int)obj.Id.GetIdNumericValue();
+            // The hash is the category id, which every pair of equal elements shares.
+            return obj?.Category?.Id.GetIdNumericValue().GetHashCode() ?? 0;
         }
 
         public static bool CheckRoom(Element rmX, Element rmY)
@@ -119,10 +118,12 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
 
             var boundaryOpt = new SpatialElementBoundaryOptions();
 
-            // Only the first boundary loop is compared; an element with no loops makes the indexer
-            // throw.
-            var rSegs1 = re1.GetBoundarySegments(boundaryOpt)[0];
-            var rSegs2 = re2.GetBoundarySegments(boundaryOpt)[0];
+            // Only the first boundary loop is compared; an element with no loops never matches.
+            var loops1 = re1.GetBoundarySegments(boundaryOpt);
+            var loops2 = re2.GetBoundarySegments(boundaryOpt);
+            if ((loops1?.Count ?? 0) == 0 || (loops2?.Count ?? 0) == 0) return false;
+            var rSegs1 = loops1[0];
+            var rSegs2 = loops2[0];
 
             // Every segment of the first loop must coincide with some segment of the second; this
             // is one-directional, so extra segments in the second loop are ignored.
