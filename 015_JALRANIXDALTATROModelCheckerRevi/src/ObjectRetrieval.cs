@@ -156,7 +156,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
             viewList.AddRange(new FilteredElementCollector(doc).OfClass(typeof(ViewSchedule)).Cast<View>().ToList());
             viewList.AddRange(new FilteredElementCollector(doc).OfClass(typeof(ViewSection)).Cast<View>().ToList());
 
-            return viewList;
+            return viewList.GroupBy(v => v.Id.GetIdNumericValue()).Select(g => g.First()).ToList();
         }
     }
 }
