@@ -102,9 +102,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 catch (Exception e)
                 {
                     _log.LogLine($"Error running check set {checkSetRun.CheckSetPath} for model {model.ModelPath}: {e}");
-                    // The first failing check set skips the remaining sets for this model. It also
-                    // skips the close below, so a document opened here stays open.
-                    return;
+                    // The first failing check set skips the remaining sets for this model. The
+                    // close below still runs, so a document opened here is closed.
+                    break;
                 }
             }
 
