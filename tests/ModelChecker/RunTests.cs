@@ -81,6 +81,15 @@ public class RunTests
     }
 
     [Fact]
+    public void Name_filters_in_one_group_all_apply()
+    {
+        var check = McModel.Custom(null, "c", ResultConditions.FailMatchingElements);
+        McModel.Add(check, Categories.Name, "Name", Conditions.Contains, "Wall W");
+        McModel.Add(check, Categories.Name, "Name", Conditions.NotContains, "1");
+        Assert.Equal("W2", Run(check));
+    }
+
+    [Fact]
     public void FailNoElements_fails_only_when_nothing_matches()
     {
         var check = McModel.Custom(null, "c", ResultConditions.FailNoElements);

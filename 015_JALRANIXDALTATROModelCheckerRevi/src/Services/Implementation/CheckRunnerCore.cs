@@ -571,6 +571,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             // Do actual filtering first check conditions then move on to specifics.
 
             var tempElems = elems.Concat(types).Concat(extraTypes).GroupBy(x => x.Id).Select(x => x.First()).ToList();
+            var keptElems = tempElems;
 
             foreach (var f in typeFilters)
             {
@@ -607,7 +608,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                     // drops it if either one matched. For example, a wall whose type is named
                     // "Generic" is removed by DoesNotEqual "Generic" even though the wall itself
                     // has another name.
-                    elems = tempElems.Where(x => invertFilter ? !matchingIds.Contains(x.Id) && !matchingIds.Contains(x.GetTypeId()) : matchingIds.Contains(x.Id) || matchingIds.Contains(x.GetTypeId()))
+                    elems = keptElems = keptElems.Where(x => invertFilter ? !matchingIds.Contains(x.Id) && !matchingIds.Contains(x.GetTypeId()) : matchingIds.Contains(x.Id) || matchingIds.Contains(x.GetTypeId()))
                         .ToList();
                 }
                 catch (Exception ex)
