@@ -355,14 +355,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             if (f == null) throw new ArgumentNullException(nameof(f));
 
             // The handler stays attached only while the family is opened and saved, so its dialogs
-            // do not stop the run; an exception before removal leaves it attached.
+            // do not stop the run; it is removed even when an exception is thrown.
             f.Document.Application.FailuresProcessing += Application_FailuresProcessing;
+            Document famDoc = null;
+            try
+            {
 
             // Sometimes the attempt to load the full Family into memory fails for obscure reasons, so we will attempt to seperate
             // the non-critical process of getting the familys file size. The more complex alternative is to check the full 
             // family symbols family for missing types and assigning a temporary instance to them with a default type.
 
-            var famDoc = f.Document.EditFamily(f);
+            famDoc = f.Document.EditFamily(f);
             // The file time suffix keeps temporary names for families with the same name apart.
             var tempPath = Path.Combine(Path.GetTempPath(), f.Name + DateTime.Now.ToFileTime().ToString() + ".rfa");
             famDoc.SaveAs(ModelPathUtils.ConvertUserVisiblePathToModelPath(tempPath),
@@ -372,10 +375,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             // Bytes to KB; 2048 bytes gives 2.0.
             var size = nfo.Length / 1024.0;
             famDoc.Close(false);
-            f.Document.Application.FailuresProcessing -= Application_FailuresProcessing;
+            famDoc = null;
             File.Delete(tempPath);
 
             return size;
+            }
+            finally
+            {
+                if (famDoc != null)
+                    famDoc.Close(false);
+                f.Document.Application.FailuresProcessing -= Application_FailuresProcessing;
+            }
         }
 
         /// <summary>
@@ -410,7 +420,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
             {
                 // Asked for only when errors set clear-after-rollback, so a warning-only failure
                 // set keeps the default result.
-                e.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
+                e.SetProcessingResult(FailureProcessingResult.ProceedWithRollBack);
             }
         }
 
