@@ -116,14 +116,17 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
         private void InitializeXs()
         {
             // A schema already registered for this id, from an earlier load or an earlier
-            // instance, is reused as is. In that case the upgrade steps below do not run again.
+            // instance, is reused as is. The upgrade steps below still run for a model that holds
+            // no data in it yet.
             var schema = Schema.Lookup(_currentSchemaGuid);
             if (schema != null)
             {
                 _schema = schema;
-                return;
+                if (GetDataStorage() != null)
+                    return;
             }
 
+            if (_schema == null)
             using (var t = new Transaction(_revitDoc, string.Format(CommonResources.TransactionName_AddExtensible,
                 CommonResources.Application_Title_MC_Short)))
             {
