@@ -26,6 +26,9 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.ExternalEvents
 
         public IRoomAndAreaSyncService RoomAndAreaSyncSyncService { get; set; }
 
+        private Dlg_Progress currentProgressDialog;
+        private IRoomAndAreaSyncService progressSubscribedService;
+
         public EventSync()
         {
             OtherParameters = new List<ParameterSetting>();
@@ -43,10 +46,15 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.ExternalEvents
 
             try
             {
-                RoomAndAreaSyncSyncService.ProgressChanged += (percent, description) =>
+                currentProgressDialog = progressDialog;
+                if (progressSubscribedService != RoomAndAreaSyncSyncService)
                 {
-                    progressDialog.UpdateProgress(percent, description);
-                };
+                    RoomAndAreaSyncSyncService.ProgressChanged += (percent, description) =>
+                    {
+                        currentProgressDialog?.UpdateProgress(percent, description);
+                    };
+                    progressSubscribedService = RoomAndAreaSyncSyncService;
+                }
 
                 progressDialog.Show();
 
@@ -78,6 +86,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.ExternalEvents
                 ActiveVM.UpdateRoomAndAreaSyncMappings();
 
                 // Closed before any message box so the progress dialog does not stay over it.
+                currentProgressDialog = null;
                 progressDialog.Close();
 
                 if (errorLines.Any())
@@ -93,6 +102,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.ExternalEvents
             catch (Exception ex)
             {
                 // Guarded so a failure while closing cannot hide the original error.
+                currentProgressDialog = null;
                 try
                 {
                     progressDialog.Close();
