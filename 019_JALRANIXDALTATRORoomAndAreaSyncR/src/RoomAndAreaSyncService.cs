@@ -178,7 +178,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.API.Services.Implementation
       warnings = new List<string>();
 
       // update the Name
-      if (!blanksOnly || string.IsNullOrEmpty(target.Name))
+      if (!blanksOnly || string.IsNullOrEmpty(target.GetRealSpatialElementName()))
       {
         try
         {

@@ -128,6 +128,11 @@ public class RoomAndAreaSyncTests
 
         Sync(pushToRooms: false, blanksOnly: false, syncOtherValues: false);
         Assert.Equal(("Office", "Open"), (_area.GetRealSpatialElementName(), Program(_area)));
+
+        // A numbered room with a blank name counts as blank.
+        _office.Name = "";
+        Sync(pushToRooms: true, blanksOnly: true, syncOtherValues: false);
+        Assert.Equal("Office", _office.GetRealSpatialElementName());
     }
 
     [Fact]
