@@ -255,6 +255,12 @@ namespace JALRANIX.DALTATRO.SharedParameters.Core.ViewModel
         private void Finish()
         {
             SaveCurrentPageData();
+            // Leaving the file page rebuilds the Assign rows; any that still need input are shown first.
+            if (CurrentPage == Pages.SharedParameters && !ValidatePageComplete(Pages.Assign))
+            {
+                CurrentPage = Pages.Assign;
+                return;
+            }
             SendDialogClose(true);
         }
 
