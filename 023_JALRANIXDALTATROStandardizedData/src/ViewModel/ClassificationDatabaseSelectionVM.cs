@@ -62,11 +62,11 @@ public class ClassificationDatabaseSelectionVM : NotifyBase
                     default,
                     AutodeskMessagebox.AutodeskMessageboxResults.No,
                     AutodeskMessagebox.AutodeskMessageboxResults.No);
+                return;
 
             }
 
-            // Runs after the try block whether or not the creation threw, so the chosen path is
-            // always handed to GetDb.
+            // Runs only when the creation succeeded, so the chosen path is handed to GetDb.
             SetupVM.SelectedBrowse = _classificationDatabaseService.GetDb(path);
 
         }
