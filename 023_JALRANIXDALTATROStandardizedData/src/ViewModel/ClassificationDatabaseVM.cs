@@ -523,12 +523,19 @@ namespace JALRANIX.DALTATRO.StandardizedData.Core.ViewModel
 
         private async void InternalLoad()
         {
-            // Unlike Reload, this has no catch, so an exception from the extractor escapes an
-            // async void method.
-            var errors = (await LoadSystemGroups()).ToList();
-            if( errors.Any() )
+            // Like Reload, this is async void, so the catch turns anything unexpected into a
+            // notification.
+            try
             {
-                _notifyService.ShowErrors( CMResources.Warning_LoadExcelPartialError, errors.ToList() );
+                var errors = (await LoadSystemGroups()).ToList();
+                if( errors.Any() )
+                {
+                    _notifyService.ShowErrors( CMResources.Warning_LoadExcelPartialError, errors.ToList() );
+                }
+            }
+            catch( Exception ex )
+            {
+                _notifyService.ShowErrors( $"There was an unknown error loading the database '{DB.Title}'.", new List<Exception> { ex } );
             }
         }
 
