@@ -99,7 +99,8 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     if (elemType == null)
                         setErrors.Add(new Exception(CMResources.Warning_ElementTypeMissing));
                     else
-                        elemType.Name = entry.Key;
+                        try { elemType.Name = entry.Key; }
+                        catch (Exception ex) { setErrors.Add(ex); }
                 }
                 else
                 {
