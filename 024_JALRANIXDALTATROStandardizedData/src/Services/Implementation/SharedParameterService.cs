@@ -85,8 +85,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     throw new InvalidOperationException(CMResources.Warning_TransactionFailedMainText, new Exception(CMResources.Warning_TransactionFailed_AddParameters));
                 }
 
-                // These names get a null binding in the default branch, so inserting them fails
-                // and they are reported in bindFailures instead of being bound.
+                // These names always get an instance binding in the default branch.
                 var forceInstance1 = new List<string>()
                 {
                     //System
@@ -163,11 +162,11 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                                 break;
 
                             default:
-                                // Order matters: forceInstance1 is checked before forceInstance2,
-                                // so a name in both still gets the null binding.
+                                // forceInstance1 is checked before forceInstance2; both give an
+                                // instance binding.
                                 if (forceInstance1.Contains(definition.Name))
                                 {
-                                    classificationCodeBinding = null;
+                                    classificationCodeBinding = doc.Application.Create.NewInstanceBinding(_categorySetService.BindingCategories);
                                 }
                                 else if (forceInstance2.Contains(definition.Name))
                                 {
