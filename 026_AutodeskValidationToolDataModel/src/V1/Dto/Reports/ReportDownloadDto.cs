@@ -28,7 +28,7 @@ public record ReportDownloadDto
     public string? DownloadUrl { get; }
 
     /// <summary>
-    /// True when DownloadUrl is null, empty or whitespace.
+    /// True when DownloadUrl is not null, empty or whitespace.
     /// </summary>
-    public bool IsReady => string.IsNullOrWhiteSpace(DownloadUrl);
+    public bool IsReady => !string.IsNullOrWhiteSpace(DownloadUrl);
 }
