@@ -146,10 +146,11 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
             // that closes it, ends the command as Cancelled before any family is touched.
             if (wnd.ShowDialog() != true) return Result.Cancelled;
 
+            Dlg_Progress progressDialog = null;
             try
             {
                 // Jetzt mit den konfigurierten Werten die Parameter vorbereiten.
-                var progressDialog = new Dlg_Progress(string.Format(CommonResources.Label_DialogTitleFormat, CommonResources.Application_Title_ED_Short));
+                progressDialog = new Dlg_Progress(string.Format(CommonResources.Label_DialogTitleFormat, CommonResources.Application_Title_ED_Short));
                 // The handler is attached before ProcessFamilies runs, so every progress report
                 // from processing reaches the dialog.
                 familySetupService.ProgressChanged += (percent, description) =>
@@ -170,8 +171,8 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
                 // failuredFamilies and reported together afterwards, so a run can succeed with
                 // some families failed.
                 familySetupService.ProcessFamilies(vm.FamilySelection.Families, vm.CurrentConfig, vm.ValueSelection.System.SelectedValue, vm.OtherParametersSettings.ParameterSettings, out var failuredFamilies);
-                // The progress dialog is closed only on this path; if an exception is thrown
-                // above, the catch block does not close it.
+                // The progress dialog is closed here; if an exception is thrown above, the catch
+                // block closes it.
                 progressDialog.Close();
 
                 if (failuredFamilies.Any())
@@ -186,6 +187,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
             }
             catch (Exception ex)
             {
+                progressDialog?.Close();
                 // Every other error, including a missing configuration or system, is shown with
                 // its message and ends the command as Failed.
                 AutodeskMessagebox.Show(CommonResources.Application_Title_ED_Short, EquipmentDataResources.Error_FamilySetupFailed_Title,
