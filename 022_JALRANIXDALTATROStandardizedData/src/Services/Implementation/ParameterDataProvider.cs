@@ -36,7 +36,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 return null;
             }
 
-            var params2020 = new List<SharedParameterGroupDataTextFile>()
+            var groups = new List<SharedParameterGroupDataTextFile>()
             {
                 new(1, "Classification Manager")
             };
@@ -77,14 +77,14 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
 
                 var id = ValidateGuid(paramSheet.GetValue<string>(paramRow, idCol), string.Format(CMResources.Error_InvalidParameter_IdInvalid, paramIdent));
                 // GUIDs must be unique across the sheet, and a repeated one stops the read.
-                if (params2020.SelectMany(x => x.Parameters).Any(x => x.ID == id))
+                if (groups.SelectMany(x => x.Parameters).Any(x => x.ID == id))
                 {
                     throw new InvalidOperationException(string.Format(CMResources.Error_InvalidParameter_IdDuplicate, paramIdent));
                 }
 
                 // Visible must be 0 or 1, and a blank cell is not allowed.
                 var visible = ValidateBool(paramSheet.GetValue<string>(paramRow, startVisibleCol), string.Format(CMResources.Error_InvalidParameter_VisibleNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_VisibleOutOfRange, paramIdent), false, false);
-                var group = params2020.First();
+                var group = groups.First();
                 var name = paramSheet.GetValue<string>(paramRow, nameCol);
                 var type = paramSheet.GetValue<string>(paramRow, typeCol);
                 var dataCategory = paramSheet.GetValue<string>(paramRow, startCategoryCol);
@@ -116,7 +116,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 // none matches.
                 var groupUnderGroup = allowedParameterGroups.FirstOrDefault(x => string.Equals(x.DisplayName, groupUnderValue, StringComparison.CurrentCultureIgnoreCase)
                     || string.Equals(x.Id, groupUnderValue, StringComparison.CurrentCultureIgnoreCase));
-                var param2020 = new SharedParameterDataTextFile(id, name, type)
+                var parameter = new SharedParameterDataTextFile(id, name, type)
                 {
                     Visible = visible,
                     DataCategory = dataCategory,
@@ -126,10 +126,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                     Instance = instance,
                     GroupUnder = groupUnderGroup
                 };
-                group.Parameters.Add(param2020);
+                group.Parameters.Add(parameter);
             }
 
-            return params2020;
+            return groups;
         }
 
         public Dictionary<SharedParameterDataTextFile, List<SystemFunctions>> GetParameterBindingRequirements(IEnumerable<SharedParameterDataTextFile> parameters, IExcelFile file)
