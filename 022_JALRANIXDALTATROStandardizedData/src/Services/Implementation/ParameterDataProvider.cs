@@ -63,10 +63,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
             var startCategoryCol = parameterHeaders["DATACATEGORY"];
             var startVisibleCol = parameterHeaders["VISIBLE"];
             var descriptionCol = parameterHeaders.TryGetValue("DESCRIPTION", out var value1) ? value1 : -1;
-            var isParameterUserSpecified = parameterHeaders.TryGetValue("USERMODIFIABLE", out var value2) ? value2 : -1;
-            var isParameterHidden = parameterHeaders.TryGetValue("HIDEWHENNOVALUE", out var value3) ? value3 : -1;
-            var instanceSpecified = parameterHeaders.TryGetValue("TYPE v INSTANCE", out var value4) ? value4 : -1;
-            var groupUnder = parameterHeaders.TryGetValue("GROUPUNDER", out var value5) ? value5 : -1;
+            var userModifiableCol = parameterHeaders.TryGetValue("USERMODIFIABLE", out var value2) ? value2 : -1;
+            var hideWhenNoValueCol = parameterHeaders.TryGetValue("HIDEWHENNOVALUE", out var value3) ? value3 : -1;
+            var instanceCol = parameterHeaders.TryGetValue("TYPE v INSTANCE", out var value4) ? value4 : -1;
+            var groupUnderCol = parameterHeaders.TryGetValue("GROUPUNDER", out var value5) ? value5 : -1;
             var allowedParameterGroups = _parameterGroupService.GetAllUserVisibleGroups();
 
             // Reading stops at the first row whose marker cell is not exactly "PARAM", so a blank
@@ -91,15 +91,15 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 var description = (descriptionCol != -1 ? paramSheet.GetValue<string>(paramRow, descriptionCol) : null) ?? string.Empty;
                 // Without the column the value is true, and a blank cell also gives true.
                 // Short-circuiting means the cell is read only when the column exists.
-                var userModifiable = isParameterUserSpecified == -1 || ValidateBool(paramSheet.GetValue<string>(paramRow, isParameterUserSpecified), string.Format(CMResources.Error_InvalidParameter_UserModifiableNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_UserModifiableOutOfRange, paramIdent), true, true);
+                var userModifiable = userModifiableCol == -1 || ValidateBool(paramSheet.GetValue<string>(paramRow, userModifiableCol), string.Format(CMResources.Error_InvalidParameter_UserModifiableNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_UserModifiableOutOfRange, paramIdent), true, true);
                 // Without the column, or with a blank cell, this is false.
-                var hideWhenNoValue = isParameterHidden != -1 && ValidateBool(paramSheet.GetValue<string>(paramRow, isParameterHidden), string.Format(CMResources.Error_InvalidParameter_HideNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_HideOutOfRange, paramIdent), true, false);
+                var hideWhenNoValue = hideWhenNoValueCol != -1 && ValidateBool(paramSheet.GetValue<string>(paramRow, hideWhenNoValueCol), string.Format(CMResources.Error_InvalidParameter_HideNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_HideOutOfRange, paramIdent), true, false);
                 // Stays null when the column is missing or blank, or holds anything other than
                 // "instance" or "type" in any case.
                 bool? instance = null;
-                if (instanceSpecified != -1)
+                if (instanceCol != -1)
                 {
-                    var value = paramSheet.GetValue<string>(paramRow, instanceSpecified);
+                    var value = paramSheet.GetValue<string>(paramRow, instanceCol);
                     if (value is { Length: > 0} && !string.IsNullOrWhiteSpace(value))
                     switch (value.ToLowerInvariant())
                     {
@@ -111,7 +111,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                             break;
                     }
                 }
-                var groupUnderValue = groupUnder == -1 ? string.Empty : _parameterGroupService.GetLatestId(paramSheet.GetValue<string>(paramRow, groupUnder));
+                var groupUnderValue = groupUnderCol == -1 ? string.Empty : _parameterGroupService.GetLatestId(paramSheet.GetValue<string>(paramRow, groupUnderCol));
                 // Matches a group by display name or id, ignoring case, and gives the default when
                 // none matches.
                 var groupUnderGroup = allowedParameterGroups.FirstOrDefault(x => string.Equals(x.DisplayName, groupUnderValue, StringComparison.CurrentCultureIgnoreCase)
