@@ -53,13 +53,13 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
             var sharedParameterBindingService = new global::DALTATRO.Common.RevitAPI.Services.Implementation.SharedParameterBindingService(currentYear, revitParameterGroupService);
 
             var builtInCategoryRepository = new BuiltInCategoryRepository();
-            var groupConfigTranslator = new SharedParameterConfigRepository(
+            var configRepository = new SharedParameterConfigRepository(
                     new ConfigTranslatorXml(
                         revitParameterGroupService, 
                         builtInCategoryRepository
                     )
                 );
-            var configInfoService = new ConfigInfoService<SharedParameterConfiguration>(groupConfigTranslator, "SPTR");
+            var configInfoService = new ConfigInfoService<SharedParameterConfiguration>(configRepository, "SPTR");
             var configurationServiceLocal = new ConfigurationServiceLocal(settings.LocalDbFolders, configInfoService);
 
             // Captured before anything else changes, so the finally block can put the user's own
@@ -91,7 +91,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
                     throw new InvalidOperationException("Selected config or file path was null");
                 }
 
-                var cfg = groupConfigTranslator.GetConfig(vm.SelectedConfig.FilePath);
+                var cfg = configRepository.GetConfig(vm.SelectedConfig.FilePath);
                 if(cfg == null)
                 {
                     throw new InvalidOperationException("Could not find config");

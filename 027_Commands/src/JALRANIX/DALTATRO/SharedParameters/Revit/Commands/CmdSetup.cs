@@ -43,13 +43,13 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
 
             var revitParameterGroupService = new Common.API.Services.Implementation.RevitParameterGroupService(listLocalizationSevice);
             var builtInCategoryRepository = new BuiltInCategoryRepository();
-            var groupConfigTranslator = new SharedParameterConfigRepository(
+            var configRepository = new SharedParameterConfigRepository(
                     new ConfigTranslatorXml(
                         revitParameterGroupService,
                         builtInCategoryRepository
                     )
                 );
-            var configInfoService = new ConfigInfoService<SharedParameterConfiguration>(groupConfigTranslator, "SPTR");
+            var configInfoService = new ConfigInfoService<SharedParameterConfiguration>(configRepository, "SPTR");
             var configurationServiceLocal = new ConfigurationServiceLocal(settings.LocalDbFolders, configInfoService);
 
             try
@@ -62,7 +62,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
                     recentFileService,
                     configInfoService,
                     sharedParameterService,
-                    groupConfigTranslator,
+                    configRepository,
                     revitParameterGroupService,
                     builtInCategoryRepository
                 );
@@ -106,7 +106,7 @@ namespace JALRANIX.DALTATRO.SharedParameters.Revit.Commands
                 }
 
                 // Save to local store
-                groupConfigTranslator.SaveConfig(vm.Config, configPath);
+                configRepository.SaveConfig(vm.Config, configPath);
                 AutodeskMessagebox.Show(
                     CommonResources.Application_Title_SPTR_Short,
                     SharedParametersResources.Label_ConfigSavedTitle,
