@@ -50,7 +50,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             var paramSets = _parameterProvider.GetParametersRequiredBySystems(file);
 
             // Create temp shared parameter file.
-            var tempPath = doc.Application.SharedParametersFilename;
+            var originalPath = doc.Application.SharedParametersFilename;
             // This call switches the application's shared parameter file to a new temp file, which
             // is why the original path is captured on the line before.
             var df = _sharedParameterService.CreateTempSharedParametersFile(parameterGroups, doc.Application);
@@ -59,7 +59,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             TryBindParameters(doc, df, parameterGroups.SelectMany(x => x.Parameters), paramSets);
 
             // Reset to original.
-            TrySetSharedParameterFile(doc.Application, tempPath);
+            TrySetSharedParameterFile(doc.Application, originalPath);
 
             // Dispose temp file.
             try
@@ -85,7 +85,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
         public void BindParametersFromFile(Document doc, string sharedParametersPath, IExcelFile file)
         {
             // Get data.
-            var tempPath = doc.Application.SharedParametersFilename;
+            var originalPath = doc.Application.SharedParametersFilename;
             // Stays null if opening fails, and a null file also means the path could not be read
             // as a definitions file.
             var definitionFile = default(DefinitionFile);
@@ -117,7 +117,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             TryBindParameters(doc, definitionFile, new List<SharedParameterDataTextFile>(), parametersRequiredBySystems);
 
             // Reset to original.
-            TrySetSharedParameterFile(doc.Application, tempPath);
+            TrySetSharedParameterFile(doc.Application, originalPath);
         }
 
         /// <summary>
