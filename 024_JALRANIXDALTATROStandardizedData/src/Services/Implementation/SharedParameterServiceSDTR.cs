@@ -172,7 +172,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
 
                 foreach (var kvp in bindings)
                 {
-                    var binding = kvp.Key;
+                    var systemFunction = kvp.Key;
                     // Sorting by the name with "Number" and "Description" removed pairs related
                     // parameters, and the second key puts the Number one first. For example
                     // "XNumber" and "XDescription" both sort as "X", and "XNumber" comes first.
@@ -183,14 +183,14 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
 
                         var param = parameterList.FirstOrDefault(x => x.ID == def.GUID);
 
-                        Binding kitWorkBinding;
-                        switch (binding)
+                        Binding parameterBinding;
+                        switch (systemFunction)
                         {
                             case SystemFunctions.Facility:
-                                kitWorkBinding = doc.Application.Create.NewInstanceBinding(systemsCategories);
+                                parameterBinding = doc.Application.Create.NewInstanceBinding(systemsCategories);
                                 break;
                             case SystemFunctions.Space:
-                                kitWorkBinding = doc.Application.Create.NewInstanceBinding(spaceCategories);
+                                parameterBinding = doc.Application.Create.NewInstanceBinding(spaceCategories);
                                 break;
                             default:
                                 // These names get no binding from the default branch; the null
@@ -198,13 +198,13 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                                 // a bind failure.
                                 if (IsSystemsParameter(def))
                                 {
-                                    kitWorkBinding = null;
+                                    parameterBinding = null;
                                     break;
                                 }
 
                                 // Without parameter data, or with Instance false, the parameter
                                 // binds by type to the service's categories.
-                                kitWorkBinding = param?.Instance == true
+                                parameterBinding = param?.Instance == true
                                     ? doc.Application.Create.NewInstanceBinding(_categorySetService.BindingCategories)
                                     : doc.Application.Create.NewTypeBinding(_categorySetService.BindingCategories);
 
@@ -223,7 +223,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
 
                             // Insert can return false without throwing, and that case is not added
                             // to the bind failures.
-                            doc.ParameterBindings.Insert(def, kitWorkBinding, groupId);
+                            doc.ParameterBindings.Insert(def, parameterBinding, groupId);
                         }
                         catch
                         {
