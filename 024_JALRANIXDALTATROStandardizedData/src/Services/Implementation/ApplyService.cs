@@ -245,7 +245,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             // skips the matching element kind.
             string cobieParNameType = null;
             string cobieParNameSpaces = null;
-            string cobieParNameSystems = null;
+            string cobieParNameProject = null;
 
             //Type
             try { cobieParNameElements = _cobieDataService.GetCobieParameterName(CobieParameterType.CobieType, doc); }
@@ -256,7 +256,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
             catch (Exception ex) { if (setErrors.FirstOrDefault(x => x.ToString() == ex.ToString()) == null) setErrors.Add(ex); }
 
             //Project
-            try { cobieParNameSystems = _cobieDataService.GetCobieParameterName(CobieParameterType.CobieProject, doc); }
+            try { cobieParNameProject = _cobieDataService.GetCobieParameterName(CobieParameterType.CobieProject, doc); }
             catch (Exception ex) { if (setErrors.FirstOrDefault(x => x.ToString() == ex.ToString()) == null) setErrors.Add(ex); }
 
             //Spaces
@@ -272,7 +272,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.Revit.API.Services.Implementation
                     : elem is SpatialElement
                         ? cobieParNameSpaces
                         : elem is ProjectInfo
-                            ? cobieParNameSystems
+                            ? cobieParNameProject
                             : cobieParNameElements;
 
                 // A missing parameter name is not an error; elements of that kind are simply left
