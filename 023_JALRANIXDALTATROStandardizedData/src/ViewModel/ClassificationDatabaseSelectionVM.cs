@@ -33,7 +33,7 @@ public class ClassificationDatabaseSelectionVM : NotifyBase
     }
     private void CreateScratch()
     {
-        var settingsWindow = new SaveFileDialog
+        var saveFileDialog = new SaveFileDialog
         {
             AddExtension = true,
             CheckPathExists = true,            
@@ -43,9 +43,9 @@ public class ClassificationDatabaseSelectionVM : NotifyBase
         };
         // ShowDialog returns a nullable bool, so only an explicit true counts as confirmed. Both
         // false and null leave the method without doing anything.
-        if (settingsWindow.ShowDialog() == true)
+        if (saveFileDialog.ShowDialog() == true)
         {
-            var path = settingsWindow.FileName;
+            var path = saveFileDialog.FileName;
 
             try
             {
