@@ -57,13 +57,13 @@ public class SharedParameterConfigRepository : IConfigurationRepository<SharedPa
 
 		// The text is built before the old file is deleted, so a failure during translation leaves
 		// the existing file in place.
-		var config = _translator.TranslateConfiguration(configuration);
+		var configText = _translator.TranslateConfiguration(configuration);
 		if (File.Exists(filePath))
 		{
 			File.Delete(filePath);
 		}
 
-		File.WriteAllText(filePath, config);
+		File.WriteAllText(filePath, configText);
 		configuration.FilePath = filePath;
 	}
 }
