@@ -36,7 +36,7 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                 return null;
             }
 
-            var params2020 = new List<SharedParameterGroupDataTextFile>()
+            var groups = new List<SharedParameterGroupDataTextFile>()
             {
                 new(1, "Classification Manager")
             };
@@ -63,10 +63,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
             var startCategoryCol = parameterHeaders["DATACATEGORY"];
             var startVisibleCol = parameterHeaders["VISIBLE"];
             var descriptionCol = parameterHeaders.TryGetValue("DESCRIPTION", out var value1) ? value1 : -1;
-            var isParameterUserSpecified = parameterHeaders.TryGetValue("USERMODIFIABLE", out var value2) ? value2 : -1;
-            var isParameterHidden = parameterHeaders.TryGetValue("HIDEWHENNOVALUE", out var value3) ? value3 : -1;
-            var instanceSpecified = parameterHeaders.TryGetValue("TYPE v INSTANCE", out var value4) ? value4 : -1;
-            var groupUnder = parameterHeaders.TryGetValue("GROUPUNDER", out var value5) ? value5 : -1;
+            var userModifiableCol = parameterHeaders.TryGetValue("USERMODIFIABLE", out var value2) ? value2 : -1;
+            var hideWhenNoValueCol = parameterHeaders.TryGetValue("HIDEWHENNOVALUE", out var value3) ? value3 : -1;
+            var instanceCol = parameterHeaders.TryGetValue("TYPE v INSTANCE", out var value4) ? value4 : -1;
+            var groupUnderCol = parameterHeaders.TryGetValue("GROUPUNDER", out var value5) ? value5 : -1;
             var allowedParameterGroups = _parameterGroupService.GetAllUserVisibleGroups();
 
             // Reading stops at the first row whose marker cell is not exactly "PARAM", so a blank
@@ -77,29 +77,29 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
 
                 var id = ValidateGuid(paramSheet.GetValue<string>(paramRow, idCol), string.Format(CMResources.Error_InvalidParameter_IdInvalid, paramIdent));
                 // GUIDs must be unique across the sheet, and a repeated one stops the read.
-                if (params2020.SelectMany(x => x.Parameters).Any(x => x.ID == id))
+                if (groups.SelectMany(x => x.Parameters).Any(x => x.ID == id))
                 {
                     throw new InvalidOperationException(string.Format(CMResources.Error_InvalidParameter_IdDuplicate, paramIdent));
                 }
 
                 // Visible must be 0 or 1, and a blank cell is not allowed.
                 var visible = ValidateBool(paramSheet.GetValue<string>(paramRow, startVisibleCol), string.Format(CMResources.Error_InvalidParameter_VisibleNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_VisibleOutOfRange, paramIdent), false, false);
-                var group = params2020.First();
+                var group = groups.First();
                 var name = paramSheet.GetValue<string>(paramRow, nameCol);
                 var type = paramSheet.GetValue<string>(paramRow, typeCol);
                 var dataCategory = paramSheet.GetValue<string>(paramRow, startCategoryCol);
                 var description = (descriptionCol != -1 ? paramSheet.GetValue<string>(paramRow, descriptionCol) : null) ?? string.Empty;
                 // Without the column the value is true, and a blank cell also gives true.
                 // Short-circuiting means the cell is read only when the column exists.
-                var userModifiable = isParameterUserSpecified == -1 || ValidateBool(paramSheet.GetValue<string>(paramRow, isParameterUserSpecified), string.Format(CMResources.Error_InvalidParameter_UserModifiableNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_UserModifiableOutOfRange, paramIdent), true, true);
+                var userModifiable = userModifiableCol == -1 || ValidateBool(paramSheet.GetValue<string>(paramRow, userModifiableCol), string.Format(CMResources.Error_InvalidParameter_UserModifiableNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_UserModifiableOutOfRange, paramIdent), true, true);
                 // Without the column, or with a blank cell, this is false.
-                var hideWhenNoValue = isParameterHidden != -1 && ValidateBool(paramSheet.GetValue<string>(paramRow, isParameterHidden), string.Format(CMResources.Error_InvalidParameter_HideNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_HideOutOfRange, paramIdent), true, false);
+                var hideWhenNoValue = hideWhenNoValueCol != -1 && ValidateBool(paramSheet.GetValue<string>(paramRow, hideWhenNoValueCol), string.Format(CMResources.Error_InvalidParameter_HideNotInt, paramIdent), string.Format(CMResources.Error_InvalidParameter_HideOutOfRange, paramIdent), true, false);
                 // Stays null when the column is missing or blank, or holds anything other than
                 // "instance" or "type" in any case.
                 bool? instance = null;
-                if (instanceSpecified != -1)
+                if (instanceCol != -1)
                 {
-                    var value = paramSheet.GetValue<string>(paramRow, instanceSpecified);
+                    var value = paramSheet.GetValue<string>(paramRow, instanceCol);
                     if (value is { Length: > 0} && !string.IsNullOrWhiteSpace(value))
                     switch (value.ToLowerInvariant())
                     {
@@ -111,12 +111,12 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                             break;
                     }
                 }
-                var groupUnderValue = groupUnder == -1 ? string.Empty : _parameterGroupService.GetLatestId(paramSheet.GetValue<string>(paramRow, groupUnder));
+                var groupUnderValue = groupUnderCol == -1 ? string.Empty : _parameterGroupService.GetLatestId(paramSheet.GetValue<string>(paramRow, groupUnderCol));
                 // Matches a group by display name or id, ignoring case, and gives the default when
                 // none matches.
                 var groupUnderGroup = allowedParameterGroups.FirstOrDefault(x => string.Equals(x.DisplayName, groupUnderValue, StringComparison.CurrentCultureIgnoreCase)
                     || string.Equals(x.Id, groupUnderValue, StringComparison.CurrentCultureIgnoreCase));
-                var param2020 = new SharedParameterDataTextFile(id, name, type)
+                var parameter = new SharedParameterDataTextFile(id, name, type)
                 {
                     Visible = visible,
                     DataCategory = dataCategory,
@@ -126,10 +126,10 @@ namespace JALRANIX.DALTATRO.StandardizedData.API.Services.Implementation
                     Instance = instance,
                     GroupUnder = groupUnderGroup
                 };
-                group.Parameters.Add(param2020);
+                group.Parameters.Add(parameter);
             }
 
-            return params2020;
+            return groups;
         }
 
         public Dictionary<SharedParameterDataTextFile, List<SystemFunctions>> GetParameterBindingRequirements(IEnumerable<SharedParameterDataTextFile> parameters, IExcelFile file)
