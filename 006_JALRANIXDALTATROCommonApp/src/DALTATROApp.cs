@@ -664,12 +664,12 @@ namespace JALRANIX.DALTATRO.Common.App
         private System.Windows.Media.Imaging.BitmapImage GetRibbonImage(string resourceDirectory, string applicationCode, string fileBase, bool largeImage, bool dark)
         {
             // The size goes into the file name: "32" for large icons and "16" for small ones.
-            string button = largeImage ? "32" : "16";
+            string size = largeImage ? "32" : "16";
             string darkLiteral = dark ? "_Dark" : string.Empty;
 
             // For example, EDTR, SetupFamilies, small, dark gives
             // Icon_R_EDTR_SetupFamilies_16_Dark.png.
-            string icon = $"Icon_R_{applicationCode}_{fileBase}_{button}{darkLiteral}.png";
+            string icon = $"Icon_R_{applicationCode}_{fileBase}_{size}{darkLiteral}.png";
             string file = System.IO.Path.Combine(resourceDirectory, icon);
             // An absolute file URI is required, because resourceDirectory comes from Path.Combine
             // on an absolute assembly location.

@@ -66,8 +66,8 @@ namespace JALRANIX.DALTATRO.Common.API.Services.Implementation
             {
                 // Anything found only in another version is translated into its 2024 equivalent,
                 // so storage values always come from the 2024 list or are empty.
-                RevitParameterTypeData oldMatch = GetCorrespondingType(_types[2024], anyMatch);
-                return oldMatch?.Id ?? string.Empty;
+                RevitParameterTypeData match2024 = GetCorrespondingType(_types[2024], anyMatch);
+                return match2024?.Id ?? string.Empty;
             }
             return string.Empty;
         }

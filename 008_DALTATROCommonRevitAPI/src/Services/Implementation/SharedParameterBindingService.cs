@@ -131,14 +131,14 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
                 // for all of them.
                 foreach (var bicData in parameterGroup.First().Categories)
                 {
-                    var doubleBic = bicData.Id.GetBuiltInCategoryObject();
+                    var builtInCategory = bicData.Id.GetBuiltInCategoryObject();
 
                     // A category is skipped and reported if the id is not a valid built-in
                     // category, if the document lacks it, if it is hidden in the UI, or if it does
                     // not accept bound parameters.
-                    if (Category.IsBuiltInCategoryValid(doubleBic))
+                    if (Category.IsBuiltInCategoryValid(builtInCategory))
                     {
-                        var category = doc.Settings.Categories.get_Item(doubleBic);
+                        var category = doc.Settings.Categories.get_Item(builtInCategory);
                         if (category != null && category.IsVisibleInUI && category.AllowsBoundParameters)
                         {
                             catSet.Insert(category);

@@ -55,9 +55,9 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
 
                     foreach (var parameter in group.Definitions.Cast<ExternalDefinition>())
                     {
-                        var category = parameter.GetDataType().TypeId;
+                        var dataTypeId = parameter.GetDataType().TypeId;
                         var unitType = LabelUtils.GetLabelForSpec(parameter.GetDataType());
-                        var paramData = new SharedParameterData(parameter.GUID,parameter.Name, groupData, ParameterUtilities.GetParameterType(parameter), category)
+                        var paramData = new SharedParameterData(parameter.GUID,parameter.Name, groupData, ParameterUtilities.GetParameterType(parameter), dataTypeId)
                         {
                             Description = parameter.Description,
                             UnitTypeDisplayName = unitType,

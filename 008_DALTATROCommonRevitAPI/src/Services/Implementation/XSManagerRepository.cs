@@ -73,7 +73,7 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
         {
             var fieldDescriptions = new Dictionary<string, string>();
 
-            string soft;
+            string schemaGuid;
             string xsName;
             string xsDescription;
 
@@ -91,13 +91,13 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
                     fieldDescriptions.Add("ConfigPath", "The path to the configuration file");
                     // This GUID identifies the schema. Changing it would orphan data already
                     // stored in models.
-                    soft = "4e62a2dd-e2fb-471c-88a7-5686cf1928e6";
+                    schemaGuid = "4e62a2dd-e2fb-471c-88a7-5686cf1928e6";
                     xsName = "EquipmentData_XS";
                     xsDescription = "Extensible storage for Equipment Data";
                     break;
                 case SoftwareTitles.Spatial:
                     fieldDescriptions.Add("Config", "The configuration data");
-                    soft = "be53d31c-844b-4e1f-b65d-6191fb2a6700";
+                    schemaGuid = "be53d31c-844b-4e1f-b65d-6191fb2a6700";
                     xsName = "SpatialData_XS";
                     xsDescription = "Extensible storage for Spatial Data";
                     break;
@@ -108,7 +108,7 @@ namespace DALTATRO.Common.RevitAPI.Services.Implementation
             }
 
             // The transaction name shows the software title to the user.
-            return new XSManager(doc, soft, "JALRANIX", xsName, xsDescription, fieldDescriptions,
+            return new XSManager(doc, schemaGuid, "JALRANIX", xsName, xsDescription, fieldDescriptions,
                 string.Format(CommonResources.TransactionName_AddExtensible, software));
         }
 

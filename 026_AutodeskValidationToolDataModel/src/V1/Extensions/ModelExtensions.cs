@@ -224,8 +224,8 @@ namespace Autodesk.ValidationTool.DataModel.V1.Extensions
             // Subsections are converted recursively with only a parent, so only top-level sections
             // refer to the heading.
             List<ReportSection> reportSections =
-                reportSectionDto.SubSections.ConvertAll(reportSectionDto1 =>
-                    reportSectionDto1.ToReportSection(null, reportSection));
+                reportSectionDto.SubSections.ConvertAll(subSectionDto =>
+                    subSectionDto.ToReportSection(null, reportSection));
 
             reportSection.SubSections.AddRange(reportSections);
 
