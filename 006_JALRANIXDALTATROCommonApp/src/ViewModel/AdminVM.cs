@@ -236,11 +236,9 @@ namespace JALRANIX.DALTATRO.Common.App.ViewModel
 
             foreach (ForgeTypeId typeId in SpecUtils.GetAllSpecs())
             {
-                var formatDictValue = LabelUtils.GetLabelForSpec(typeId);
-
                 // Dictionary.Add throws on a duplicate id, which ends the whole export with no
                 // file written.
-                csvData.Add(typeId.TypeId, formatDictValue);
+                csvData.Add(typeId.TypeId, LabelUtils.GetLabelForSpec(typeId));
             }
 
             var outCsv = new List<string>();
