@@ -103,7 +103,7 @@ namespace JALRANIX.DALTATRO.RoomAndAreaSync.Revit.API.Services.Implementation
         foreach (ParameterSetting setting in parametersWithDefault)
         {
           // set default value
-          Element element = (Element)_doc.GetElement((data.ElementId.CreateElementId()));
+          Element element = _doc.GetElement((data.ElementId.CreateElementId()));
           Parameter param = element.get_Parameter(setting.Parameter.Id);
           // Only empty parameters receive the default, so values users already entered are kept.
           if (!param.HasValue)

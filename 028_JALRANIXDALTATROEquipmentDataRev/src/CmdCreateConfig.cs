@@ -63,24 +63,24 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
             XSManagerRepository revitXSManager = new XSManagerRepository();
             ListValueLocalizer listValueLocalizer = new ListValueLocalizer();
             RevitParameterTypeService revitParameterTypeService = new RevitParameterTypeService();
-            DisplayUnitService displayUnitService = new DisplayUnitService((IRevitParameterTypeService)revitParameterTypeService);
-            SharedParameterService sharedParameterService = new SharedParameterService(commandData.Application.Application, (IRevitParameterTypeService)revitParameterTypeService, product);
+            DisplayUnitService displayUnitService = new DisplayUnitService(revitParameterTypeService);
+            SharedParameterService sharedParameterService = new SharedParameterService(commandData.Application.Application, revitParameterTypeService, product);
             RevitParameterGroupService parameterGroupService = new RevitParameterGroupService(listValueLocalizer);
-            DbPublicDataService dbPublicDataService = new DbPublicDataService((IConfigurationService)configServicePublic);
-            ClassificationDatabaseService classificationDatabaseService = new ClassificationDatabaseService((IDbPublicDataService)dbPublicDataService);
+            DbPublicDataService dbPublicDataService = new DbPublicDataService(configServicePublic);
+            ClassificationDatabaseService classificationDatabaseService = new ClassificationDatabaseService(dbPublicDataService);
             LocalCacheService localCacheService = new LocalCacheService(fileDownloader);
-            SystemExtractor extractManager = new SystemExtractor((IClassificationSystemService)classificationSystemService);
-            DownloadService downloadService = new DownloadService((ILocalCacheService)localCacheService);
+            SystemExtractor extractManager = new SystemExtractor(classificationSystemService);
+            DownloadService downloadService = new DownloadService(localCacheService);
             IGenericValueRepository pathRepository = commandData.Application.ActiveUIDocument == null
                 ? new DBPathRepositoryEmpty()
-                : new DBPathRepositoryExtensible(commandData.Application.ActiveUIDocument.Document, SoftwareTitles.EquipmentDataBIM360, (IXSManagerRepository)revitXSManager);
-            ClassificationDatabaseSelectionVM databaseVM = new ClassificationDatabaseSelectionVM(new SetupVM(string.Empty, (INotifyService)notifyService, classificationDatabaseService, (DALTATROToolSettingsBase)settings, (IRecentFileService)new RecentFileService("CM", null), configServicePublic, downloadService, true, true), classificationDatabaseService, EquipmentDataResources.Label_CreateConfiguration);
-            ConfigurationRepository configRepository = new ConfigurationRepository((IConfigurationTranslator)new ConfigurationTranslatorXml((ISharedParameterService)sharedParameterService, classificationDatabaseService, (ISystemExtractor)extractManager, (ILocalCacheService)localCacheService, (IExcelFileService)excelFileService, parameterGroupService));
+                : new DBPathRepositoryExtensible(commandData.Application.ActiveUIDocument.Document, SoftwareTitles.EquipmentDataBIM360, revitXSManager);
+            ClassificationDatabaseSelectionVM databaseVM = new ClassificationDatabaseSelectionVM(new SetupVM(string.Empty, notifyService, classificationDatabaseService, settings, new RecentFileService("CM", null), configServicePublic, downloadService, true, true), classificationDatabaseService, EquipmentDataResources.Label_CreateConfiguration);
+            ConfigurationRepository configRepository = new ConfigurationRepository(new ConfigurationTranslatorXml(sharedParameterService, classificationDatabaseService, extractManager, localCacheService, excelFileService, parameterGroupService));
 
 
-            ConfigInfoService<EquipmentDataConfig> infoService = new ConfigInfoService<EquipmentDataConfig>((IConfigurationRepository<EquipmentDataConfig>)configRepository, "ED");
+            ConfigInfoService<EquipmentDataConfig> infoService = new ConfigInfoService<EquipmentDataConfig>(configRepository, "ED");
 
-            ConfigurationServiceLocal configServiceLocal = new ConfigurationServiceLocal(settings.LocalDbFolders, (IConfigInfoService)infoService);
+            ConfigurationServiceLocal configServiceLocal = new ConfigurationServiceLocal(settings.LocalDbFolders, infoService);
 
             string currentConfigPath = commandData.Application.ActiveUIDocument != null && commandData.Application.ActiveUIDocument.Document.IsFamilyDocument ? pathRepository.GetStoredValue() : null;
 
@@ -216,7 +216,7 @@ namespace JALRANIX.DALTATRO.EquipmentData.Revit
                 classificationVM,
                 localCacheService,
                 excelFileService,
-                (ISystemExtractor)groupExtractor, 
+                groupExtractor, 
                 configRepository, 
                 parameterGroupService, 
                 infoService,

@@ -140,7 +140,7 @@ public class OtherParametersVM : NotifyBase
             if(args.NewItems is not { Count : > 0 }) return;
             foreach (var param in args.NewItems.OfType<ParameterSetting>())
             {
-                ((NotifyBase)param).PropertyChanged += OnParameterOnPropertyChanged;
+                param.PropertyChanged += OnParameterOnPropertyChanged;
             }
         };
 
