@@ -316,11 +316,11 @@ namespace JALRANIX.DALTATRO.EquipmentData.Core.ViewModel.Configure
             // populate
             _worksheetVM.AllSystems.Clear();
             // Only systems whose function is Element can be offered as worksheets.
-            foreach (var fl in vm.SystemGroups
+            foreach (var systemVM in vm.SystemGroups
                          .SelectMany(x => x.ClassificationSystems)
                          .Where(x => x.System.Function == SystemFunctions.Element))
             {
-                _worksheetVM.AllSystems.Add(fl.System);
+                _worksheetVM.AllSystems.Add(systemVM.System);
             }
         }
 

@@ -52,14 +52,14 @@ public class ConfigurationTranslatorXml : IConfigurationTranslator
         IClassificationDatabaseService classificationDatabaseService,
         ISystemExtractor systemGroupExtractor,
         ILocalCacheService localCacheService,
-        IExcelFileService exeExcelFileService,
+        IExcelFileService excelFileService,
         IRevitParameterGroupService revitParameterGroupService)
     {
         _sharedParameterService = sharedParameterService ?? throw new ArgumentNullException(nameof(sharedParameterService));
         _classificationDatabaseService = classificationDatabaseService ?? throw new ArgumentNullException(nameof(classificationDatabaseService));
         _systemGroupExtractor = systemGroupExtractor ?? throw new ArgumentNullException(nameof(systemGroupExtractor));
         _localCacheService = localCacheService ?? throw new ArgumentNullException(nameof(localCacheService));
-        _excelFileService = exeExcelFileService ?? throw new ArgumentNullException(nameof(exeExcelFileService));
+        _excelFileService = excelFileService ?? throw new ArgumentNullException(nameof(excelFileService));
         _revitParameterGroupService = revitParameterGroupService ?? throw new ArgumentNullException(nameof(revitParameterGroupService));
     }
 
