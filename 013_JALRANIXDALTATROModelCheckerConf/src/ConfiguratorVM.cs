@@ -244,11 +244,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                     Save();
             }
 
-            var vm = new Wnd_Open_Configurator(_checkSetService, _configurationService, _settings);
-            if (vm.ShowDialog() != true)
+            var openDialog = new Wnd_Open_Configurator(_checkSetService, _configurationService, _settings);
+            if (openDialog.ShowDialog() != true)
                 return;
 
-            var db = ((OpenVM)vm.DataContext).SelectedDb;
+            var db = ((OpenVM)openDialog.DataContext).SelectedDb;
 
             // A set that has not been read yet is loaded here: from disk when the path exists
             // locally, otherwise the path is treated as a URL and downloaded. ConfigureAwait(true)
@@ -259,12 +259,12 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                 // use.
                 var lastChange = DateTime.MinValue;
                 string result;
-                if (File.Exists(((OpenVM)vm.DataContext).SelectedDb.FilePath))
+                if (File.Exists(((OpenVM)openDialog.DataContext).SelectedDb.FilePath))
                 {
                     try
                     {
-                        result = await File.ReadAllTextAsync(((OpenVM)vm.DataContext).SelectedDb.FilePath).ConfigureAwait(true);
-                        lastChange = new FileInfo(((OpenVM)vm.DataContext).SelectedDb.FilePath).LastWriteTime;
+                        result = await File.ReadAllTextAsync(((OpenVM)openDialog.DataContext).SelectedDb.FilePath).ConfigureAwait(true);
+                        lastChange = new FileInfo(((OpenVM)openDialog.DataContext).SelectedDb.FilePath).LastWriteTime;
                     }
                     catch (Exception e1)
                     {
@@ -299,7 +299,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
                     db = _checkSetService.GetCheckSet(configXml);
                     // The parsed set does not know where it came from, so the selected path is
                     // copied back; Save and the recent list rely on it.
-                    db.FilePath = ((OpenVM)vm.DataContext).SelectedDb.FilePath;
+                    db.FilePath = ((OpenVM)openDialog.DataContext).SelectedDb.FilePath;
                 }
                 catch (Exception e3)
                 {

@@ -103,9 +103,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
       if (sender is not ListViewItem lvi)
         return;
 
-      Filter dropSource = lvi.DataContext as Filter;
+      Filter dropTarget = lvi.DataContext as Filter;
 
-      if (dropSource != null &&
+      if (dropTarget != null &&
           e.Data.GetDataPresent(typeof(Filter)))
       {
         Filter dragSource = e.Data.GetData(typeof(Filter)) as Filter;
@@ -113,10 +113,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
         if (dragSource == null)
           return;
 
-        if (dragSource != dropSource)
+        if (dragSource != dropTarget)
         {
           // Move item in Filters
-          dragSource.Check.Filters.Move(dragSource.Check.Filters.IndexOf(dragSource), dragSource.Check.Filters.IndexOf(dropSource));
+          dragSource.Check.Filters.Move(dragSource.Check.Filters.IndexOf(dragSource), dragSource.Check.Filters.IndexOf(dropTarget));
 
           // Clears the insertion marker set in DragEnter, since DragLeave does not fire after a
           // drop.

@@ -57,9 +57,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
             }
             // With no preselection the list holds at most the current file.
             if (preSelectFiles == null) return;
-            foreach (var files in preSelectFiles)
+            foreach (var filePath in preSelectFiles)
             {
-                FileList.Add(new FileCheckSetting(files));
+                FileList.Add(new FileCheckSetting(filePath));
             }
         }
 

@@ -61,16 +61,16 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
             }
 
             // Default to the checkset path, setup a sensible name.
-            string test = Path.GetDirectoryName(vm.CheckSet.FilePath);
+            string folder = Path.GetDirectoryName(vm.CheckSet.FilePath);
             // If the rule set's folder is gone, the file goes to My Documents under the same name.
-            if (!Directory.Exists(test))
+            if (!Directory.Exists(folder))
             {
-                test = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                folder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             }
 
             // Example: rule set "C:\Rules\Walls.xml" run on 5 March 2024 gives "C:\Rules\Walls
             // Results 2024_03_05.xlsx".
-            Options.ExportLocation = Path.Combine(test, Path.GetFileNameWithoutExtension(vm.CheckSet.FilePath) + " Results " + vm.RunDate.ToString("yyyy_MM_dd") + ".xlsx");
+            Options.ExportLocation = Path.Combine(folder, Path.GetFileNameWithoutExtension(vm.CheckSet.FilePath) + " Results " + vm.RunDate.ToString("yyyy_MM_dd") + ".xlsx");
         }
 
 		private void Browse()
@@ -92,10 +92,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
                 //This will set the initial directory and file name from the current export location.
                 try
                 {
-                    string test = System.IO.Path.GetDirectoryName(Options.ExportLocation);
-                    if (!string.IsNullOrEmpty(test))
+                    string folder = System.IO.Path.GetDirectoryName(Options.ExportLocation);
+                    if (!string.IsNullOrEmpty(folder))
                     {
-                        dlg.InitialDirectory = test;
+                        dlg.InitialDirectory = folder;
                     }
                     dlg.FileName = System.IO.Path.GetFileNameWithoutExtension(Options.ExportLocation);
                 }

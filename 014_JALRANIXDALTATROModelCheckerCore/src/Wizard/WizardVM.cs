@@ -401,11 +401,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
 
             // All three modifier groups must be held while continuing. With Alt, Ctrl and Shift
             // down the element is shown briefly. Any one missing returns early.
-            var k1 = Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt);
-            var k2 = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
-            var k3 = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
+            var altDown = Keyboard.IsKeyDown(Key.LeftAlt) || Keyboard.IsKeyDown(Key.RightAlt);
+            var ctrlDown = Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl);
+            var shiftDown = Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift);
 
-            if (!k1 || !k2 || !k3) { return; }
+            if (!altDown || !ctrlDown || !shiftDown) { return; }
 
             ShowWizardVan = true;
         }

@@ -127,9 +127,9 @@ public class CheckSetProviderService : ICheckSetProviderService {
         if (rootNode.Attributes == null)
             throw new InvalidOperationException("Root node did not have an attribute set");
 
-        XmlAttribute atrNextId = currentDoc.CreateAttribute("AllowRequired");
-        atrNextId.Value = checkSet.AllowRequired.ToString();
-        rootNode.Attributes.Append(atrNextId);
+        XmlAttribute atrAllowRequired = currentDoc.CreateAttribute("AllowRequired");
+        atrAllowRequired.Value = checkSet.AllowRequired.ToString();
+        rootNode.Attributes.Append(atrAllowRequired);
 
         XmlAttribute atrName = currentDoc.CreateAttribute("Name");
         atrName.Value = checkSet.Title;

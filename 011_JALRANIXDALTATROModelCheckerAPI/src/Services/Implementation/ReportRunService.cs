@@ -490,22 +490,22 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
 
             // Upgraded failure checks are added after any reporting-result checks, in the
             // dictionary's enumeration order.
-            foreach (KeyValuePair<string, List<ElementDataRevit>> var in combFailures)
+            foreach (KeyValuePair<string, List<ElementDataRevit>> failure in combFailures)
             {
                 Check checkResult = new Check(null,null)
                 {
                     Name = Localization.MCResources.DefaultText_UpgradedCheckName,
                     Description = Localization.MCResources.DefaultText_UpgradedCheckDescription,
-                    ResultCondition = var.Value.Count > 0 ? Enums.ResultConditions.CountAndList : Enums.ResultConditions.CountOnly,
+                    ResultCondition = failure.Value.Count > 0 ? Enums.ResultConditions.CountAndList : Enums.ResultConditions.CountOnly,
                     CheckType = Enums.CheckTypes.Custom,
-                    FailureMessage = var.Key,
+                    FailureMessage = failure.Key,
                     CheckResult = {
                         ErrorMessage = errorText,
                         CheckWasRun = true
                     }
                 };
 
-                var.Value.ForEach(x => checkResult.CheckResult.ListItems.Add(x));
+                failure.Value.ForEach(x => checkResult.CheckResult.ListItems.Add(x));
                 checks.Add(checkResult);
             }
 

@@ -166,12 +166,12 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
 
             }
 
-            var bulkChecker = new DocCheckRunner(doc, _revitIniService);
+            var checkRunner = new DocCheckRunner(doc, _revitIniService);
 
-            bulkChecker.ProgressChanged += (progress) => _log.LogLine($"Check Progress: {progress.FilePercent}% {progress.FileDescription} | {progress.StepPercent}% {progress.StepDescription}");
+            checkRunner.ProgressChanged += (progress) => _log.LogLine($"Check Progress: {progress.FilePercent}% {progress.FileDescription} | {progress.StepPercent}% {progress.StepDescription}");
             _log.LogLine("Starting check run");
             //Finally run the files
-            var report = bulkChecker.Run(
+            var report = checkRunner.Run(
             checkSetRun.CheckLinks,
             checkSet,
             null,
@@ -215,10 +215,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
 
             if (checkSetRun.ExportHtml)
             {
-                var test = checkSetRun.HtmlExportFolder ??
+                var htmlFolder = checkSetRun.HtmlExportFolder ??
                            throw new InvalidOperationException("HTML folder was not set when trying to export");
                 // Each run gets its own dated subfolder under the configured HTML folder.
-                var dir = Path.Combine(test, date);
+                var dir = Path.Combine(htmlFolder, date);
                 _log.LogLine("Exporting HTML to " + dir);
 
                 try

@@ -229,14 +229,14 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                         Value = xyValues
                     };
                     ck.CheckResult.ListItems.Add(itemXY);
-                    var huh = new ElementDataRevit
+                    var itemElevation = new ElementDataRevit
                     {
                         Name = string.Format(MCResources.Label_ElevationName,location),
                         ID = point.Id.GetIdNumericValue(),
                         AllowShow = true,
                         Value = elevationValue
                     };
-                    ck.CheckResult.ListItems.Add(huh);
+                    ck.CheckResult.ListItems.Add(itemElevation);
                   
                     // Each base point gives two rows, XY and elevation. The project base point
                     // gives a third row for rotation.
