@@ -158,11 +158,11 @@ internal static class TranslateReport
             Name = section.Name,
             Title = section.Title,
             SubSections = section.SubSections.Select(GetApiSectionFromSection).ToList(),
-            Checks = section.Checks.Select(GetApiCheckFomCheck).ToList()
+            Checks = section.Checks.Select(GetApiCheckFromCheck).ToList()
         };
     }
 
-    private static AvtV1ReportCheckDto GetApiCheckFomCheck(Check check)
+    private static AvtV1ReportCheckDto GetApiCheckFromCheck(Check check)
     {
         AvtV1ReportCheckDto results = new AvtV1ReportCheckDto
         {

@@ -18,10 +18,10 @@ public class CheckSetProviderService : ICheckSetProviderService {
     /// Constructs a new CheckSet Provider Service
     /// </summary>
     public CheckSetProviderService(IPreBuiltOptionsService preBuiltOptionsService) {
-        _prebuiltBuiltOptionsService = preBuiltOptionsService ?? throw new ArgumentNullException(nameof(preBuiltOptionsService));
+        _preBuiltOptionsService = preBuiltOptionsService ?? throw new ArgumentNullException(nameof(preBuiltOptionsService));
     }
 
-    private readonly IPreBuiltOptionsService _prebuiltBuiltOptionsService;
+    private readonly IPreBuiltOptionsService _preBuiltOptionsService;
 
     #region ICheckSetProvider implementation
 
@@ -386,7 +386,7 @@ public class CheckSetProviderService : ICheckSetProviderService {
                     ckNode.CheckType = (Enums.CheckTypes) Enum.Parse(typeof(Enums.CheckTypes), atr.Value);
                     // Prebuilt options depend on the check type, so CheckType must be read before
                     // a PrebuiltOptions child can be filled.
-                    ckNode.PrebuiltOptions = _prebuiltBuiltOptionsService.GetPrebuiltOptions(ckNode.CheckType);
+                    ckNode.PrebuiltOptions = _preBuiltOptionsService.GetPrebuiltOptions(ckNode.CheckType);
                     break;
                 case "IsRequired":
                     bool.TryParse(atr.Value, out bool isRequiredValue);

@@ -43,8 +43,8 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                         {
                             // A missing Value attribute restores as an empty string, so absent and
                             // empty are indistinguishable.
-                            var filerStateItem = new DataModel.RunStateFilter(filterID, child.Attributes?["Value"]?.Value ?? string.Empty);
-                            structItem.Filters.Add(filerStateItem);
+                            var filterStateItem = new DataModel.RunStateFilter(filterID, child.Attributes?["Value"]?.Value ?? string.Empty);
+                            structItem.Filters.Add(filterStateItem);
                         }
                     }
                 }
