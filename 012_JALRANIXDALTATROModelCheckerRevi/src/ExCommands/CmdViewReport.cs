@@ -78,8 +78,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.ExCommands
             // same run is set again.
             vm.PropertyChanged += (o, args) =>
             {
-                var propertyName = args.PropertyName;
-                switch (propertyName)
+                switch (args.PropertyName)
                 {
                     case "LocalReportRun":
                         {

@@ -1547,8 +1547,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
         /// </summary>
         private ImageSource GetButtonImage(string fileName)
         {
-            var bmpi = new BitmapImage(new Uri($"pack://application:,,,/DALTATRO.ModelChecker.Core;component/Images/WizardIcons/{fileName}.png", UriKind.RelativeOrAbsolute));
-            return bmpi;
+            return new BitmapImage(new Uri($"pack://application:,,,/DALTATRO.ModelChecker.Core;component/Images/WizardIcons/{fileName}.png", UriKind.RelativeOrAbsolute));
         }
 
         /// <summary>

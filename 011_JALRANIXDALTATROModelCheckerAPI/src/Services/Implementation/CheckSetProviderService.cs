@@ -482,12 +482,10 @@ public class CheckSetProviderService : ICheckSetProviderService {
                 fltrNode.Value = atr.Value.GetCoreValue();
                 break;
             case "Unit":
-                var val = (Enums.Units) Enum.Parse(typeof(Enums.Units), atr.Value);
-                fltrNode.Unit = val;
+                fltrNode.Unit = (Enums.Units) Enum.Parse(typeof(Enums.Units), atr.Value);
                 break;
             case "UnitClass":
-                var val1 = (Enums.UnitClasses) Enum.Parse(typeof(Enums.UnitClasses), atr.Value);
-                fltrNode.UnitClass = val1;
+                fltrNode.UnitClass = (Enums.UnitClasses) Enum.Parse(typeof(Enums.UnitClasses), atr.Value);
                 break;
             case "FieldTitle":
                 fltrNode.FieldTitle = atr.Value;

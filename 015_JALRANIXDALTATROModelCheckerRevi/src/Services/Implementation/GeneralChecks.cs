@@ -328,8 +328,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API.Services.Implementation
                 ck.CheckResult.NonCountedItemsListMode = ListMode.ShowList;
                 ck.CheckResult.ShowValues = true;
                 ck.CheckResult.ValueSorting = ListSortDirection.Descending;
-                var formattedTotalBytes = Math.Round(totalKB, 2).ToString("#,##0.##") + " KB";
-                ck.CheckResult.ResultCustomValue = formattedTotalBytes;
+                ck.CheckResult.ResultCustomValue = Math.Round(totalKB, 2).ToString("#,##0.##") + " KB";
             }
             catch (Exception e)
             {
