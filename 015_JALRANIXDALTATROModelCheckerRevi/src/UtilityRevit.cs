@@ -172,7 +172,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
             }
             catch
             {
-                return (BuiltInCategory)(-1);
+                return BuiltInCategory.INVALID;
             }
         }
 
