@@ -18,10 +18,10 @@ public class CheckSetProviderService : ICheckSetProviderService {
     /// Constructs a new CheckSet Provider Service
     /// </summary>
     public CheckSetProviderService(IPreBuiltOptionsService preBuiltOptionsService) {
-        _prebuiltBuiltOptionsService = preBuiltOptionsService ?? throw new ArgumentNullException(nameof(preBuiltOptionsService));
+        _preBuiltOptionsService = preBuiltOptionsService ?? throw new ArgumentNullException(nameof(preBuiltOptionsService));
     }
 
-    private readonly IPreBuiltOptionsService _prebuiltBuiltOptionsService;
+    private readonly IPreBuiltOptionsService _preBuiltOptionsService;
 
     #region ICheckSetProvider implementation
 
@@ -127,9 +127,9 @@ public class CheckSetProviderService : ICheckSetProviderService {
         if (rootNode.Attributes == null)
             throw new InvalidOperationException("Root node did not have an attribute set");
 
-        XmlAttribute atrNextId = currentDoc.CreateAttribute("AllowRequired");
-        atrNextId.Value = checkSet.AllowRequired.ToString();
-        rootNode.Attributes.Append(atrNextId);
+        XmlAttribute atrAllowRequired = currentDoc.CreateAttribute("AllowRequired");
+        atrAllowRequired.Value = checkSet.AllowRequired.ToString();
+        rootNode.Attributes.Append(atrAllowRequired);
 
         XmlAttribute atrName = currentDoc.CreateAttribute("Name");
         atrName.Value = checkSet.Title;
@@ -386,7 +386,7 @@ public class CheckSetProviderService : ICheckSetProviderService {
                     ckNode.CheckType = (Enums.CheckTypes) Enum.Parse(typeof(Enums.CheckTypes), atr.Value);
                     // Prebuilt options depend on the check type, so CheckType must be read before
                     // a PrebuiltOptions child can be filled.
-                    ckNode.PrebuiltOptions = _prebuiltBuiltOptionsService.GetPrebuiltOptions(ckNode.CheckType);
+                    ckNode.PrebuiltOptions = _preBuiltOptionsService.GetPrebuiltOptions(ckNode.CheckType);
                     break;
                 case "IsRequired":
                     bool.TryParse(atr.Value, out bool isRequiredValue);
@@ -482,12 +482,10 @@ public class CheckSetProviderService : ICheckSetProviderService {
                 fltrNode.Value = atr.Value.GetCoreValue();
                 break;
             case "Unit":
-                var val = (Enums.Units) Enum.Parse(typeof(Enums.Units), atr.Value);
-                fltrNode.Unit = val;
+                fltrNode.Unit = (Enums.Units) Enum.Parse(typeof(Enums.Units), atr.Value);
                 break;
             case "UnitClass":
-                var val1 = (Enums.UnitClasses) Enum.Parse(typeof(Enums.UnitClasses), atr.Value);
-                fltrNode.UnitClass = val1;
+                fltrNode.UnitClass = (Enums.UnitClasses) Enum.Parse(typeof(Enums.UnitClasses), atr.Value);
                 break;
             case "FieldTitle":
                 fltrNode.FieldTitle = atr.Value;
