@@ -395,19 +395,19 @@ namespace JALRANIX.DALTATRO.COBie.API.DataModel
             {
                 if (_p1 == value)
                     return;
-                var p = false;
-                var s = false;
+                var secondSwapped = false;
+                var thirdSwapped = false;
 
                 if (_p2 == value)
                 {
                     _p2 = _p1;
-                    p = true;
+                    secondSwapped = true;
                 }
 
                 if (_p3 == value)
                 {
                     _p3 = _p1;
-                    s = true;
+                    thirdSwapped = true;
                 }
 
                 _p1 = value;
@@ -416,9 +416,9 @@ namespace JALRANIX.DALTATRO.COBie.API.DataModel
                 // Second and third are notified only when they were swapped. Their option lists
                 // are always refreshed because both exclude the first priority.
                 OnPropertyChanged();
-                if (p)
+                if (secondSwapped)
                     OnPropertyChanged(nameof(SecondPriority));
-                if (s)
+                if (thirdSwapped)
                     OnPropertyChanged(nameof(ThirdPriority));
                 OnPropertyChanged(nameof(SecondPriorityOptions));
                 OnPropertyChanged(nameof(ThirdPriorityOptions));
