@@ -17,30 +17,30 @@ namespace JALRANIX.DALTATRO.COBie.API
         {
             // Each option enum is its own type, so at most one of these tests can match and their
             // order does not change the result.
-            if (convEnum is LinearUnit u1)
-                return GetDisplayLinear(u1);
-            if (convEnum is AreaUnit u2)
-                return GetDisplayArea(u2);
-            if (convEnum is VolumeUnit u3)
-                return GetDisplayVolume(u3);
-            if (convEnum is CurrencyUnit u4)
-                return GetDisplayCurrency(u4);
-            if (convEnum is MeasurementStandards u5)
-                return GetDisplayMeasurement(u5);
-            if (convEnum is PriorityOptions u6)
-                return GetDisplayPriority(u6);
-            if (convEnum is NameFields u7)
-                return GetDisplayNameField(u7);
-            if (convEnum is ImportMode u8)
-                return GetDisplayImportMode(u8);
-            if (convEnum is SystemCategoryOptions u9)
-                return GetDisplaySystemCategory(u9);
-            if (convEnum is CobieSheets u10)
-                return GetDisplaySheet(u10);
-            if (convEnum is ColumnTypes u11)
-                return GetDisplayColumn(u11);
-            if (convEnum is DataTypes u12)
-                return GetDisplayDataType(u12);
+            if (convEnum is LinearUnit linear)
+                return GetDisplayLinear(linear);
+            if (convEnum is AreaUnit area)
+                return GetDisplayArea(area);
+            if (convEnum is VolumeUnit volume)
+                return GetDisplayVolume(volume);
+            if (convEnum is CurrencyUnit currency)
+                return GetDisplayCurrency(currency);
+            if (convEnum is MeasurementStandards standard)
+                return GetDisplayMeasurement(standard);
+            if (convEnum is PriorityOptions priority)
+                return GetDisplayPriority(priority);
+            if (convEnum is NameFields nameField)
+                return GetDisplayNameField(nameField);
+            if (convEnum is ImportMode importMode)
+                return GetDisplayImportMode(importMode);
+            if (convEnum is SystemCategoryOptions systemCategory)
+                return GetDisplaySystemCategory(systemCategory);
+            if (convEnum is CobieSheets sheet)
+                return GetDisplaySheet(sheet);
+            if (convEnum is ColumnTypes column)
+                return GetDisplayColumn(column);
+            if (convEnum is DataTypes dataType)
+                return GetDisplayDataType(dataType);
             // Enums with no mapper of their own, such as Hierarchy, IDStyle or RoomOption, get
             // their member name split at capitals, with no localization.
             return DALTATRO.COBie.API.SharedData.ExpandByCapitals(convEnum.ToString());
