@@ -143,9 +143,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
             //Allocate the progress % that will be dedicated to gathering data versus exporting.
             //First add 1 for each table (multiplied by each link) being processed here then 1 for each element in each table.
             //Then allocate the progress differences between gathering and exporting
-            var totalSteps = _progPctGathering / ((settings.IndependentlyExportableSheets * (settings.Links.Count(x => x.IsChecked) + 1)));
+            var stepProgress = _progPctGathering / ((settings.IndependentlyExportableSheets * (settings.Links.Count(x => x.IsChecked) + 1)));
 
-            // Running total of gathering progress. It only grows by totalSteps per sheet and per
+            // Running total of gathering progress. It only grows by stepProgress per sheet and per
             // document, so it stays at or below 20 percent.
             var progSteps = 0.0;
 
@@ -250,7 +250,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     {
                         // Each sheet adds one gathering step before it runs, so the bar moves even
                         // if the sheet throws.
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingContacts);
                         SharedData.Log.AddLine("Exporting Contacts", _modCode);
 
@@ -271,7 +271,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Facility (Single Instance) - Calls Building and Site IFC Classes
                     if (settings.ExportFacility)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingFacility);
                         SharedData.Log.AddLine("Exporting Facility", _modCode);
 
@@ -286,7 +286,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Floors
                     if (settings.ExportFloor)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingFloor);
                         SharedData.Log.AddLine("Exporting Floor", _modCode);
 
@@ -301,7 +301,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Spaces
                     if (settings.ExportSpace)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingSpace);
                         SharedData.Log.AddLine("Exporting Space", _modCode);
 
@@ -316,24 +316,23 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Zones
                     if (settings.ExportZone)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingZone);
                         SharedData.Log.AddLine("Exporting Zone", _modCode);
 
-                        // This holds the zone error, despite its name. It is null when no
-                        // parameter was missing.
-                        var zones = CollectZones(zoneSheet, cDoc, currentSettings.Settings, docSettings.ParameterMap, ref validation);
-                        if (zones != null)
+                        // It is null when no parameter was missing.
+                        var error = CollectZones(zoneSheet, cDoc, currentSettings.Settings, docSettings.ParameterMap, ref validation);
+                        if (error != null)
                         {
-                            message += string.Format(CobieResources.Warning_Export_SheetError, fName, zones, CobieResources.SheetName_Zone) + Environment.NewLine + Environment.NewLine;
-                            SharedData.Log.AddLine(zones.ToString(), _modCode);
+                            message += string.Format(CobieResources.Warning_Export_SheetError, fName, error, CobieResources.SheetName_Zone) + Environment.NewLine + Environment.NewLine;
+                            SharedData.Log.AddLine(error.ToString(), _modCode);
                         }
                     }
 
                     //Systems
                     if (settings.ExportSystem)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingSystem);
                         SharedData.Log.AddLine("Exporting System", _modCode);
 
@@ -348,7 +347,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Types
                     if (settings.ExportType)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingType);
                         SharedData.Log.AddLine("Exporting Type", _modCode);
 
@@ -363,7 +362,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                     //Components
                     if (settings.ExportComponent)
                     {
-                        progSteps += totalSteps;
+                        progSteps += stepProgress;
                         _prog.UpdateProgress(progSteps, fName + " - " + CobieResources.ProgressSteps_FillingComponent);
                         SharedData.Log.AddLine("Exporting Component", _modCode);
 
@@ -847,16 +846,16 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                 switch (settings.ListOptionComponents)
                 {
                     case ListOptions.AsDelimitedList:
-                        var eType = GetValueParamWithNullValidation(ref validation, settings, docParameterMap, sheet.SheetName, ele, "COBie.System.Name", ref errorParams);
-                        if (!string.IsNullOrEmpty(eType))
+                        var systemName = GetValueParamWithNullValidation(ref validation, settings, docParameterMap, sheet.SheetName, ele, "COBie.System.Name", ref errorParams);
+                        if (!string.IsNullOrEmpty(systemName))
                         {
-                            if (nameNodes.ContainsKey(eType))
+                            if (nameNodes.ContainsKey(systemName))
                             {
-                                nameNodes[eType].Add(ele.Id);
+                                nameNodes[systemName].Add(ele.Id);
                             }
                             else
                             {
-                                nameNodes.Add(eType, new List<ElementId> { ele.Id });
+                                nameNodes.Add(systemName, new List<ElementId> { ele.Id });
                             }
                         }
 
@@ -867,7 +866,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         var exportObject = new ExportObjectModel(
                             new Dictionary<ColumnTypes, string>
                             {
-                                {ColumnTypes.Name, eType},
+                                {ColumnTypes.Name, systemName},
                                 {ColumnTypes.CreatedBy, createdBy},
                                 {ColumnTypes.CreatedOn, createdOn},
                                 {ColumnTypes.Category, category},
@@ -896,17 +895,17 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         // ReSharper disable once PossibleMultipleEnumeration
                         foreach (var item in systemElems)
                         {
-                            var dType = GetValueParamWithNullValidation(ref validation, settings, docParameterMap, sheet.SheetName, ele, "COBie.System.Name", ref errorParams);
+                            var rowSystemName = GetValueParamWithNullValidation(ref validation, settings, docParameterMap, sheet.SheetName, ele, "COBie.System.Name", ref errorParams);
                             //Only record the system name once for duplication detection
-                            if (!usedType && !string.IsNullOrEmpty(dType))
+                            if (!usedType && !string.IsNullOrEmpty(rowSystemName))
                             {
-                                if (nameNodes.ContainsKey(dType))
+                                if (nameNodes.ContainsKey(rowSystemName))
                                 {
-                                    nameNodes[dType].Add(ele.Id);
+                                    nameNodes[rowSystemName].Add(ele.Id);
                                 }
                                 else
                                 {
-                                    nameNodes.Add(dType, new List<ElementId> { ele.Id });
+                                    nameNodes.Add(rowSystemName, new List<ElementId> { ele.Id });
                                 }
 
                                 usedType = true;
@@ -916,7 +915,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                             var export1 = new ExportObjectModel(
                                 new Dictionary<ColumnTypes, string>
                                 {
-                                    {ColumnTypes.Name, dType},
+                                    {ColumnTypes.Name, rowSystemName},
                                     {ColumnTypes.CreatedBy, createdBy},
                                     {ColumnTypes.CreatedOn, createdOn},
                                     {ColumnTypes.Category, category},
