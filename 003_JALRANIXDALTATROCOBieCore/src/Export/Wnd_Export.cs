@@ -19,7 +19,7 @@ namespace JALRANIX.DALTATRO.COBie.Core.Export {
         }
 
         // Export Button
-        private void button2_Click(object sender, RoutedEventArgs e) {
+        private void BtnExport_Click(object sender, RoutedEventArgs e) {
             // When exporting, we need a valid output file
             if (string.IsNullOrEmpty(_vm.FilePath)) {
                 AutodeskMessagebox.Show(CommonResources.Application_Title_CE_Short,
@@ -93,13 +93,13 @@ namespace JALRANIX.DALTATRO.COBie.Core.Export {
         }
 
         // Cancel
-        private void button1_Click(object sender, RoutedEventArgs e) {
+        private void BtnCancel_Click(object sender, RoutedEventArgs e) {
             DialogResult = false;
             Close();
         }
 
         // File Select
-        private void button3_Click(object sender, RoutedEventArgs e) {
+        private void BtnBrowse_Click(object sender, RoutedEventArgs e) {
             // The overwrite prompt is shown only in create-new mode. In append mode, choosing an
             // existing file is the normal case and should not ask about replacing it.
             Microsoft.Win32.SaveFileDialog dlg = new() {
