@@ -29,8 +29,8 @@ namespace JALRANIX.DALTATRO.COBie.Core.Settings
 
             // The Import button takes its enabled state from avail_Import through this command,
             // not from a binding.
-            CommandBinding bidingImport = new CommandBinding(_cmdImport, exec_Import, avail_Import);
-            CommandBindings.Add(bidingImport);
+            CommandBinding bindImport = new CommandBinding(_cmdImport, exec_Import, avail_Import);
+            CommandBindings.Add(bindImport);
             BtnImport.Command = _cmdImport;
         }
         #endregion Constructors

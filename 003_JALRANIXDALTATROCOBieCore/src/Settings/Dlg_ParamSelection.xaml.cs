@@ -27,8 +27,8 @@ namespace JALRANIX.DALTATRO.COBie.Core.Settings
            
             // OK runs through a routed command so avail_OK can keep the button disabled until a
             // parameter is ticked.
-            CommandBinding bidingOk = new CommandBinding(_cmdOk, exec_OK, avail_OK);
-            CommandBindings.Add(bidingOk);
+            CommandBinding bindOk = new CommandBinding(_cmdOk, exec_OK, avail_OK);
+            CommandBindings.Add(bindOk);
 
             BtnImport.Command = _cmdOk;
 
