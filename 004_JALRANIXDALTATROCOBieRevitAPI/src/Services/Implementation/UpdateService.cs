@@ -263,7 +263,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
         /// removed, and, for blank-only fields given a parameter name, only those whose parameter
         /// is empty.
         /// </summary>
-        private IEnumerable<Element> GetElements(FieldData fd, Hierarchy objs, bool cobieOnly, bool ungroup, ParameterMap parameterMap, SettingManager settings, [Localizable(false)] string blankParamName = "")
+        private IEnumerable<Element> GetElements(FieldData fd, Hierarchy hierarchy, bool cobieOnly, bool ungroup, ParameterMap parameterMap, SettingManager settings, [Localizable(false)] string blankParamName = "")
         {
             // gets the built in category or categories to be used
             List<BuiltInCategory>? targetCats;
@@ -273,7 +273,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                 // Fields on the Common sheet exist on both instances and types. Their mappings are
                 // told apart only by whether the root parameter name contains "type",
                 // case-insensitively, e.g. "COBie.Type.CreatedBy" against "COBie.CreatedBy".
-                if (objs == Hierarchy.Type)
+                if (hierarchy == Hierarchy.Type)
                 {
                     targetCats = parameterMap.Mappings.FirstOrDefault(x => x.RootParameterName.ToLower().Contains("type") && x.ColumnType == fd.FieldType)?.BICategories.Select(x => x.GetBuiltInCategoryObject()).ToList();
                 }
@@ -299,7 +299,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             }
 
             // gets the elements based on their type
-            if (objs == Hierarchy.Both)
+            if (hierarchy == Hierarchy.Both)
             {
                 foreach (var cat in targetCats)
                 {
@@ -307,7 +307,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     elements.AddRange(new FilteredElementCollector(_doc).OfCategory(cat).ToElements());
                 }
             }
-            else if (objs == Hierarchy.Instance)
+            else if (hierarchy == Hierarchy.Instance)
             {
                 foreach (var cat in targetCats)
                 {
@@ -315,7 +315,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     elements.AddRange(new FilteredElementCollector(_doc).OfCategory(cat).WhereElementIsNotElementType().ToElements());
                 }
             }
-            else if (objs == Hierarchy.Type)
+            else if (hierarchy == Hierarchy.Type)
             {
                 foreach (var cat in targetCats)
                 {
@@ -417,8 +417,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             {
                 // The warning names the category, so this line needs elem.Category to be non-null
                 // for every element that reaches it.
-                string unknown = elem is ElementType ? CobieResources.Warning_Update_ParameterMismatch_TypeLabel : CobieResources.Warning_Update_ParameterMismatch_InstanceLabel;
-                string warningMsg = string.Format(CobieResources.Warning_Update_ParameterMismatch, parameterMap.GetSingleParamName(rootParamName), unknown, elem.Category.Name);
+                string elementKind = elem is ElementType ? CobieResources.Warning_Update_ParameterMismatch_TypeLabel : CobieResources.Warning_Update_ParameterMismatch_InstanceLabel;
+                string warningMsg = string.Format(CobieResources.Warning_Update_ParameterMismatch, parameterMap.GetSingleParamName(rootParamName), elementKind, elem.Category.Name);
                 if (!catErrors.Contains(warningMsg))
                 {
                     catErrors.Add(warningMsg);
