@@ -76,7 +76,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
 
             // Only Types, System, Floor and Space mappings whose category list contains this
             // family's category are processed; a family in any other category gets no parameters.
-            var ixPnMap = defaultParameterMap.Mappings.Where(x =>
+            var familyMappings = defaultParameterMap.Mappings.Where(x =>
                 (x.SheetType == Enums.CobieSheets.Type || x.SheetType == Enums.CobieSheets.System || x.SheetType == Enums.CobieSheets.Floor || x.SheetType == Enums.CobieSheets.Space)
                 && x.BICategories.Contains(doc.OwnerFamily.FamilyCategoryId.GetIdNumericValue()));
 
@@ -84,7 +84,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
             using (var tran = new Autodesk.Revit.DB.Transaction(doc, JALRANIX.DALTATRO.COBie.API.Localization.CobieResources.TransactionName_InsertParameters))
             {
                 tran.Start();
-                foreach (var pm in ixPnMap)
+                foreach (var pm in familyMappings)
                 {
                     var param = doc.FamilyManager.get_Parameter(pm.RootParameterName);
                     // Floor and Space parameters are instance parameters unless their root name
