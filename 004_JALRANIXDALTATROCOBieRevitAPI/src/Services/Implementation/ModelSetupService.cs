@@ -528,7 +528,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                     : new FilteredElementCollector(doc).WherePasses(filter).WhereElementIsElementType();
 
                 // Declared outside the field loop, so a binding found for one field carries over
-                // to later fields whose parameter was not found. The elm null check below keeps
+                // to later fields whose parameter was not found. The param null check below keeps
                 // such carried values from being queued.
                 ElementBinding eb = null;
 
@@ -536,12 +536,12 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                 {
                     // Takes the first element in the mapped categories that has the parameter; the
                     // name is only resolved through a real element.
-                    var elm = fC.Where(x => x.LookupParameter(fld.Text) != null).Select(x => x.LookupParameter(fld.Text)).
+                    var param = fC.Where(x => x.LookupParameter(fld.Text) != null).Select(x => x.LookupParameter(fld.Text)).
                         FirstOrDefault();
 
-                    var queuedKey = elm == null ? null : bindingsToUpdate.Keys.FirstOrDefault(k =>
-                        k is InternalDefinition a && elm.Definition is InternalDefinition b && a.Id == b.Id);
-                    if (elm != null) eb = queuedKey != null ? bindingsToUpdate[queuedKey] : doc.ParameterBindings[elm.Definition] as ElementBinding;
+                    var queuedKey = param == null ? null : bindingsToUpdate.Keys.FirstOrDefault(k =>
+                        k is InternalDefinition a && param.Definition is InternalDefinition b && a.Id == b.Id);
+                    if (param != null) eb = queuedKey != null ? bindingsToUpdate[queuedKey] : doc.ParameterBindings[param.Definition] as ElementBinding;
 
                     // Fields with no bound definition are skipped; AddExtensionParameters is
                     // expected to have created them.
@@ -558,8 +558,8 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API.Services.Implementation
                         eb.Categories.Insert(cat);
                         updateNeeded = true;
                     }
-                    if(updateNeeded&& elm!=null)
-                        bindingsToUpdate[queuedKey ?? elm.Definition] = eb;
+                    if(updateNeeded&& param!=null)
+                        bindingsToUpdate[queuedKey ?? param.Definition] = eb;
                 }
             }
 
