@@ -47,12 +47,12 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
             // type, so an instance is replaced by its type; with no type the category is empty.
             if (stgs.SystemCategoryOption.ToString().StartsWith("CM") && !(e is ElementType))
             {
-                Element e1 = e.Document.GetElement(e.GetTypeId());
-                if (e1 == null)
+                Element typeElement = e.Document.GetElement(e.GetTypeId());
+                if (typeElement == null)
                 {
                     return string.Empty;
                 }
-                e = e1;
+                e = typeElement;
             }
 
             switch (stgs.SystemCategoryOption)
@@ -383,10 +383,10 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
             string name = string.Empty;
             foreach (NamingFieldData field in cfg.Fields)
             {
-                string element = GetFieldValue(field, e, settings);
-                if (!string.IsNullOrEmpty(element))
+                string fieldValue = GetFieldValue(field, e, settings);
+                if (!string.IsNullOrEmpty(fieldValue))
                 {
-                    name += cfg.UseSeparator ? element + cfg.Separator : element;
+                    name += cfg.UseSeparator ? fieldValue + cfg.Separator : fieldValue;
                 }
             }
 
@@ -544,9 +544,9 @@ namespace JALRANIX.DALTATRO.COBie.Revit.API
                 case NameFields.UniqueID:
                     return e.Id.GetIdStringValue();
                 case NameFields.FamilySymbolFamily:
-                    if (e is FamilySymbol inst)
+                    if (e is FamilySymbol symbol)
                     {
-                        return inst.Family.Name;
+                        return symbol.Family.Name;
                     }
                     if (e is FamilyInstance inst1)
                     {
