@@ -388,8 +388,6 @@ namespace JALRANIX.DALTATRO.ModelChecker.Configurator
             var db = new CheckSet { HasRead = true };
             db.CleanAll();
             ActiveCheckSet = db;
-
-            ActiveCheckSet = db;
             AdvancedCheck = new Check(new CheckSet { AllowRequired = db.AllowRequired }, null);
             AdvancedCheck.Clean();
             IsEditing = false;

@@ -433,7 +433,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
             {
                 // The fallback repeats the same option before the built-in "File Path" text, so a
                 // null LabelFilePath gives "File Path".
-                headerList += "<th>" + SecurityElement.Escape(_options.LabelFilePath ?? _options.LabelFilePath ?? "File Path") + "</th>";
+                headerList += "<th>" + SecurityElement.Escape(_options.LabelFilePath ?? "File Path") + "</th>";
             }
             if (hasPropertySetName)
             {
