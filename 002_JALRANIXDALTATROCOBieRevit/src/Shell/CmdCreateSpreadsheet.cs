@@ -189,6 +189,7 @@ namespace JALRANIX.DALTATRO.COBie.Revit.Shell
                         dirPathResourcesTemplate = Path.Combine(dirPathResourcesTemplate, "COBie.Extension.Template.UK.xlsx");
                         break;
                     case TaskDialogResult.CommandLink3:
+                        _prog.Close();
                         return Result.Cancelled;    //Cancel button pressed
                 }
             }
