@@ -74,7 +74,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                         // filter out multi entries
                         if(p.StorageType == StorageType.Double || !flt.CaseInsensitive)
                         {
-                            return csParml != flt.Value && yn == false;
+                            return p.StorageType != StorageType.Double && csParml != flt.Value && yn == false;
                         }
                         return !csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase);
                     }

@@ -59,6 +59,21 @@ public class RunTests
         Assert.Equal(expected, Run(check));
     }
 
+    [Theory]
+    [InlineData("Height", Conditions.NotEquals, "20.0", false, "W1,X3")]
+    public void Parameter_conditions_read_numbers_yes_no_and_missing_parameters(string property, Conditions condition, string value, bool caseInsensitive, string expected)
+    {
+        // W1 is fire rated, W2 is not and X3 has no such parameter.
+        var check = McModel.Custom(null, "c", ResultConditions.FailMatchingElements);
+        McModel.Add(check, Categories.Parameter, property, condition, value).CaseInsensitive = caseInsensitive;
+        Assert.Equal(expected, Run(check, doc =>
+        {
+            var walls = new Autodesk.Revit.DB.FilteredElementCollector(doc).OfClass(typeof(Autodesk.Revit.DB.Wall)).ToDictionary(x => x.LookupParameter("Mark").AsString());
+            walls["W1"].AddParameter("Fire rated", true);
+            walls["W2"].AddParameter("Fire rated", false);
+        }));
+    }
+
     [Fact]
     public void GreaterThan_compares_numbers()
     {
@@ -98,9 +113,10 @@ public class RunTests
         Assert.True(check.CheckResult.ListItems.Count == 1 && !check.IsReporting);
     }
 
-    private static string Run(Check check)
+    private static string Run(Check check, Action<Autodesk.Revit.DB.Document> setup = null)
     {
         var doc = McModel.NewModel();
+        setup?.Invoke(doc);
         new CheckRunnerCore(doc, new RevitFilterService(doc), new GeneralChecks(doc, new McModel.IniService()), new LinkChecks(doc),
             new SettingsChecks(doc), new ViewsChecks(doc), new WorkShareChecks(doc)).RunCheck(check);
         Assert.Null(check.CheckResult.ErrorMessage);
