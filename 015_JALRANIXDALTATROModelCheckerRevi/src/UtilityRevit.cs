@@ -60,7 +60,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                         if(p.StorageType != StorageType.Double)
                         {
                             //filter out multi entries
-                            return flt.CaseInsensitive ? csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) : csParml == flt.Value || yn;
+                            return (flt.CaseInsensitive ? csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) : csParml == flt.Value) || yn;
                         }
                         return false;
                     }
@@ -76,7 +76,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                         {
                             return p.StorageType != StorageType.Double && csParml != flt.Value && yn == false;
                         }
-                        return !csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase);
+                        return !csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) && yn == false;
                     }
                     return false;
                 case Conditions.GreaterThan:
