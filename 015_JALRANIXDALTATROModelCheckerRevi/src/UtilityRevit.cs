@@ -116,9 +116,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                 case Conditions.Matches:
                 case Conditions.NotMatches:
                     var regex = new Regex(flt.Value);
-                    if(p != null && flt.Condition == Conditions.Matches)
+                    if(flt.Condition == Conditions.Matches)
                     {
-                        return regex.IsMatch(csParml);
+                        return p != null && regex.IsMatch(csParml);
                     }
                     return regex.IsMatch(csParml) == false;
                 case Conditions.AreEqual:

@@ -63,6 +63,7 @@ public class RunTests
     [InlineData("Height", Conditions.NotEquals, "20.0", false, "W1,X3")]
     [InlineData("Fire rated", Conditions.Equals, "Yes", true, "W1")]
     [InlineData("Fire rated", Conditions.NotEquals, "Yes", true, "W2")]
+    [InlineData("Fire rated", Conditions.Matches, "1", false, "W1")]
     public void Parameter_conditions_read_numbers_yes_no_and_missing_parameters(string property, Conditions condition, string value, bool caseInsensitive, string expected)
     {
         // W1 is fire rated, W2 is not and X3 has no such parameter.
