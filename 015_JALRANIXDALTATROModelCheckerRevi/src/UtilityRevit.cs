@@ -60,7 +60,7 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                         if(p.StorageType != StorageType.Double)
                         {
                             //filter out multi entries
-                            return flt.CaseInsensitive ? csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) : csParml == flt.Value || yn;
+                            return (flt.CaseInsensitive ? csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) : csParml == flt.Value) || yn;
                         }
                         return false;
                     }
@@ -74,9 +74,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                         // filter out multi entries
                         if(p.StorageType == StorageType.Double || !flt.CaseInsensitive)
                         {
-                            return csParml != flt.Value && yn == false;
+                            return p.StorageType != StorageType.Double && csParml != flt.Value && yn == false;
                         }
-                        return !csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase);
+                        return !csParml.Equals(flt.Value, StringComparison.CurrentCultureIgnoreCase) && yn == false;
                     }
                     return false;
                 case Conditions.GreaterThan:
@@ -116,9 +116,9 @@ namespace JALRANIX.DALTATRO.ModelChecker.Revit.API
                 case Conditions.Matches:
                 case Conditions.NotMatches:
                     var regex = new Regex(flt.Value);
-                    if(p != null && flt.Condition == Conditions.Matches)
+                    if(flt.Condition == Conditions.Matches)
                     {
-                        return regex.IsMatch(csParml);
+                        return p != null && regex.IsMatch(csParml);
                     }
                     return regex.IsMatch(csParml) == false;
                 case Conditions.AreEqual:
