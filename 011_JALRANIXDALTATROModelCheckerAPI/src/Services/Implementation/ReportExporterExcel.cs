@@ -214,11 +214,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation
                     }
 
                     rowFiles++;
-                    // Saving after every file writes the workbook to disk repeatedly. Rows for
-                    // files already processed persist even if a later file throws, but a run with
-                    // no files never saves, leaving the untouched template at the export path.
-                    p.Save();
                 }
+                // Saved once after all files, as each save writes the whole workbook. A run with
+                // no files saves the trimmed template with headers only.
+                p.Save();
             }
         }
     }
