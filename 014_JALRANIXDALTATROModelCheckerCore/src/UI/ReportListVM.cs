@@ -407,10 +407,17 @@ public class ReportListVM : DialogCloser
         if (summary.ApiSummary?.Summary?.ReportId == null)
             throw new InvalidOperationException("Summary report ID was not set");
 
-        // IsLoading is reset only when GetReportAsync returns normally.
+        // IsLoading is reset whether GetReportAsync returns or throws.
         summary.IsLoading = true;
-        var run = await _reportService!.GetReportAsync(summary.ApiSummary.Summary.ReportId).ConfigureAwait(true);
-        summary.IsLoading = false;
+        JALRANIX.DALTATRO.ModelChecker.API.DataModel.ReportRun run;
+        try
+        {
+            run = await _reportService!.GetReportAsync(summary.ApiSummary.Summary.ReportId).ConfigureAwait(true);
+        }
+        finally
+        {
+            summary.IsLoading = false;
+        }
 
         // A null result from the service is turned into an exception so that callers' message
         // boxes report it.
