@@ -6,6 +6,7 @@ using JALRANIX.DALTATRO.ModelChecker.API.Services;
 using JALRANIX.DALTATRO.ModelChecker.API.Services.Implementation;
 using JALRANIX.DALTATRO.ModelChecker.Core;
 using JALRANIX.DALTATRO.ModelChecker.Core.UI;
+using JALRANIX.DALTATRO.ModelChecker.Core.Wizard;
 using JALRANIX.DALTATRO.ModelChecker.Revit.ExCommands;
 using static JALRANIX.DALTATRO.ModelChecker.API.Enums;
 
@@ -87,6 +88,16 @@ public class UIConfigureTests
         var read = _service.GetCheckSet(path);
         Assert.Equal(new[] { "Walls marked W", "Tall walls", "Doors" }, read.Headings[0].Sections[0].Checks.Select(x => x.Name));
         Assert.True(read.Headings[0].Sections[0].Checks[2].IsChecked);
+    }
+
+    [Fact]
+    public void A_wizard_option_answers_with_the_room_or_space_last_chosen()
+    {
+        var option = new Option { PrimaryText = "Check <RoomOrSpace> names" };
+        option.SetRoomOrSpace(WizardEnums.RoomSpaceOptions.Room);
+        option.SetRoomOrSpace(WizardEnums.RoomSpaceOptions.Space);
+
+        Assert.Equal(("Check SPACE names", WizardEnums.RoomSpaceOptions.Space), (option.PrimaryText, option.AnswerArgs));
     }
 
     [Fact]

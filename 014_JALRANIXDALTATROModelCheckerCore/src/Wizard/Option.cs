@@ -42,9 +42,10 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.Wizard
                 case NamingArgs naga:
                     naga.ObjectType = opt == WizardEnums.RoomSpaceOptions.Room ? WizardEnums.NamingObjectTypes.Room : WizardEnums.NamingObjectTypes.Space;
                     break;
-                // With no answer arguments, the choice itself becomes the answer. Any other
-                // argument type is left unchanged.
+                // With no answer arguments, or a choice set by an earlier call, the choice itself
+                // becomes the answer. Any other argument type is left unchanged.
                 case null:
+                case WizardEnums.RoomSpaceOptions:
                     AnswerArgs = opt;
                     break;
             }
