@@ -133,11 +133,11 @@ namespace JALRANIX.DALTATRO.ModelChecker.Core.UI
                 }
 
                 var doc = new XmlDocument();
-                // LoadXml is outside the try, so malformed XML is not caught by the load-error
-                // handler below.
-                doc.LoadXml(xml);
+                // LoadXml is inside the try, so malformed XML is shown by the load-error handler
+                // below.
                 try
                 {
+                    doc.LoadXml(xml);
                     CheckSet = _checkSetService.GetCheckSet(doc);
                     CheckSet.FilePath = vm.SelectedDb.FilePath;
                     // The file's write time is used only when the set carries no date of its own.
