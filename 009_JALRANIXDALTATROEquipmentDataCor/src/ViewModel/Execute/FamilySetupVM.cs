@@ -151,7 +151,8 @@ public class FamilySetupVM : DialogCloser
                     }
 
                     // The config is loaded and validated again only when the selection has
-                    // changed. Going back and forward with the same file reuses CurrentConfig.
+                    // changed or its last validation failed. Going back and forward with the same
+                    // file reuses CurrentConfig.
                     if (CurrentConfig is null || CurrentConfig.FilePath != _startVM.SelectedConfig.FilePath)
                     {
                         try
@@ -166,8 +167,9 @@ public class FamilySetupVM : DialogCloser
                         {
                             _ = AutodeskMessagebox.Show(CommonResources.Application_Title_ED_Short, EquipmentDataResources.Error_ReadConfigurationFailed_Title,
                                 string.Format(EquipmentDataResources.Error_ReadConfigurationFailed_Description, e.Message), AutodeskMessagebox.AutodeskMessageboxImages.Error);
-                            // An early return leaves the wizard on Start. CurrentConfig may still
-                            // have been set by the failed validation.
+                            // An early return leaves the wizard on Start. The config the failed
+                            // validation set is dropped, so the next Next validates it again.
+                            CurrentConfig = null;
                             return;
                         }
                     }
@@ -352,7 +354,7 @@ public class FamilySetupVM : DialogCloser
 
         progressDialog.UpdateProgress(0, EquipmentDataResources.Progress_LoadingConfig);
         // CurrentConfig is assigned before the later checks, so a failure after this point still
-        // leaves the new config set.
+        // leaves the new config set, until Next drops it.
         CurrentConfig = _configurationRepository.GetConfig(filePath) ??
                         throw new InvalidOperationException(CommonResources.Error_ConfigNotFound);
 
