@@ -353,18 +353,28 @@ public class FamilySetupVM : DialogCloser
         progressDialog.Show();
 
         progressDialog.UpdateProgress(0, EquipmentDataResources.Progress_LoadingConfig);
-        // CurrentConfig is assigned before the later checks, so a failure after this point still
-        // leaves the new config set, until Next drops it.
-        CurrentConfig = _configurationRepository.GetConfig(filePath) ??
-                        throw new InvalidOperationException(CommonResources.Error_ConfigNotFound);
-
-        if (CurrentConfig.ClassificationDatabase is null)
+        string localDB;
+        try
         {
-            throw new InvalidDataException("Classification Database was null");
-        }
+            // CurrentConfig is assigned before the later checks, so a failure after this point still
+            // leaves the new config set, until Next drops it.
+            CurrentConfig = _configurationRepository.GetConfig(filePath) ??
+                            throw new InvalidOperationException(CommonResources.Error_ConfigNotFound);
 
-        //Get the system groups of the classification database
-        string localDB = await _localCacheService.GetLocalPathLocationAsync(CurrentConfig.ClassificationDatabase).ConfigureAwait(true);
+            if (CurrentConfig.ClassificationDatabase is null)
+            {
+                throw new InvalidDataException("Classification Database was null");
+            }
+
+            //Get the system groups of the classification database
+            localDB = await _localCacheService.GetLocalPathLocationAsync(CurrentConfig.ClassificationDatabase).ConfigureAwait(true);
+        }
+        catch
+        {
+            // The dialog is closed before the error goes on to the caller, so it is not left open.
+            progressDialog.Close();
+            throw;
+        }
         // Wraps the locally cached file as a database so its system groups can be read. Only the
         // path matters here, and the other fields are placeholders.
         var csvDatabase = new ClassificationDatabase(Path.GetFileNameWithoutExtension(localDB), string.Empty, DateTime.Now, localDB, "");
