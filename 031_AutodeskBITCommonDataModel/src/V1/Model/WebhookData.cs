@@ -70,8 +70,7 @@ public class WebhookData
     public Dictionary<string, WebhookAttribute> Attributes { get; }
     public string Self { get; }
     /// <summary>
-    /// Uses the enum name of Event rather than the category string used for Self, so this path can
-    /// differ from Self.
+    /// Uses the same category event string as Self, e.g. "dm.version.added" for VersionAdded.
     /// </summary>
-    public string Uri => $"https://developer.api.autodesk.com/webhooks/v1/systems/{this.System}/events/{this.Event}/hooks/{this.Id}";
+    public string Uri => $"https://developer.api.autodesk.com/webhooks/v1/systems/{this.System}/events/{Webhook.EnumToString(this.Event)}/hooks/{this.Id}";
 }
